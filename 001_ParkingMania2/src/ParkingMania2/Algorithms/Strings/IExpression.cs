@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace ParkingMania2.Algorithms.Strings
+{
+    /// <summary>
+    /// Node of a parsed expression tree; FindExpression and GetChildren walk the subtree.
+    /// </summary>
+    public interface IExpression
+    {
+        object Evaluate();
+        U Evaluate<U>();
+        IExpression FindExpression(System.Func<IExpression, bool> condition);
+        IEnumerable<IExpression> GetChildren();
+    }
+}

@@ -1,0 +1,10 @@
+namespace ParkingMania2.Algorithms.Strings
+{
+    /// <summary>
+    /// Function operator taking an argument list; it also implements the non-generic IFunction.
+    /// </summary>
+    public interface IFunction<out TResult> : IFunction, IOperator
+    {
+        TResult Apply(ExpessionList args);
+    }
+}

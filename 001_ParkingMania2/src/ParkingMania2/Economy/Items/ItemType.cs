@@ -1,0 +1,55 @@
+namespace ParkingMania2.Economy.Items
+{
+    /// <summary>
+    /// Values are implicit; inserting an entry in the middle shifts every later value.
+    /// </summary>
+    public enum ItemType
+    {
+        None,
+        Money,
+        Crystal,
+        Suitcase,
+        Star,
+        Experience,
+        JerrycanOfGasoline,
+        RepairKit,
+        Human,
+        Meat,
+        Milk,
+        Cake,
+        Orange,
+        Pepper,
+        Tomato,
+        Eggs,
+        Pizza,
+        FirmDish,
+        Salad,
+        Soup,
+        FriedEggs,
+        Gasoline,
+        Oil,
+        Propellant,
+        Wood,
+        Brick,
+        Metal,
+        Garbage,
+        Cotton,
+        Wool,
+        Silk,
+        Box,
+        ConcreteBlock,
+        BoxOfBolts,
+        Statue,
+        Vase,
+        Picture,
+        Tux,
+        EveningDress,
+        TShirt,
+        Cards,
+        RepairSmall,
+        RepairMiddle,
+        RepairLarge,
+        HealthPoint,
+        Teleport
+    }
+}

@@ -1,0 +1,13 @@
+using ParkingMania2.Economy.Store;
+using ParkingMania2.Economy.Visualization.Views.Store;
+
+namespace ParkingMania2.Economy.Visualization.Presenters.Store
+{
+	/// <summary>
+	/// Adds nothing to the base: shows the purchase and confirms or warns on click.
+	/// </summary>
+	public class SuitcasePurchaseStorePresenter: AbstractGamePurchaseStorePresenter<SuitcasePurchase, ISuitcasePurchaseStoreView>, ISuitcasePurchaseStorePresenter
+	{
+		public SuitcasePurchaseStorePresenter(ISuitcasePurchaseStoreView view): base(view){}
+	}
+}

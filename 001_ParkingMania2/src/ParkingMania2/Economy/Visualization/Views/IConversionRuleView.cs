@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using ParkingMania2.Economy.Items;
+using ParkingMania2.Economy.Visualization.Views.Items;
+using ParkingMania2.MissionLogic.Garage;
+
+namespace ParkingMania2.Economy.Visualization.Views
+{
+		/// <summary>
+		/// Shows a conversion rule as two lists: the items to give up and the items received.
+		/// </summary>
+		public interface IConversionRuleView : IView
+		{
+				void SetItemsForCoversion(IEnumerable<IItemQuantityView> items);
+
+				void SetResultItems(IEnumerable<IItemQuantityView> items);
+		}
+}

@@ -1,0 +1,3 @@
+namespace ParkingMania2.Economy.Visualization.Views.Windows
+{
+}

@@ -1,0 +1,11 @@
+namespace ParkingMania2.Settings
+{
+    /// <summary>
+    /// Control layout family. Forklift adds controls that Car lacks.
+    /// </summary>
+    public enum EnumControlTypeVehicle
+    {
+        Car,
+        Forklift
+    }
+}

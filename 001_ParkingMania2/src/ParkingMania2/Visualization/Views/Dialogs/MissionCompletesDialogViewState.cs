@@ -1,0 +1,11 @@
+namespace ParkingMania2.Visualization.Views.Dialogs
+{
+    /// <summary>
+    /// Outcome shown by the mission complete dialog.
+    /// </summary>
+    public enum MissionCompletesDialogViewState
+    {
+        Completed,
+        Failed
+    }
+}

@@ -1,0 +1,4 @@
+namespace SRDebugger.Services
+{
+    public delegate void ConsoleUpdatedEventHandler(IConsoleService console);
+}

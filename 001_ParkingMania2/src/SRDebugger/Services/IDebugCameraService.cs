@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SRDebugger.Services
+{
+    public interface IDebugCameraService
+    {
+        Camera Camera { get; }
+    }
+}

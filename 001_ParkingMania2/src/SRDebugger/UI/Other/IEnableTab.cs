@@ -1,0 +1,7 @@
+namespace SRDebugger.UI.Other
+{
+    public interface IEnableTab
+    {
+        bool IsEnabled { get; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace SRDebugger
+{
+    public delegate void VisibilityChangedDelegate(bool isVisible);
+}

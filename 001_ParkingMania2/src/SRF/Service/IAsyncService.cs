@@ -1,0 +1,7 @@
+namespace SRF.Service
+{
+    public interface IAsyncService
+    {
+        bool IsLoaded { get; }
+    }
+}

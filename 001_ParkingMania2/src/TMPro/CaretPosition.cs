@@ -1,0 +1,9 @@
+namespace TMPro
+{
+    public enum CaretPosition
+    {
+        None,
+        Left,
+        Right
+    }
+}

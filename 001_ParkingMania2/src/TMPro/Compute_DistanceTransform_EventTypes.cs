@@ -1,0 +1,8 @@
+namespace TMPro
+{
+    public enum Compute_DistanceTransform_EventTypes
+    {
+        Processing,
+        Completed
+    }
+}

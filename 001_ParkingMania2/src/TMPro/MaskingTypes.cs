@@ -1,0 +1,9 @@
+namespace TMPro
+{
+    public enum MaskingTypes
+    {
+        MaskOff,
+        MaskHard,
+        MaskSoft
+    }
+}
