@@ -11,6 +11,7 @@ using ParkingMania2.LocalizationSystem;
 
 namespace ParkingMania2.Economy
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	/// <summary>
 	/// Turns player, garage and mission events into sounds, on-screen messages and status levels.
 	/// Initialize subscribes, and Uninitialize removes the same handlers.

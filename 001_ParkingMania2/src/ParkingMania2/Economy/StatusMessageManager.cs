@@ -11,6 +11,7 @@ using UnityEngine;
 
 namespace ParkingMania2.Economy
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	/// <summary>
 	/// Tracks the last text shown per kind and raises an event only when that text changes.
 	/// </summary>

@@ -13,6 +13,7 @@ using UnityObject = UnityEngine.Object;
 
 namespace ParkingMania2.Engine
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Loads chunk scenes additively one at a time and activates one chunk per tick. It queues each
     /// chunk's children for the map loader to enable gradually, and reports progress and the end of

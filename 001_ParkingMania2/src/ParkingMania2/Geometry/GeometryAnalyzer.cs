@@ -6,17 +6,6 @@ using Vector3 = UnityEngine.Vector3;
 
 namespace ParkingMania2.Geometry
 {
-    /// <summary>
-    /// Point is a corner, and Neighboring holds its three adjacent corners, or is empty if none
-    /// matched.
-    /// </summary>
-    public class GeometryFindResult
-    {
-        public  bool             Found;
-        public  Vector3          Point;
-        public  List<Vector3>    Neighboring;
-    }
-    
     public class GeometryAnalyzer
     {
         /// <summary>

@@ -26,6 +26,7 @@ using ParkingMania2.Geometry;
 
 namespace ParkingMania2.MissionLogic
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	/// <summary>
 	/// Runs one campaign mission at a time. It instantiates the mission's template under this
 	/// object, tracks its state and time, and tears it down with its markers and navigation

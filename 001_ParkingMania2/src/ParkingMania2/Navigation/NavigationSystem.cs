@@ -14,6 +14,7 @@ using UnityEngine;
 
 namespace ParkingMania2.Navigation
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Route result for one point. Path is null when no route is searched, for example when the
     /// point lies within MinDistance of the player. Distance is computed separately by

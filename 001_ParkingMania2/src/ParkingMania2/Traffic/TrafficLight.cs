@@ -12,6 +12,7 @@ using ParkingMania2.Economy.Visualization;
 
 namespace ParkingMania2.Traffic
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Registers itself in the static list for its lifetime. It redraws its lamps from CurrentState
     /// every frame and pays the green-light reward at most once per green phase.

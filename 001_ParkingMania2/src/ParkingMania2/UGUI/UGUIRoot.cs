@@ -38,6 +38,7 @@ using UnityEngine.UI;
 
 namespace ParkingMania2.UGUI
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	public class UGUIRoot : BaseWidget
 	{
 		private static UGUIRoot _instance;

@@ -21,6 +21,7 @@ using ParkingMania2.Algorithms;
 
 namespace ParkingMania2.Economy.Existing
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	/// <summary>
 	/// This class holds one vehicle's sale, lock and upgrade state, its health, and its cargo and
 	/// passenger storage. Its parameters are derived from the store values, the enabled category

@@ -12,7 +12,7 @@ namespace ParkingMania2.Economy.Missions
     /// A pack of missions played in list order, completed once all are finished, then counted down
     /// until it may be removed.
     /// </summary>
-    public interface IMissionPack : IEntity, ITimeDependent, IShowable, IChangable<EventArgs>
+    public interface IMissionPack : IEntity, IExpiring, ITimeDependent, IShowable, IChangable<EventArgs>
     {
         [ConfigData]
         MissionPackInfo MissionPackInfo { get; set; }
@@ -74,5 +74,16 @@ namespace ParkingMania2.Economy.Missions
         /// True when the vehicle's kind shares at least one flag with the pack's kind.
         /// </summary>
         bool IsEnabledForVehicle(VehicleSaleInfo vehicleSaleInfo);
+
+        IMission FirstAvailableMission();
+        string GetRequiredVehicleId();
+        int MissionsCount();
+        int CompletedMissionCount();
+
+        /// <summary>
+        /// Returns a replacement for the given mission; callers should use the returned
+        /// instance from then on.
+        /// </summary>
+        IMission RecreateMission(IMission mission);
     }
 }

@@ -15,6 +15,7 @@ using ParkingMania2.Events.Events;
 
 namespace ParkingMania2.Engine.IAP
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     public class IAPManager : IStoreListener
     {
         private const string WarningTextKey = "iap_manager.warning.text";

@@ -1,6 +1,7 @@
 using HutongGames.PlayMaker;
 
 using UnityEngine;
+using Tooltip = HutongGames.PlayMaker.TooltipAttribute;
 
 namespace ParkingMania2.MissionLogic.Actions
 {

@@ -17,6 +17,7 @@ using ParkingState = ParkingMania2.MissionLogic.Objects.ParkingState;
 
 namespace ParkingMania2.MissionLogic.Actions
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Loads cargo onto, or unloads it from, the first cargo platform found on the vehicle or its
     /// trailers. Loading advances only on frames where the vehicle is parked Good, and a parking

@@ -8,6 +8,7 @@ using ParkingMania2.Scores;
 
 namespace ParkingMania2.MissionLogic.Actions
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	[ActionCategory("PM2 Actions")]
 	[Tooltip("Completes or fails mission")]
 	public class MissionEnd : FsmStateAction

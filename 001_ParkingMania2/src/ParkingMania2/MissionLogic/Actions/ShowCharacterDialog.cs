@@ -9,6 +9,7 @@ using ParkingMania2.Economy.MVPFramework.View;
 
 namespace ParkingMania2.MissionLogic.Actions
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	[ActionCategory("PM2 Actions")]
 	public class ShowCharacterDialog : ShowDialog
 	{

@@ -1,5 +1,6 @@
 namespace ParkingMania2.MissionLogic.Actions
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     using HutongGames.PlayMaker;
     using ParkingMania2.Economy.Core.Fsm;
     using ParkingMania2.Economy.MVPFramework.View;

@@ -1,5 +1,6 @@
 namespace ParkingMania2.MissionLogic.Actions
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     using ParkingMania2.Economy;
     using ParkingMania2.Economy.MVPFramework.View;
     using ParkingMania2.Economy.Visualization;

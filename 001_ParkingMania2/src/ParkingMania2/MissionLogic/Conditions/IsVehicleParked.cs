@@ -15,6 +15,7 @@ using Tooltip = HutongGames.PlayMaker.TooltipAttribute;
 
 namespace ParkingMania2.MissionLogic.Conditions
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Polls each parking spot; staying parked longer than ParkingDelay fires ParkedEvent and
     /// grants the reward, and leaving fires NotParkedEvent.

@@ -13,6 +13,7 @@ using SGMiniJSON;
 
 namespace ParkingMania2.UGUI.Managers
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Subscribes to the loaded player's suitcase events and to three dialog-empty FSM states.
     /// Whenever one of those dialog stacks becomes empty, it shows the first unused suitcase.

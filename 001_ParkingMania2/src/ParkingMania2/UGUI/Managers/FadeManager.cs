@@ -12,6 +12,7 @@ using ParkingMania2.LocalizationSystem.Config;
 
 namespace ParkingMania2.UGUI.Managers
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Менеджер проигрывания fade анимации между окнами UGUI
     /// </summary>

@@ -20,6 +20,7 @@ using UnityEngine.Assertions;
 
 namespace ParkingMania2.UGUI.Widgets
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Full map that drags with inertia and is pulled back inside the world bounds. It can glide to
     /// a target and, in debug mode, teleports the car on a long press.

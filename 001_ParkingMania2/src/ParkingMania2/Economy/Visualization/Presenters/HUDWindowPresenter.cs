@@ -18,6 +18,7 @@ using MissionState = ParkingMania2.Economy.Missions.MissionState;
 
 namespace ParkingMania2.Economy.Visualization.Presenters
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>Presenter окна Hud.</summary>
     public class HUDWindowPresenter : AbstractPresenter<Player, IHUDWindowView>, IHUDWindowPresenter
     {

@@ -24,6 +24,7 @@ using UnityEngine;
 
 namespace ParkingMania2.Economy.Visualization.Presenters
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Presenter for the player's top panel. It binds experience, money, crystal and
     /// selected-vehicle subviews, runs button visibility and badges, and follows game, pause and

@@ -14,6 +14,7 @@ using ParkingMania2.Economy.MVPFramework.View;
 
 namespace ParkingMania2.Economy.Visualization.Presenters
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	/// <summary>
 	/// Presents the speed-up repair dialog for the player's selected vehicle. Once that vehicle is
 	/// no longer broken for the GUI, it closes the card offer, use-repair and speed-up dialogs

@@ -8,6 +8,7 @@ using ParkingMania2.Economy.Core.Fsm;
 
 namespace ParkingMania2.MissionLogic.Campaign.Presenter
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Menu button for one vehicle component: type, selection, lock, card progress, level range and
     /// new-child count. Pressing it raises a select event.

@@ -15,6 +15,7 @@ using Random = UnityEngine.Random;
 
 namespace ParkingMania2.MissionLogic.Campaign.Presenter
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 /// <summary>
 /// Shows one vehicle's stats, upgrade preview, health, repair, purchase and lock state in the
 /// garage. The view is active only while this vehicle is selected.

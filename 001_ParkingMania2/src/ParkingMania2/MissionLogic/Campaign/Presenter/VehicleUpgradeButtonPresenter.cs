@@ -10,6 +10,7 @@ using ParkingMania2.MissionLogic.Campaign.View;
 
 namespace ParkingMania2.MissionLogic.Campaign.Presenter
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 /// <summary>
 /// Presents one upgrade button: its lock, enabled and shown state, new-item notice, and the
 /// warnings when random appearance is on.

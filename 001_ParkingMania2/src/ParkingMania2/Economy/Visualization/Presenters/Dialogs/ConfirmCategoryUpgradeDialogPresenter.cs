@@ -14,6 +14,7 @@ using ParkingMania2.MissionLogic.Campaign.View.TopPanel;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Presenter for the dialog that confirms upgrading one vehicle component. While the component
     /// is locked, the card, the upgrade check and the crystal and card offers all use the owning

@@ -6,6 +6,7 @@ using ParkingMania2.Events;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Presenter for the dialog that confirms quitting a running freeride mission.
     /// </summary>

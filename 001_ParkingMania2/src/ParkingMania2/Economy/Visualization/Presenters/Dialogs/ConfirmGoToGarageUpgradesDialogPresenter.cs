@@ -8,6 +8,7 @@ using ParkingMania2.MissionLogic.Campaign.View.TopPanel;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Presenter for the dialog that sends the player to garage upgrades when the mission's
     /// required vehicle does not meet its conditions.

@@ -16,6 +16,7 @@ using ParkingMania2.Engine;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Items
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	/// <summary>
 	/// Presenter for the repair-card storage. The small repair card and the advert button take
 	/// turns: the card shows only when the player owns one, and the advert offers a free one

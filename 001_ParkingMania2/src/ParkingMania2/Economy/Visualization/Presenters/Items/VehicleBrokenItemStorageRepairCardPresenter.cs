@@ -9,6 +9,7 @@ using ParkingMania2.Events.Events;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Items
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     public class VehicleBrokenItemStorageRepairCardPresenter : AbstractItemStorageRepairCardPresenter, IVehicleBrokenItemStorageRepairCardPresenter
     {
         public VehicleBrokenItemStorageRepairCardPresenter(IVehicleBrokenItemStorageRepairCardView view) : base(view)

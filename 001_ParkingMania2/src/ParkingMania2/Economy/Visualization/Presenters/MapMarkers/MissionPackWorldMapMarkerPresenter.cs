@@ -11,6 +11,7 @@ using UnityEngine;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.MapMarkers
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>Класс презентера маркеров для контейнера миссий, отбражаемых на мировой карте и информэкране.</summary>
     /// <typeparam name="U">Тип представления данного презентера.</typeparam>
     public class MissionPackWorldMapMarkerPresenter<U> : AbstractMissionPackMapMarkerPresenter<U>, IMissionPackWorldMapMarkerPresenter where U : IMissionPackWorldMapMarkerView

@@ -15,6 +15,7 @@ using ParkingMania2.EventSyncSystem;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Store
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	/// <summary>
 	/// Base for store entries. It shows the purchase id, whether it can be bought and the incoming
 	/// item count, and sends a buy click to a confirmation or a warning.

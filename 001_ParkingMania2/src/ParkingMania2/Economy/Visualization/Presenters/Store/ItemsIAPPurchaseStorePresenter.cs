@@ -10,6 +10,7 @@ using ParkingMania2.MissionLogic.Campaign.Commands;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Store
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	/// <summary>
 	/// Store entry for a real-money bundle. It adds title, description and price, and confirms
 	/// through the IAP purchase dialog.

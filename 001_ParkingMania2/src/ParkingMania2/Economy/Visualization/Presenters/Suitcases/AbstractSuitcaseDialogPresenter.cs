@@ -21,6 +21,7 @@ using UnityEngine;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Suitcases
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Abstract suitcase dialog presenter.
     /// </summary>

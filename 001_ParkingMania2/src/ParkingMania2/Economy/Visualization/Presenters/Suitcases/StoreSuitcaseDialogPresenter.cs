@@ -13,6 +13,7 @@ using UniRx;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Suitcases
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     public class StoreSuitcaseDialogPresenter : AbstractSuitcaseDialogPresenter<Suitcase, IStoreSuitcaseDialogView>
     {
         public StoreSuitcaseDialogPresenter(IStoreSuitcaseDialogView view) : base(view)

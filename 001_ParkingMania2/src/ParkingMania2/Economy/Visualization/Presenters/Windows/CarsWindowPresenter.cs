@@ -9,6 +9,7 @@ using ParkingMania2.MissionLogic.Campaign.View;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Windows
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     public class CarsWindowPresenter : AbstractWindowPresenter<ICarsWindowView>
     {
         /// <summary>

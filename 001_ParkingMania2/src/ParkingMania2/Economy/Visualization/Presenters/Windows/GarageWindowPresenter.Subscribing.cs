@@ -18,6 +18,7 @@ using ParkingMania2.LocalizationSystem;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Windows
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     public partial class GarageWindowPresenter
     {
         /// <summary>

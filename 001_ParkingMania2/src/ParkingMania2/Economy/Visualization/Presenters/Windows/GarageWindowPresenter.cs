@@ -20,6 +20,7 @@ using ParkingMania2.MissionLogic.Campaign.View;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Windows
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     public partial class GarageWindowPresenter : AbstractWindowPresenter<IGarageWindowView>, IGarageWindowPresenter
     {
         protected ViewCache<VehicleSaleInfo, IVehicleObjectGarageView> _vehicleObjectGarageView;

@@ -12,6 +12,7 @@ using ParkingMania2.Events;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Windows
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Pause window presenter that drives the mission pack list and queues dialogs in a fixed
     /// priority order.

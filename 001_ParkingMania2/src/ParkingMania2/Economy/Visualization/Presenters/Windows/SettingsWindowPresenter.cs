@@ -13,6 +13,7 @@ using ParkingMania2.Visualization.Views;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Windows
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	/// <summary>
 	/// Two-way binding between the settings window and the stored GameSettings. Model change events
 	/// push values into the view, and view change events write them back into

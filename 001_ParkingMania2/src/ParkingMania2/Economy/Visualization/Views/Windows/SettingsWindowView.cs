@@ -30,6 +30,7 @@ using UnityEngine.UI;
 
 namespace ParkingMania2.Economy.Visualization.Views.Windows
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     public class SettingsWindowView : AbstractWindowView, ISettingsWindowView
     {
         public event Action<bool> SoundEnabledChanged;

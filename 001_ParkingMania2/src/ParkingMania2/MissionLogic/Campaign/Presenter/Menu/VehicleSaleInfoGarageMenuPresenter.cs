@@ -15,6 +15,7 @@ using UnityEngine;
 
 namespace ParkingMania2.MissionLogic.Campaign.Presenter.Menu
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Presents one vehicle's garage card: preview, level and card progress, health and repair
     /// state, upgrade badges, and the select-or-buy button. It listens to the vehicle, its

@@ -10,6 +10,7 @@ using ParkingMania2.MissionLogic.Campaign.Commands;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Missions.MissionMenu
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	/// <summary>
 	/// Button for a mission pack that points to the cheapest vehicle costing more than the one this
 	/// pack requires. It shows that vehicle's purchase state, health and luxury bonus.

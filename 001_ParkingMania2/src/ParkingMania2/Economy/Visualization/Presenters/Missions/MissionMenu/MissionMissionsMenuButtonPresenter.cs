@@ -6,6 +6,7 @@ using ParkingMania2.MissionLogic.Campaign.Commands;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Missions.MissionMenu
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Button for one freeride mission showing its number, type, lock, finish and "new" state.
     /// </summary>

@@ -1,5 +1,6 @@
 namespace ParkingMania2.Economy.Visualization.Presenters.Missions.MissionMenu
 {
+	using GameEventSystem = ParkingMania2.Events.GameEventSystem;
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;

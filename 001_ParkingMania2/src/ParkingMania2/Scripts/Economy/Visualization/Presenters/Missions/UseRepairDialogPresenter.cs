@@ -12,6 +12,7 @@ using ParkingMania2.MissionLogic.Campaign.Commands;
 
 namespace ParkingMania2.Scripts.Economy.Visualization.Presenters.Missions
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Confirm dialog that spends one repair card on the selected vehicle. If the card can't be
     /// used, it offers a purchase or shows a warning.

@@ -1,3 +1,0 @@
-namespace ParkingMania2.Economy.Visualization.Views.Windows
-{
-}
