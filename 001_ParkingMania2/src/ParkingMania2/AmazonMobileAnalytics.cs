@@ -22,7 +22,6 @@ namespace ParkingMania2
 	using ParkingMania2.Economy.Items;
 	using ParkingMania2.Economy.Persistance;
 	using ParkingMania2.Economy.Persistance.Prefs;
-	using ParkingMania2.Patches.Car;
 
 	public class RemotePlayerSave
 	{

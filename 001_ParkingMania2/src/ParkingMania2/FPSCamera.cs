@@ -1,3 +1,4 @@
+using ParkingMania2.Economy.Visualization;
 using UnityEngine;
 
 namespace ParkingMania2

@@ -24,7 +24,7 @@ namespace ParkingMania2
             {
                 if (_location != null && ! _location.Name.Equals( LocationName ))
                 {
-                    
+                    _location = GameEngine.GetLocationByName(LocationName);
                 }
                 return _location;
             }
@@ -32,6 +32,7 @@ namespace ParkingMania2
 
         private void Awake()
         {
+            _location = GameEngine.GetLocationByName(LocationName);
         }
 
         public static void Destroy(GameObject gameObject)

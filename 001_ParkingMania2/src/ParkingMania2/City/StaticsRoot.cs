@@ -65,9 +65,9 @@ namespace ParkingMania2.City
 		/// </summary>
 		private void IEUninitializeSystems(Location location)
 		{
-			TrafficManager.Unitialize(location, NavigationWaypointsRoot);
+			TrafficManager.Unitialize(location, TrafficWaypointsRoot);
 			NavigationSystem.Unitialize(location, NavigationWaypointsRoot);
-			DynamicMapLoader.Unitialize(location, TrafficWaypointsRoot);
+			DynamicMapLoader.Unitialize(location, NavigationWaypointsRoot);
 		}
 
 		private void Awake()

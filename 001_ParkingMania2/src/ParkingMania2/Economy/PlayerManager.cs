@@ -7,7 +7,6 @@ using ParkingMania2.Economy.Persistance;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.LocalizationSystem;
 using ParkingMania2.MissionLogic.Campaign;
-using ParkingMania2.Audio;
 using SRDebugger;
 using SRDebugger.Internal;
 using SRDebugger.Services;
@@ -18,8 +17,6 @@ using ParkingMania2.Economy.Core;
 using ParkingMania2.Economy.Config;
 using ParkingMania2.Economy.Items;
 using FullSerializer;
-using ParkingMania2.Helpers;
-using ParkingMania2.Economy.SaleItems.VirtualMoneyCompensations;
 
 namespace ParkingMania2.Economy
 {

@@ -2,12 +2,10 @@ namespace ParkingMania2.GameAnalytics
 {
 	using System;
 	using Amazon.MobileAnalytics.MobileAnalyticsManager;
-	using FullInspector;
 	using ParkingMania2.Economy;
 	using ParkingMania2.Economy.Config;
 	using ParkingMania2.Economy.Existing;
 	using ParkingMania2.Economy.Items;
-	using ParkingMania2.Patches.Car;
 	using UnityEngine;
 
 	public class AmazonAnalyticsPlatform : AbstractAnalyticsPlatform

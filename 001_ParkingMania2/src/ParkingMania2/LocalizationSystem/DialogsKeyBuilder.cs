@@ -1,5 +1,4 @@
 using ParkingMania2.Economy.Award;
-using ParkingMania2.Economy.InApp;
 using ParkingMania2.Economy.Items;
 using ParkingMania2.MissionLogic.Campaign.Commands;
 using System.Collections.Generic;

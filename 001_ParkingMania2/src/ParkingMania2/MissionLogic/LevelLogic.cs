@@ -454,7 +454,7 @@ namespace ParkingMania2.MissionLogic
 			// City navigation targets are published only when the first target is added.
 			if (_possibleTargets.Count == 1 && CurrentMission != null && CurrentCampaignMission != null)
 			{
-				City currentCityLogic = PlayerManager.Instance.Player.City;
+				Economy.City currentCityLogic = PlayerManager.Instance.Player.City;
 				currentCityLogic.PossibleNavigationTargets = _possibleTargets.Select(t => t.position.ToVector3g()).ToList();
 			}
 		}
@@ -517,7 +517,7 @@ namespace ParkingMania2.MissionLogic
 				// the player's navigation target.
 				if (distance < 1 && CurrentMission != null && CurrentCampaignMission != null)
 				{
-		            City currentCityLogic = PlayerManager.Instance.Player.City;
+		            Economy.City currentCityLogic = PlayerManager.Instance.Player.City;
 					currentCityLogic.PossibleNavigationTargets = _possibleTargets.Select(t => t.position.ToVector3g()).ToList();
 				}
 			}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
-using ParkingMania2.Economy.Mission;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Engine;
 using ParkingMania2.Geometry;
@@ -11,7 +10,6 @@ using ParkingMania2.UGUI.World;
 using ParkingMania2.Waypoints;
 using UniRx;
 using UnityEngine;
-using ParkingMania2.Engine.Traffic;
 
 namespace ParkingMania2.Navigation
 {

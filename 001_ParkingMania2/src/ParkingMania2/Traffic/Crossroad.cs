@@ -45,7 +45,7 @@ namespace ParkingMania2.Traffic
             _time = 0;
             for (int i = 0; i < Pathes.Length; i++)
             {
-                SetPathTrafficLightsState(i, global::TrafficLight.TrafficLightState.Red);
+                SetPathTrafficLightsState(i, TrafficLight.TrafficLightState.Red);
             }
         }
 
@@ -62,29 +62,29 @@ namespace ParkingMania2.Traffic
         {
             // A path that has just become current is still red from its previous turn. Switching
             // it to green before the switch statement starts its green phase on this same frame.
-            if (GetPathTrafficLightsState(_currentPathNum) == global::TrafficLight.TrafficLightState.Red)
+            if (GetPathTrafficLightsState(_currentPathNum) == TrafficLight.TrafficLightState.Red)
             {
-                SetPathTrafficLightsState(_currentPathNum, global::TrafficLight.TrafficLightState.Green);
+                SetPathTrafficLightsState(_currentPathNum, TrafficLight.TrafficLightState.Green);
             }
 
             switch (GetPathTrafficLightsState(_currentPathNum))
             {
-                case global::TrafficLight.TrafficLightState.Green:
+                case TrafficLight.TrafficLightState.Green:
                     if (_time > Pathes[_currentPathNum].GreenTime)
                     {
                         // Subtracting instead of zeroing carries the overshoot into the next
                         // phase, so frame rate does not stretch the cycle. With GreenTime 10 and
                         // _time 10.03, yellow starts with 0.03 already counted.
                         _time -= Pathes[_currentPathNum].GreenTime;
-                        SetPathTrafficLightsState(_currentPathNum, global::TrafficLight.TrafficLightState.Yellow);
+                        SetPathTrafficLightsState(_currentPathNum, TrafficLight.TrafficLightState.Yellow);
                     }
                     break;
 
-                case global::TrafficLight.TrafficLightState.Yellow:
+                case TrafficLight.TrafficLightState.Yellow:
                     if (_time > Pathes[_currentPathNum].YellowTime)
                     {
                         _time -= Pathes[_currentPathNum].YellowTime;
-                        SetPathTrafficLightsState(_currentPathNum, global::TrafficLight.TrafficLightState.Red);
+                        SetPathTrafficLightsState(_currentPathNum, TrafficLight.TrafficLightState.Red);
                         _currentPathNum++;
                         if (_currentPathNum >= Pathes.Length)
                         {
@@ -93,8 +93,8 @@ namespace ParkingMania2.Traffic
                     }
                     break;
 
-                case global::TrafficLight.TrafficLightState.Red:
-                    SetPathTrafficLightsState(_currentPathNum, global::TrafficLight.TrafficLightState.Green);
+                case TrafficLight.TrafficLightState.Red:
+                    SetPathTrafficLightsState(_currentPathNum, TrafficLight.TrafficLightState.Green);
                     break;
             }
         }
@@ -110,7 +110,7 @@ namespace ParkingMania2.Traffic
             {
                 return Pathes[pathNum].TrafficLights[0].State;
             }
-            return global::TrafficLight.TrafficLightState.Red;
+            return TrafficLight.TrafficLightState.Red;
 
         }
 

@@ -1,4 +1,3 @@
-using ParkingMania2.Helpers;
 using ParkingMania2.Vehicles;
 using UnityEngine;
 
@@ -49,8 +48,8 @@ namespace ParkingMania2.Traffic
 				var trafficLight	= TrafficLight.TrafficLights[i];
 				if(trafficLight.TrafficLightCollider == null)
 					continue;
-				// A light in the Go state never stops traffic.
-				if(trafficLight.CurrentState == TrafficLight.State.Go)
+				// A green light never stops traffic.
+				if(trafficLight.CurrentState == TrafficLight.TrafficLightState.Green)
 					continue;
 				// 200 is a squared distance, about 14.1 units from the car.
 				if((trafficLight.TrafficLightCollider.transform.position - currentPosition).sqrMagnitude > 200f)

@@ -247,6 +247,7 @@ namespace ParkingMania2.UGUI
 		        yield return HelperFunctions.WaitForRealSeconds(10);
 		    }
 
+            Engine.IAP.IAPManager.Instance.Initialize();
             var entity                                                          = new CompareSaveEntity();
             entity.Register(EntityContainer.Instance);
             entity.Initialize();

@@ -7,4 +7,11 @@ namespace ParkingMania2.Algorithms.Strings
     {
         TResult Apply(ExpessionList args);
     }
+
+    /// <summary>
+    /// Untyped base of every function operator.
+    /// </summary>
+    public interface IFunction : IOperator
+    {
+    }
 }

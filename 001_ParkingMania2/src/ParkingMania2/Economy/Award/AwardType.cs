@@ -21,6 +21,14 @@ namespace ParkingMania2.Economy.Award
         WatchAD = 8,
         MissionPackAward = 9,
         Purchase = 10,
-        PurchaseOdd = 11
+        PurchaseOdd = 11,
+        Mission = 12,
+        Battle = 13,
+        MissionReward = 14,
+        SubMissionAward = 15,
+        WatchAdForFreeRepairCard = 16,
+        ScriptReward = 17,
+        CoinTrigger = 18,
+        TrafficLightReward = 19
     }
 }

@@ -7,6 +7,7 @@ namespace ParkingMania2.Economy.Award
     {
         Shuffle,
         WheelOfFortune,
-        Store
+        Store,
+        SpecialPacket
     }
 }

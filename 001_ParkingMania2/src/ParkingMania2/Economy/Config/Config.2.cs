@@ -9,19 +9,8 @@ using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Missions;
 using ParkingMania2.Economy.Missions.Generation;
-using ParkingMania2.Economy.Missions.Generation.MissionProcessors;
 using ParkingMania2.Economy.Persistance;
-using ParkingMania2.Economy.Serialization;
-using ParkingMania2.Economy.Serialization.Deserializers;
-using ParkingMania2.Economy.Settings;
-using ParkingMania2.Economy.States;
 using ParkingMania2.Economy.Store;
-using ParkingMania2.Economy.Visual;
-using ParkingMania2.Game.Map.Serialization;
-using ParkingMania2.Game.Phone;
-using ParkingMania2.Game.Phone.Applications;
-using ParkingMania2.Game.UI;
-using ParkingMania2.UI;
 using UnityEngine;
 
 namespace ParkingMania2.Economy.Config

@@ -4,7 +4,6 @@ using ParkingMania2.Economy.Cards;
 using ParkingMania2.Economy.Core;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
-using ParkingMania2.Economy.Items.Repair;
 using ParkingMania2.Economy.Missions;
 using ParkingMania2.Economy.Missions.Daily;
 using ParkingMania2.Economy.Missions.Generation;

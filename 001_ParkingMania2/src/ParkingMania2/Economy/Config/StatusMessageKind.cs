@@ -9,6 +9,7 @@ namespace ParkingMania2.Economy.Config
         PlayerGasoline,
         VehicleHealth,
         MissionTime,
-        Collision
+        Collision,
+        Repeat
     }
 }

@@ -675,6 +675,7 @@ namespace ParkingMania2.Economy.Existing
 
 		protected void UpgradableOnPotentialLevelChanged(int newLevel, int oldLevel)
 		{
+			this.NewCount = this.GetNewCount();
 		}
 
 		public void OnCardsCollectedChanged(int cards)

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using FullSerializer;
 using ParkingMania2.Economy.Award;
-using ParkingMania2.Economy.Enhancements;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
 using ParkingMania2.Geometry.Primitives;
 using ParkingMania2.MissionLogic.Campaign;
 using ParkingMania2.MissionLogic.Campaign.Commands;
-using ParkingMania2.Utils.Debugger;
 
 namespace ParkingMania2.Economy.Missions {
     /// <summary>

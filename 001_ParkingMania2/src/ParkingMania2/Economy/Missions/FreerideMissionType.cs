@@ -16,6 +16,8 @@ namespace ParkingMania2.Economy.Missions {
         Pickup = 0x00000020,
         Delivery = 0x00000040,
         Garbage = 0x00000080,
+        IsCollection = 0x00000100,
+        Intersection = 0x00000200,
     }
 
 }

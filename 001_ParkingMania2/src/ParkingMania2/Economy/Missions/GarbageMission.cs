@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FullSerializer;
-using ParkingMania2.Controllers;
 using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
-using ParkingMania2.Economy.Thresholds;
-using ParkingMania2.Extensions.Dependency;
 using ParkingMania2.Geometry.Primitives;
-using ParkingMania2.Log;
 using ParkingMania2.MissionLogic.Campaign;
 using ParkingMania2.MissionLogic.Campaign.Commands;
 

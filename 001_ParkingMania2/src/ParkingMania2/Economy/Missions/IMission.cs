@@ -15,7 +15,8 @@ namespace ParkingMania2.Economy.Missions
 		{
 				CampaignMission,
 				FreerideMission,
-				SharedMission
+				SharedMission,
+				MainQuest = CampaignMission
 		}
 
 		public enum MissionState
@@ -24,14 +25,15 @@ namespace ParkingMania2.Economy.Missions
 				InProgress,
 				Finished,
 				Failed,
-				Canceled
+				Canceled,
+				NotActive
 		}
 
 		/// <summary>
 		/// A mission is a persisted entity with a lifecycle: its state, timing, attempt counters
 		/// and start conditions, plus events for each change.
 		/// </summary>
-		public interface IMission : IEntity, IChangable<EventArgs>, IExpiring, IShowable
+		public interface IMission : IEntity, IChangable<EventArgs>, IExpiring, IShowable, ITimeDependent
 		{
 				IAward MissionAward { get; }
 				IAward ExtraAward { get; }

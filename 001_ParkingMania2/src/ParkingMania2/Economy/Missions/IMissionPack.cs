@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ParkingMania2.Economy.Config;
 using ParkingMania2.Economy.Core.Abstract;
 using ParkingMania2.Economy.Existing;
-using ParkingMania2.Economy.Persistent;
+using ParkingMania2.Economy.Award;
 using UnityEngine;
 
 namespace ParkingMania2.Economy.Missions

@@ -5,11 +5,8 @@ using FullSerializer;
 using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Config;
 using ParkingMania2.Economy.Core.Fsm;
-using ParkingMania2.Economy.Core.Logs;
 using ParkingMania2.Economy.Existing;
-using ParkingMania2.Economy.Persistent;
 using ParkingMania2.MissionLogic.Campaign;
-using ParkingMania2.SqlModel.Player;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 

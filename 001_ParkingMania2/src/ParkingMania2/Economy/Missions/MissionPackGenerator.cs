@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ParkingMania2.Conf;
 using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Config;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Missions.Generation;
 using ParkingMania2.Algorithms.Strings;
-using ParkingMania2.GameES.Store;
 
 namespace ParkingMania2.Economy.Missions
 {
@@ -31,12 +29,12 @@ namespace ParkingMania2.Economy.Missions
 			<VehicleKind, Dictionary<FreerideMissionType, float>>()
 		{
 
-			{VehicleKind.Car, new Dictionary<FreerideMissionType, float>
+			{VehicleKind.LightWeight, new Dictionary<FreerideMissionType, float>
 			{
 				{FreerideMissionType.Pizza, 1},
 				{FreerideMissionType.Taxi, 2},
 			}},
-			{VehicleKind.Truck, new Dictionary<FreerideMissionType, float>
+			{VehicleKind.Pickup, new Dictionary<FreerideMissionType, float>
 			{
 				{FreerideMissionType.Garbage, 1},
 				{FreerideMissionType.Pickup, 2},

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FullSerializer;
-using ParkingMania2.Components;
 using ParkingMania2.Economy.Config;
 using ParkingMania2.Economy.Core;
 using ParkingMania2.Economy.Core.Fsm;
@@ -10,10 +9,8 @@ using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.MVPFramework.Events;
 using ParkingMania2.Economy.Items;
 using ParkingMania2.Geometry.Primitives;
-using ParkingMania2.Logic;
 using ParkingMania2.MissionLogic.Campaign;
 using ParkingMania2.MissionLogic.Campaign.Commands;
-using ParkingMania2.MissionLogic.Freeride;
 using UnityEngine;
 
 namespace ParkingMania2.Economy.Missions
@@ -207,7 +204,7 @@ namespace ParkingMania2.Economy.Missions
 				   && complexMission.StartPlace == this
 				   && (complexMission.CanStart().IsOk()
 					   || complexMission.CanStart().CommandData.CommandStatus == CommandStatus.NotEnoughItems)
-				   && complexMission.MissionState == EntityState.WaitStart && IsMissionCurrentInPackOrCampaign(mission);
+				   && complexMission.MissionState == MissionState.Open && IsMissionCurrentInPackOrCampaign(mission);
 		}
 
 		bool CanFinishPizzaMission(IMission testMission)

@@ -107,7 +107,7 @@ namespace ParkingMania2.Economy.Missions
 
         public bool PutItemToVehicle(VehicleSaleInfo vehicle, ItemQuantityWorldObject item)
         {
-            Core.City city = PlayerManager.Instance.Player.City;
+            City city = PlayerManager.Instance.Player.City;
             // Returns false when there is no vehicle or the item does not fit, leaving the item
             // where it was.
             if (vehicle != null && vehicle.CanAdd(item.ItemQuantity))
@@ -176,7 +176,7 @@ namespace ParkingMania2.Economy.Missions
 
         protected override void Start(VehicleSaleInfo selectedVehicleSaleInfo, float currentTime)
         {
-            Core.City city = PlayerManager.Instance.Player.City;
+            City city = PlayerManager.Instance.Player.City;
             // Items join the city and get their handlers before base.Start, so changes raised
             // while starting are seen.
             foreach (ItemQuantityWorldObject itemQuantityWorldObject in Items)
@@ -267,7 +267,7 @@ namespace ParkingMania2.Economy.Missions
             if (!base.Uninitialize())
                 return false;
 
-            Core.City city = PlayerManager.Instance.Player.City;
+            City city = PlayerManager.Instance.Player.City;
             foreach (ItemQuantityWorldObject item in Items)
             {
                 city.DetachItemQuantityWorldObject(item);
@@ -298,7 +298,7 @@ namespace ParkingMania2.Economy.Missions
             // Navigation updates only while the mission is in progress.
             if (MissionState == MissionState.InProgress)
             {
-                Core.City city = PlayerManager.Instance.Player.City;
+                City city = PlayerManager.Instance.Player.City;
 
                 if (Vehicle != null && Vehicle.GoodsCapacity > 0)
                 {

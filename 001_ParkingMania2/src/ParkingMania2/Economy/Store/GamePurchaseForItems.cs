@@ -98,6 +98,7 @@ namespace ParkingMania2.Economy.Store
 			public GamePurchaseForItemsCommand(T gamePurchase)
 			{
 				this._gamePurchase = gamePurchase;
+				this.Action = gamePurchase.Purchase;
 			}
 
 			protected override ICommandData InternalCanExecute()

@@ -6,7 +6,9 @@ namespace ParkingMania2.Economy.Visualization
 		public enum NavigatorState
 		{
 				Off,
-				On
+				On,
+				Close,
+				Far
 		}
 
 		public interface IViewManager

@@ -98,6 +98,7 @@ namespace ParkingMania2.Engine.IAP
 
         public void OnInitializeFailed(InitializationFailureReason error)
         {
+            TorralioLogger.ErrorFormat("IAP initialization failed: {0}", error);
         }
 
         public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)

@@ -5,7 +5,6 @@ using ParkingMania2.Economy.Missions;
 using ParkingMania2.Engine;
 using ParkingMania2.Events;
 using ParkingMania2.Events.Events;
-using ParkingMania2.Helpers;
 using ParkingMania2.LocalizationSystem;
 using ParkingMania2.MissionLogic.Campaign;
 using ParkingMania2.MissionLogic.Helpers;

@@ -1,8 +1,6 @@
 using System.Linq;
 using HutongGames.PlayMaker;
 using ParkingMania2.Engine;
-using ParkingMania2.MissionLogic.Campaign.Missions;
-using ParkingMania2.Navigation.TrafficNavigation.Path;
 
 namespace ParkingMania2.MissionLogic.Actions
 {

@@ -2,7 +2,6 @@ using System;
 using HutongGames.PlayMaker;
 using UnityEngine;
 using ParkingMania2.Engine;
-using ParkingMania2.MissionLogic.Campaign.Missions;
 
 namespace ParkingMania2.MissionLogic.Actions
 {

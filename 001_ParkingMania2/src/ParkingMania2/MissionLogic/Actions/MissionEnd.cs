@@ -1,10 +1,7 @@
 using HutongGames.PlayMaker;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Engine;
-using ParkingMania2.Engine.StatesLogic.Game.States;
 using ParkingMania2.Events;
-using ParkingMania2.MissionLogic.Campaign.Missions;
-using ParkingMania2.Scores;
 
 namespace ParkingMania2.MissionLogic.Actions
 {

@@ -1,6 +1,5 @@
 using HutongGames.PlayMaker;
 using ParkingMania2.Engine;
-using ParkingMania2.MissionLogic.Campaign.Missions;
 using ParkingMania2.Economy.Visualization;
 
 namespace ParkingMania2.MissionLogic.Actions

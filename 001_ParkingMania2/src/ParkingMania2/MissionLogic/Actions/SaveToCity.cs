@@ -2,7 +2,6 @@ using HutongGames.PlayMaker;
 using UnityEngine;
 using ParkingMania2.PrefabManagement;
 using ParkingMania2.Engine;
-using ParkingMania2.MissionLogic.Campaign.Missions;
 using ParkingMania2.MissionLogic.Helpers;
 
 namespace ParkingMania2.MissionLogic.Actions

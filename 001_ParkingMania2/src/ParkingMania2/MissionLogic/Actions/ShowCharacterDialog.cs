@@ -1,8 +1,7 @@
 using HutongGames.PlayMaker;
 using ParkingMania2.Economy;
-using ParkingMania2.Economy.Character;
+using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.LocalizationSystem;
-using ParkingMania2.MissionLogic.Campaign.Missions;
 using ParkingMania2.Events;
 using UnityEngine;
 using ParkingMania2.Economy.MVPFramework.View;

@@ -5,7 +5,6 @@ namespace ParkingMania2.MissionLogic.Actions
     using ParkingMania2.Engine;
     using ParkingMania2.Events;
     using ParkingMania2.Events.Events;
-    using ParkingMania2.Events.Interfaces;
     using ParkingMania2.LocalizationSystem;
     using ParkingMania2.MissionLogic.Campaign;
     using UnityEngine;

@@ -1,7 +1,6 @@
 using HutongGames.PlayMaker;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Existing;
-using ParkingMania2.Economy.Existing.Garage;
 using ParkingMania2.MissionLogic.Helpers;
 
 namespace ParkingMania2.MissionLogic.Conditions

@@ -2,8 +2,6 @@ using ParkingMania2.LocalizationSystem;
 using ParkingMania2.Vehicles.VehiclesPhysics;
 using ParkingMania2.Vehicles;
 using ParkingMania2.Economy.Visualization;
-using ParkingMania2.DrivingModeSystem.DrivingModes;
-using ParkingMania2.DrivingModeSystem;
 using UnityEngine;
 
 namespace ParkingMania2.MissionLogic.Objects

@@ -13,5 +13,7 @@ namespace ParkingMania2.MissionLogic.Objects
         OutOfMaximumParkingSpeed = 1,
         NotInside = 2,
         WrongDirection = 3,
+        Parked = Ok,
+        Good = Ok,
     }
 }

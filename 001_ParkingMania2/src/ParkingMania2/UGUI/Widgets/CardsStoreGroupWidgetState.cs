@@ -6,6 +6,8 @@ namespace ParkingMania2.UGUI.Widgets
     public enum CardsStoreGroupWidgetState
     {
         None,
-        WeekendOffer
+        WeekendOffer,
+        Small,
+        Big
     }
 }

@@ -4,10 +4,7 @@ namespace ParkingMania2.UGUI.Windows
 {
     public class VisualCardsDebugWindow : AbstractViewContainerWindow<IVisualCardsDebugWindowView>
     {
-        /// <summary>
-        /// Empty, so enabling builds no view; DestroyWindowView still clears a set one.
-        /// </summary>
         public override void CreateWindowView()
-        { }
+        { base.CreateWindowView(); }
     }
 }

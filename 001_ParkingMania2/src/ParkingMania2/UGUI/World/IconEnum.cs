@@ -13,6 +13,10 @@ namespace ParkingMania2.UGUI.World
         Down,
         Taxi,
         Campaign,
-        Pickup
+        Pickup,
+        PARKHERE,
+        ORANGE_ARROW_DOWN,
+        AddCargo,
+        RemoveCargo
     }
 }

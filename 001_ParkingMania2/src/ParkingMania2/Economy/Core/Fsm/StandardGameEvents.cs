@@ -49,7 +49,7 @@ namespace ParkingMania2.Economy.Core.Fsm
         /// <summary>
         /// IsParked defaults to false.
         /// </summary>
-        public MissionSelectedControlEvent(IMission mission, bool isParked = false) : base(mission)
+        public MissionSelectedControlEvent(IMission mission = null, bool isParked = false) : base(mission)
         {
             this.IsParked = isParked;
         }

@@ -3,7 +3,6 @@ using FullSerializer;
 using ParkingMania2.Economy.Award;
 using ParkingMania2.MissionLogic.Campaign;
 using ParkingMania2.MissionLogic.Campaign.Commands;
-using ParkingMania2.MissionLogic.TimeManagement;
 
 namespace ParkingMania2.Economy.Missions.Daily
 {

@@ -2,16 +2,10 @@ using System;
 using System.Collections.Generic;
 using FullSerializer;
 using ParkingMania2.Algorithms.Strings;
-using ParkingMania2.Components.Identities.Interfaces;
-using ParkingMania2.Controllers;
 using ParkingMania2.Economy.Config;
 using ParkingMania2.Economy.Existing;
-using ParkingMania2.Extensions;
 using ParkingMania2.Geometry.Primitives;
-using ParkingMania2.Log;
 using ParkingMania2.MissionLogic.Campaign;
-using ParkingMania2.MissionLogic.Prerequisites;
-using ParkingMania2.Services;
 
 namespace ParkingMania2.Economy.Missions.Generation
 {

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using FullSerializer;
-using ParkingMania2.Algorithms.RandomGeneration;
 using ParkingMania2.Algorithms.Strings;
 using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Config;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
-using ParkingMania2.Economy.Prizes;
 using ParkingMania2.Geometry.Primitives;
 using UnityEngine;
 
@@ -108,7 +106,7 @@ namespace ParkingMania2.Economy.Missions.Generation
         /// </summary>
         private GarbageMission GenerateGarbageMission(ParkingPlace start, long requiredCount, Difficulty difficulty, IAward award, float timeLimit = float.MaxValue)
         {
-            return new GarbageMission(requiredCount, difficulty, start, award, timeLimit, maxTimeLimit: MissionExpireTime);
+            return new GarbageMission(requiredCount, difficulty, start, award, timeLimit, float.MaxValue, MissionExpireTime);
         }
 
         #endregion

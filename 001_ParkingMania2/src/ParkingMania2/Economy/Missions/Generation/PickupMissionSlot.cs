@@ -2,13 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using FullSerializer;
 using ParkingMania2.Algorithms;
-using ParkingMania2.Algorithms.GlobalConstants;
-using ParkingMania2.Algorithms.RandomGeneration;
 using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Config;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
-using ParkingMania2.Economy.Prizes;
 using ParkingMania2.Geometry.Primitives;
 using UnityEngine;
 
@@ -174,7 +171,7 @@ namespace ParkingMania2.Economy.Missions.Generation
             Difficulty difficulty, IAward award, float timeLimit = float.MaxValue)
         {
             return new PickupMission(difficulty, start, dest, items,
-                award, timeLimit, maxTimeLimit: MissionExpireTime);
+                award, timeLimit, float.MaxValue, MissionExpireTime);
         }
 
         #region overrides

@@ -2,14 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using FullSerializer;
 using ParkingMania2.Algorithms;
-using ParkingMania2.Algorithms.RandomGeneration;
 using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Config;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
-using ParkingMania2.Economy.Prizes;
 using ParkingMania2.Geometry.Primitives;
-using ParkingMania2.Management;
 using UnityEngine;
 
 using UniRx;
@@ -136,12 +133,12 @@ namespace ParkingMania2.Economy.Missions.Generation
             if (isParallel)
             {
                 result = new ParallelComplexMission(Difficulty.Normal, missionsList, compAward, timeLimit, 
-    maxTimeLimit: MissionExpireTime);
+    float.MaxValue, MissionExpireTime);
             }
             else
             {
                 result = new SequentialComplexMission(Difficulty.Normal, missionsList, compAward, timeLimit, 
-                    maxTimeLimit: MissionExpireTime);
+                    float.MaxValue, MissionExpireTime);
             }
             
             return result;

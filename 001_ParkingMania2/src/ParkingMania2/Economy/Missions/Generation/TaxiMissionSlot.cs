@@ -3,7 +3,6 @@ using ParkingMania2.Algorithms;
 using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
-using ParkingMania2.Economy.Missions.Parameters;
 using ParkingMania2.Geometry.Primitives;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,7 +5,6 @@ using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Missions;
-using ParkingMania2.Economy.Missions.Job;
 using ParkingMania2.Economy.Visualization.Presenters.Awards;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Awards;

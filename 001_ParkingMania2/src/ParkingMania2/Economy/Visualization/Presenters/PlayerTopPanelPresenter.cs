@@ -1,4 +1,3 @@
-extern alias UIKit;
 using System;
 using System.Linq;
 using ParkingMania2.Economy.Cards;
@@ -11,14 +10,8 @@ using ParkingMania2.Events;
 using ParkingMania2.Events.Events;
 using ParkingMania2.Engine;
 using ParkingMania2.LocalizationSystem;
-using ParkingMania2.LocalizationSystem.Keys;
 using ParkingMania2.MissionLogic.Campaign.Commands;
-using ParkingMania2.MissionLogic.Campaign.General;
 using ParkingMania2.MissionLogic.Campaign.View.TopPanel;
-using ParkingMania2.MissionLogic.Campaign.Windows.View.StoreView;
-using UIKit::ParkingMania2.Resources.Managers;
-using ParkingMania2.Singletones;
-using ParkingMania2.UI;
 using UniRx;
 using UnityEngine;
 

@@ -7,7 +7,6 @@ using ParkingMania2.Economy.Visualization.Views.Dialogs;
 using ParkingMania2.Economy.Visualization.Views.Items;
 using ParkingMania2.Events;
 using ParkingMania2.Events.Events;
-using ParkingMania2.Monetization;
 using UniRx;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.MVPFramework.View;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Visualization.Views.Items;
-using ParkingMania2.MissionLogic.Garage;
 
 namespace ParkingMania2.Economy.Visualization.Views
 {

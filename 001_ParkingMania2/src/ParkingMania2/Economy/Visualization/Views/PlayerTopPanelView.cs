@@ -1,8 +1,4 @@
 using System;
-using Lorrerel;
-using ParkingMania2.Economy.BankCore.Views;
-using ParkingMania2.Economy.Existing.Win.Views;
-using ParkingMania2.Economy.ExperienceCore.Visualization.Views;
 using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization.Presenters;
 using ParkingMania2.MissionLogic.Campaign.Commands;

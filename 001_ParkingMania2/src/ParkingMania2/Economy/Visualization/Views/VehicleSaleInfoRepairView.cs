@@ -1,4 +1,3 @@
-using Lorrerel;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization.Presenters;

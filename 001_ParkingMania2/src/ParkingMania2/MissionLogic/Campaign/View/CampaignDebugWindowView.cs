@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Lorrerel;
+using ParkingMania2.Economy.Visualization.Presenters;
+using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Windows;
 using ParkingMania2.MissionLogic.Campaign.Presenter;
 using ParkingMania2.UGUI.Extension;

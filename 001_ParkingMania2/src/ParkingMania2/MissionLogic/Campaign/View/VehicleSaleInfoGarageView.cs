@@ -6,14 +6,11 @@ namespace ParkingMania2.MissionLogic.Campaign.View
   using TMPro;
 
   using ParkingMania2.Economy.Existing;
-  using ParkingMania2.Economy.Models;
   using ParkingMania2.Economy.Visualization.Presenters;
   using ParkingMania2.Economy.Visualization.Presenters.Items;
   using ParkingMania2.LocalizationSystem.Components;
   using ParkingMania2.MissionLogic.Campaign.Presenter;
-  using ParkingMania2.MissionLogic.Campaign.Model;
   using ParkingMania2.UGUI.Extension;
-  using ParkingMania2.MissionLogic.Campaign.CustomGarage.Model;
   using ParkingMania2.UGUI.Widgets;
   using System.Collections.Generic;
   using ParkingMania2.Economy.Visualization.Views;

@@ -7,6 +7,7 @@ using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Missions;
 using ParkingMania2.Economy.Existing;
+using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Engine;
 using ParkingMania2.Events;
 using ParkingMania2.GameEventSystem.Events;
@@ -222,12 +223,12 @@ namespace ParkingMania2.Scripts.UGUI.Managers
 
         private IEnumerator<float> InitVehicles()
         {
-            return IEProgressAction(() => { });
+            return IEProgressAction(() => WorldContainer.Instance.SetPlayerVehicle(null));
         }
 
         private IEnumerator<float> UninitVehicles()
         {
-            return IEProgressAction(() => { });
+            return IEProgressAction(() => WorldContainer.Instance.SetPlayerVehicle(null));
         }
 
         private IEnumerator<float> RandomizePlayerVehicleObject()

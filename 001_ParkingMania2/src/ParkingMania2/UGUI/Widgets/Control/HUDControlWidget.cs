@@ -79,6 +79,8 @@ namespace ParkingMania2.UGUI.Widgets.Control
             };
 
             base.Awake();
+            // The player's controller passes these controls' values on to the player's vehicle.
+            gameObject.AddComponent<ParkingMania2.Vehicles.InputVehicleController>();
         }
 
         public void EnableControlPart(ControlState onState)
@@ -149,14 +151,14 @@ namespace ParkingMania2.UGUI.Widgets.Control
             if (WheelControl != null)
                 WheelControl.WheelValueChanged += OnWheelValueChanged;
 
-            // The forward/backward buttons are hidden whenever tilt steering is selected and shown
-            // for any other wheel type.
+            // Tilt steering shows no wheel, so the forward/backward buttons take their full layout;
+            // beside an on-screen wheel they take the compact one.
             foreach (var control in _throttleControls.Values.OfType<ThrottleForwardBackwardWidget>())
             {
                 control.SetThrottleForwardBackwardButtonsState(
                     wheelControlType == EnumControlTypeControlWheel.Accelerometer ? 
-                        ThrottleForwardBackwardWidget.ThrottleForwardBackwardButtonsState.Hidden : 
-                        ThrottleForwardBackwardWidget.ThrottleForwardBackwardButtonsState.Visible);
+                        ThrottleForwardBackwardWidget.ThrottleForwardBackwardButtonsState.Full : 
+                        ThrottleForwardBackwardWidget.ThrottleForwardBackwardButtonsState.Compact);
             }            
 
             // The selection changed, so both passes must rerun to activate and enable the new

@@ -1,4 +1,3 @@
-using ParkingMania2.Economy.Core.Fsm.DialogFSM.ShowHideDialogControl;
 
 namespace ParkingMania2.Economy.Core.Fsm.DialogFSM
 {

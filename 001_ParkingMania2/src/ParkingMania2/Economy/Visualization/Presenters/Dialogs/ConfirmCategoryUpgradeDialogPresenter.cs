@@ -163,7 +163,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
         }
 
 
-        protected virtual void ShowConfirmGoToMapDialogView(Missions.IMission mission)
+        protected virtual void ShowConfirmGoToMapDialogView(Economy.Missions.IMission mission)
         {
             GameEventSystem.Instance.AddEvent(new ShowConfirmStartMissionDialogControlEvent(mission));
             // Clearing the flag stops this dialog from being offered again after later upgrades
@@ -172,7 +172,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
         }
 
 
-        protected virtual Missions.IMission GetFirstAvailableCanStartMission()
+        protected virtual Economy.Missions.IMission GetFirstAvailableCanStartMission()
         {
             City city = PlayerManager.Instance.Player.City;
             VehicleSaleInfo vehicleSaleInfo = _model.Vehicle;
@@ -184,7 +184,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
             // command and accepts this vehicle.
             return city.States.Where(pair => (pair.Key & vehicleSaleInfo.VehicleKind) != 0)
                               .SelectMany(pair => pair.Value.MissionPacks)
-                              .Select(pack => pack.FirstAvailableMission()).OfType<Missions.AbstractMission>()
+                              .Select(pack => pack.FirstAvailableMission()).OfType<Economy.Missions.AbstractMission>()
                               .FirstOrDefault(mission => mission.StartCommand != null && mission.CanStartWithVehicle(vehicleSaleInfo).IsOk());
         }
 
@@ -259,16 +259,16 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
                         {
                             // Lacking money offers to convert crystals, and this offer always
                             // targets the component. Item types not listed here show nothing.
-                            case Items.ItemType.Money:
+                            case Economy.Items.ItemType.Money:
                                 GameEventSystem.Instance.AddEvent(new ShowOfferConvertCrystalsDialogControlEvent(_model));
                                 break;
-                            case Items.ItemType.Crystal:
+                            case Economy.Items.ItemType.Crystal:
                                 GameEventSystem.Instance.AddEvent(new ShowOfferBuyCrystalsDialogControlEvent(_model.IsLocked ? (IEntity)_model.Vehicle : _model));
                                 break;
-                            case Items.ItemType.Cards:
-                            case Items.ItemType.RepairSmall:
-                            case Items.ItemType.RepairMiddle:
-                            case Items.ItemType.RepairLarge:
+                            case Economy.Items.ItemType.Cards:
+                            case Economy.Items.ItemType.RepairSmall:
+                            case Economy.Items.ItemType.RepairMiddle:
+                            case Economy.Items.ItemType.RepairLarge:
                                 GameEventSystem.Instance.AddEvent(new ShowOfferBuyCardsDialogControlEvent(_model.IsLocked ? (IEntity)_model.Vehicle : _model));
                                 break;
                         }

@@ -9,7 +9,6 @@ using ParkingMania2.Events;
 using ParkingMania2.Events.Events;
 using ParkingMania2.Economy.Visualization.Views.Items;
 using ParkingMania2.LocalizationSystem;
-using ParkingMania2.Logic.GamePlayRules;
 using ParkingMania2.MissionLogic.Campaign.Commands;
 using ParkingMania2.Economy.Award;
 using ParkingMania2.Engine;
@@ -139,7 +138,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Items
 					CommandStatus.Ok,
 					ItemType.HealthPoint,
 					0,
-					ItemManager.GetItem(ItemType.RepairSmall).Capacity
+					(long)ItemManager.GetItem(ItemType.RepairSmall).Capacity
 				);
 			}
 
@@ -147,7 +146,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Items
 				CommandStatus.Error,
 				ItemType.HealthPoint,
 				0,
-				ItemManager.GetItem(ItemType.RepairSmall).Capacity
+				(long)ItemManager.GetItem(ItemType.RepairSmall).Capacity
 			);
 		}
 

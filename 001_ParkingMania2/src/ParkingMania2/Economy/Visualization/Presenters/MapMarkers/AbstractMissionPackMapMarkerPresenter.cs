@@ -2,7 +2,6 @@ using System;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.MVPFramework;
-using ParkingMania2.Economy.MVPFramework.Presenters;
 using ParkingMania2.Economy.Missions;
 using ParkingMania2.Economy.Visualization.Views.MapMarkers;
 using ParkingMania2.MissionLogic.Campaign.Commands;

@@ -1,6 +1,5 @@
 using System;
 using ParkingMania2.Economy.Core.Fsm;
-using ParkingMania2.Economy.MVPFramework.Presenters;
 using ParkingMania2.Economy.Missions;
 using ParkingMania2.Economy.Visualization.Views.MapMarkers;
 

@@ -1,7 +1,5 @@
 using System.Linq;
 using ParkingMania2.Algorithms.Strings;
-using ParkingMania2.Core.Videos;
-using ParkingMania2.Core.Videos.Rewarded;
 using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
@@ -13,7 +11,6 @@ using ParkingMania2.MissionLogic.Campaign.Commands;
 using ParkingMania2.MissionLogic.Campaign.View.TopPanel;
 using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization.Views.Missions.MissionMenu;
-using ParkingMania2.Economy.Visualization.Views.Missions.MissionMenu.MissionMenuTooltipDialog;
 using ParkingMania2.Economy.Visualization.Views.Awards;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Missions

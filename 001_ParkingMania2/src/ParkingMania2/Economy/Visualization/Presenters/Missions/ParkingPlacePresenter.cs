@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using ParkingMania2.Economy.Core.Fsm;
-using ParkingMania2.Economy.DataManagement.Data;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Missions;
@@ -56,7 +55,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Missions
             foreach (var mission in model.Missions)
             {
                 var taxiMission = mission as TaxiMission;
-                if (taxiMission != null && taxiMission.MissionState == MissionState.NotActive && taxiMission.StartPlace == model)
+                if (taxiMission != null && taxiMission.MissionState == Economy.Missions.MissionState.Open && taxiMission.StartPlace == model)
                 {
                     commonCount += (int)taxiMission.Passangers.Quantity;
                 }

@@ -11,7 +11,6 @@ using ParkingMania2.Events;
 using ParkingMania2.Events.Events;
 using ParkingMania2.LocalizationSystem;
 using ParkingMania2.MissionLogic.Campaign.Commands;
-using ParkingMania2.EventSyncSystem;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Store
 {

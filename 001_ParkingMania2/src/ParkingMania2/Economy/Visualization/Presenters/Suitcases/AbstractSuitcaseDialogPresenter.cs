@@ -15,7 +15,6 @@ using ParkingMania2.Events;
 using ParkingMania2.Events.Events;
 using ParkingMania2.LocalizationSystem;
 using ParkingMania2.MissionLogic.Campaign.Commands;
-using ParkingMania2.Utils.Visualization;
 using UniRx;
 using UnityEngine;
 

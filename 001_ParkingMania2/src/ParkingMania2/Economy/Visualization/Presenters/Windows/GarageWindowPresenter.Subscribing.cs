@@ -192,7 +192,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Windows
         {
             SetViewField( () =>
                           {
-                              _view.SetStoreNotificationActive( GetStoreNotificationActive() );
+                              _view.SetStoreNotificationActive( GetStoreNotificationActive(), 0 );
                           } );
         }
 

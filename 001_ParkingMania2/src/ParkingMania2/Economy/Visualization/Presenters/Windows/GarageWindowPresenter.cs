@@ -109,7 +109,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Windows
             _view.SetCanUpgrade( CanUpgrade() );
             _view.SetCanCustomize( CanCustomize() );
 
-            _view.SetStoreNotificationActive( GetStoreNotificationActive() );
+            _view.SetStoreNotificationActive( GetStoreNotificationActive(), 0 );
             _view.SetCarNotificationActive( GetCarsNotificationActive(), model.Garage.GetNewCarsCount( false) );
             _view.SetUpgradeNotificationActive( GetUpgradeNotificationActive(), model.Garage.GetNewUpgradeCount() );
             _view.SetUpgradePossibleUpgradeActive( GetUpgradePossibleUpgradeActive(), model.Garage.GetPossibleUpgradeCount() );

@@ -1,7 +1,6 @@
 using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Existing;
-using ParkingMania2.Economy.Missions.Missions;
 using ParkingMania2.Economy.Visualization.Views.Windows;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Windows

@@ -5,7 +5,6 @@ using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Missions;
-using ParkingMania2.Economy.Missions.Missions;
 using ParkingMania2.Economy.Visualization.Views.Missions.MissionMenu;
 using ParkingMania2.Economy.Visualization.Views.Windows;
 using ParkingMania2.Events;

@@ -613,7 +613,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Windows
 						// All fields are set before Change, so listeners see the completed state
 						// at once.
 						mission.BestTime = 100;
-						((AbstractMission)mission).MissionState = MissionState.Finished;
+						((AbstractMission)mission).MissionState = Economy.Missions.MissionState.Finished;
 						((IChangable<EventArgs>)mission).Change();
 					}
 				}

@@ -4,7 +4,6 @@ using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Extension;
 using ParkingMania2.UGUI.Tweens;
-using ParkingMania2.UGUI.Tweens.Helpers;
 using ParkingMania2.UGUI.Widgets;
 using System;
 using UnityEngine;
@@ -43,7 +42,7 @@ namespace ParkingMania2.Economy.Visualization.Views.Awards
 
         #region Public interface
 
-        public virtual void SetItemType(Items.ItemType itemType)
+        public virtual void SetItemType(Economy.Items.ItemType itemType)
         {
             _visualizer.SetItemType(itemType);
         }
@@ -124,7 +123,7 @@ namespace ParkingMania2.Economy.Visualization.Views.Awards
 
         #region Public interface
 
-        public override void SetItemType(Items.ItemType itemType)
+        public override void SetItemType(Economy.Items.ItemType itemType)
         {
             base.SetItemType(itemType);
 

@@ -1,7 +1,6 @@
 using System;
 using ParkingMania2.Economy.Core.Abstract;
 using ParkingMania2.Economy.MVPFramework.View;
-using ParkingMania2.MissionLogic.Garage.ViewModels;
 using UnityEngine;
 
 namespace ParkingMania2.Economy.Visualization.Views.Cards

@@ -1,4 +1,3 @@
-using ParkingMania2.Economy.Analytics;
 using ParkingMania2.Engine;
 using ParkingMania2.LocalizationSystem.Components;
 using ParkingMania2.MissionLogic.Campaign.Commands;

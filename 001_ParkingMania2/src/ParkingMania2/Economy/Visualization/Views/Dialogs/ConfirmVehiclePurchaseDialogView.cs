@@ -1,7 +1,6 @@
 using ParkingMania2.Economy.Visualization.Presenters;
 using ParkingMania2.Economy.Visualization.Presenters.Dialogs;
 using ParkingMania2.Economy.Visualization.Views.Garage;
-using ParkingMania2.Economy.Visualization.Views.Level;
 using ParkingMania2.LocalizationSystem;
 using ParkingMania2.LocalizationSystem.Components;
 using ParkingMania2.MissionLogic.Campaign.Commands;
@@ -86,7 +85,7 @@ namespace ParkingMania2.Economy.Visualization.Views.Dialogs {
 			// The preview clone is parented under this dialog itself. What the player sees is its
 			// preview texture in _carPreviewImage.
 			UGUITools.AddChild(transform, view.ToAbstractView().transform, false);
-			_carPreviewImage.texture = view.GetPreviewTexture();
+			_carPreviewImage.texture = (Texture)view.GetPreviewTexture();
 		}
 
 		public void SetVehicleSaleInfoLevelBarView(IVehicleSaleInfoLevelBarView view) {

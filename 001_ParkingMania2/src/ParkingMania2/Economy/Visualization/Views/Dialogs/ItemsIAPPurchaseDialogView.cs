@@ -1,4 +1,3 @@
-using ParkingMania2.Analytics;
 using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization.Presenters;
 using ParkingMania2.Economy.Visualization.Presenters.Dialogs;

@@ -4,7 +4,6 @@ using System.Linq;
 using ParkingMania2.Economy.Visualization.Presenters;
 using ParkingMania2.Economy.Visualization.Presenters.Garage;
 using ParkingMania2.Economy.Visualization.Views.Items;
-using ParkingMania2.Economy.Entities.VehicleUpgrades;
 using ParkingMania2.Geometry;
 using ParkingMania2.Geometry.Primitives;
 using ParkingMania2.Effects;
@@ -132,6 +131,8 @@ namespace ParkingMania2.Economy.Visualization.Views.Garage
 		{
 			if (upgrade.Type == Existing.UpgradeType.Wheels)
 			{
+				// New wheels change the ride height, so the vehicle is set on the road again.
+				Vehicle.VehiclePhysics.PlaceOnGround();
 			}
 		}
 
@@ -139,6 +140,7 @@ namespace ParkingMania2.Economy.Visualization.Views.Garage
 		{
 			if (upgrade.Type == Existing.UpgradeType.Wheels)
 			{
+				Vehicle.VehiclePhysics.PlaceOnGround();
 			}
 		}
 

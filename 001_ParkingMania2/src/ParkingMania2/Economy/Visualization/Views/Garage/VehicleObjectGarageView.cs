@@ -1,5 +1,3 @@
-using ParkingMania2.Economy.Entities.VehicleUpgrades;
-using ParkingMania2.Economy.Entities.Items;
 using ParkingMania2.Economy.Visualization.Presenters;
 using ParkingMania2.Economy.Visualization.Presenters.Garage;
 using ParkingMania2.UGUI;

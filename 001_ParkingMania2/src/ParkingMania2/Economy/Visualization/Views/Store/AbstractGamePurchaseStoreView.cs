@@ -1,5 +1,4 @@
 using System;
-using Lorrerel;
 using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization.Presenters.Store;
 using ParkingMania2.MissionLogic.Campaign.Commands;

@@ -1,4 +1,3 @@
-using Lorrerel;
 using ParkingMania2.Economy.Visualization.Presenters;
 using ParkingMania2.Economy.Visualization.Presenters.Store;
 using ParkingMania2.LocalizationSystem;

@@ -9,9 +9,8 @@ namespace ParkingMania2.Economy.Visualization.Views.Suitcases
     using Economy.Award;
     using Config;
     using Economy;
-    using Items;
-    using Missions.Daily;
-    using UI;
+    using Economy.Items;
+    using Economy.Missions.Daily;
     using UnityEngine;
 
     using UnityEngine.UI;

@@ -6,6 +6,7 @@ using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Cards;
 using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Visualization.Presenters;
+using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization.Presenters.Suitcases;
 using ParkingMania2.Economy.Visualization.Views.Cards;
 using ParkingMania2.LocalizationSystem;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Lorrerel;
 using ParkingMania2.Economy.Visualization.Presenters;
 using ParkingMania2.Economy.Visualization.Presenters.Windows;
 using ParkingMania2.MissionLogic.Campaign.View;

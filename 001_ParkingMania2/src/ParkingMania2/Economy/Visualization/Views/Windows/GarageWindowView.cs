@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Lorrerel;
 using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization.Presenters;
 using ParkingMania2.Economy.Visualization.Presenters.Windows;
@@ -9,7 +8,6 @@ using ParkingMania2.Economy.Visualization.Views.Garage;
 using ParkingMania2.MissionLogic.Campaign.Commands;
 using ParkingMania2.MissionLogic.Campaign.View;
 using ParkingMania2.UGUI;
-using ParkingMania2.UGUI.Doer;
 using ParkingMania2.UGUI.Extension;
 using ParkingMania2.UGUI.Widgets;
 using UnityEngine;

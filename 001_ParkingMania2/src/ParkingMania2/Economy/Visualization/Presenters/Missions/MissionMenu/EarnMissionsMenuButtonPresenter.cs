@@ -299,7 +299,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Missions.MissionMenu
 						.FirstOrDefault(p => p.GetRequiredVehicleId() == GetNextVehicleId());
 					if(missionPack != null)
 					{
-						pauseWindowView.SetAutoMovingTarget(missionPack.MissionPackInfo.Position);
+						pauseWindowView.SetAutoMovingTarget(missionPack.MissionPackInfo.Position, false);
 
 						if(missionPack.IsLocked)
 						{

@@ -646,7 +646,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Missions.MissionMenu
 				{
 					// The target is set before branching, so it also applies when the pack is
 					// locked.
-					pauseGameWindowView.SetAutoMovingTarget(nextPack.MissionPackInfo.Position);
+					pauseGameWindowView.SetAutoMovingTarget(nextPack.MissionPackInfo.Position, false);
 					// A locked pack is not selected. The player is offered the vehicle purchase
 					// instead.
 					if (nextPack.IsLocked)

@@ -27,7 +27,7 @@ namespace ParkingMania2.Scripts.Economy.Visualization.Presenters.Missions
             base.SetViewFields(model);
             _view.SetItemType(_model.ItemType);
             _view.SetCanRepair(GetCanRepair());
-            _view.SetItemCapacity(_model.Item.Capacity);
+            _view.SetItemCapacity((long)_model.Item.Capacity);
         }
 
         protected override void SubscribeEvents(ItemQuantity model, IUseRepairDialogView view)

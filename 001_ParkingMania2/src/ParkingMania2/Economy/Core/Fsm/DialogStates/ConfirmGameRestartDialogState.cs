@@ -1,0 +1,19 @@
+using ParkingMania2.Economy.MVPFramework.View;
+using ParkingMania2.Economy.Visualization;
+using ParkingMania2.Economy.Visualization.Views.Dialogs;
+
+namespace ParkingMania2.Economy.Core.Fsm
+{
+    public class ConfirmGameRestartDialogState : DialogState
+    {
+        public ConfirmGameRestartDialogState(bool canProcessReturn, IFiniteStateMachine nestedFsm = null)
+            : base(DialogType.ConfirmGameRestart, canProcessReturn, nestedFsm)
+        {
+        }
+
+        protected override IAbstractDialogView CreateView(IEntity model)
+        {
+            return ViewFactory.GetOrCreateView<IEntity, IConfirmGameRestartDialogView>(model);
+        }
+    }
+}

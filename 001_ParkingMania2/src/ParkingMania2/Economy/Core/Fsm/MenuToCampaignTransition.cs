@@ -1,0 +1,23 @@
+using ParkingMania2.Events;
+using ParkingMania2.UGUI;
+
+namespace ParkingMania2.Economy.Core.Fsm
+{
+    /// <summary>
+    /// Starts loading the game from the menu.
+    /// </summary>
+    public class MenuToCampaignTransition<T> : AbstractTypedTransition<T> where T : IControlEvent
+    {
+        public MenuToCampaignTransition(IState initialState, IState targetState) : base(initialState, targetState) { }
+
+        public override bool CanProcessTypedEvent(T controlEvent)
+        {
+            return true;
+        }
+
+        public override void ProcessTypedEvent(T controlEvent)
+        {
+            UGUIRoot.Instance.LoadManager.LoadGame();
+        }
+    }
+}

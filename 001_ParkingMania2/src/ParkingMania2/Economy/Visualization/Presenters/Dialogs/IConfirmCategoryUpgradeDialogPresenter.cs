@@ -1,0 +1,9 @@
+namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
+{
+    /// <summary>
+    /// Presenter contract of ConfirmCategoryUpgradeDialogPresenter.
+    /// </summary>
+    public interface IConfirmCategoryUpgradeDialogPresenter : IEntityPresenter
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
+{
+    /// <summary>
+    /// Presenter contract of ConfirmGameRestartDialogPresenter.
+    /// </summary>
+    public interface IConfirmGameRestartDialogPresenter : IEntityPresenter
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ParkingMania2.Economy.Visualization.Presenters.Items
+{
+    /// <summary>
+    /// Presenter contract of ItemStoragePresenter.
+    /// </summary>
+    public interface IItemStoragePresenter : IEntityPresenter
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ParkingMania2.Economy.Visualization.Presenters.Missions.MissionMenu
+{
+    /// <summary>
+    /// Presenter contract of MissionPackMissionsMenuPresenter.
+    /// </summary>
+    public interface IMissionPackMissionsMenuPresenter : IEntityPresenter
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ParkingMania2.Economy.Visualization.Presenters.Suitcases
+{
+    /// <summary>
+    /// Presenter contract of ShuffleSuitcaseDialogDialogPresenter.
+    /// </summary>
+    public interface IShuffleSuitcaseDialogPresenter : IEntityPresenter
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ParkingMania2.Economy.Visualization.Views.Awards
+{
+	/// <summary>
+	/// Suitcase award.
+	/// </summary>
+	public interface ISuitcaseAwardView : IAwardView, IView
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace ParkingMania2.Economy.Visualization.Views.Cards
+{
+	/// <summary>
+	/// Vehicle card.
+	/// </summary>
+	public interface IVehicleSaleInfoCardView : IAbstractVehicleSaleInfoCardView
+	{
+	}
+}

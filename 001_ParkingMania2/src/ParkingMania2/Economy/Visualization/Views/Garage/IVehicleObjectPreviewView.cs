@@ -1,0 +1,9 @@
+namespace ParkingMania2.Economy.Visualization.Views.Garage
+{
+	/// <summary>
+	/// Vehicle rendered for a preview.
+	/// </summary>
+	public interface IVehicleObjectPreviewView : IAbstractVehicleObjectPreviewView
+	{
+	}
+}

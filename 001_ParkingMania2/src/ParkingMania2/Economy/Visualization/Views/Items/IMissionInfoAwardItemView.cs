@@ -1,0 +1,9 @@
+namespace ParkingMania2.Economy.Visualization.Views.Items
+{
+	/// <summary>
+	/// Award item in the mission info.
+	/// </summary>
+	public interface IMissionInfoAwardItemView : IItemQuantityView
+	{
+	}
+}

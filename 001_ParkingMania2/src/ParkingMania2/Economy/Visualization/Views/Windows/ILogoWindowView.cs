@@ -1,0 +1,9 @@
+namespace ParkingMania2.Economy.Visualization.Views.Windows
+{
+	/// <summary>
+	/// Logo window.
+	/// </summary>
+	public interface ILogoWindowView : IAbstractWindowView
+	{
+	}
+}

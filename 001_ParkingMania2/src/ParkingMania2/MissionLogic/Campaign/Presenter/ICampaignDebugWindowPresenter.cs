@@ -1,0 +1,11 @@
+using ParkingMania2.Economy.Visualization.Presenters;
+
+namespace ParkingMania2.MissionLogic.Campaign.Presenter
+{
+    /// <summary>
+    /// Presenter contract of CampaignDebugWindowPresenter.
+    /// </summary>
+    public interface ICampaignDebugWindowPresenter : IEntityPresenter
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using ParkingMania2.Economy.Visualization.Presenters;
+
+namespace ParkingMania2.MissionLogic.Campaign.Presenter.TopPanel
+{
+    /// <summary>
+    /// Presenter contract of VehicleSaleInfoLevelBarRequirementPresenter.
+    /// </summary>
+    public interface IVehicleSaleInfoLevelBarRequirementPresenter : IEntityPresenter
+    {
+    }
+}

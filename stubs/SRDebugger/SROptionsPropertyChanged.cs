@@ -1,0 +1,2 @@
+// Stand-in for SRDebugger: the change event of the game's options container (SROptions).
+public delegate void SROptionsPropertyChanged(object sender, string propertyName);

@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Linq;
+using ParkingMania2.Economy;
+using ParkingMania2.Economy.Core.Fsm;
+using ParkingMania2.Economy.Items;
+using ParkingMania2.Economy.Visualization;
+using ParkingMania2.Economy.Visualization.Views;
+using ParkingMania2.Economy.Visualization.Views.Dialogs;
+using ParkingMania2.UGUI.Extension;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+namespace ParkingMania2.Tests
+{
+    // A window's view made through ViewFactory for the player binds its presenter, shows the
+    // model's values and passes a button's click on to the model.
+    public class MvpTests
+    {
+        static MvpTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
+                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-mvp-" + Guid.NewGuid())).FullName);
+            FsmHelper.CreateParkingManiaFsm();
+            GameInfo.Initialize(FsmHelper.FsmInfo);
+            WorldContainer.LoadSettings();
+        }
+
+        [Fact]
+        public void MoneyChangeReachesTopPanelText()
+        {
+            var player = PlayerManager.Instance.Player;
+            var topPanel = ViewFactory.GetOrCreateView<IEntity, IPlayerTopPanelView>(player);
+            Assert.True(topPanel.IsInitialized);
+
+            var moneyBar = ViewFactory.GetView<IEntity, IPlayerMoneyBarView>(player).ToAbstractView();
+            Assert.Same(topPanel.ToAbstractView().transform, moneyBar.transform.parent.parent);
+
+            player.Inventory.Add(ItemType.Money, 1234);
+            PlayerLoop.RunFrames(200);
+
+            var label = moneyBar.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == "_currentValueLabel");
+            Assert.Equal(player.Inventory.CountOf(ItemType.Money).ToString(), label.text);
+        }
+
+        [Fact]
+        public void ConfirmClickBuysVehicle()
+        {
+            var player = PlayerManager.Instance.Player;
+            var vehicle = player.Garage.VehiclesSaleInfos.First(v => !v.IsPurchased);
+            player.Inventory.Add(ItemType.Money, vehicle.CardPurchase.SpeindingItemCount());
+            var money = player.Inventory.CountOf(ItemType.Money);
+            var price = vehicle.CardPurchase.SpeindingItemCount();
+
+            var dialog = ViewFactory.GetOrCreateView<IEntity, IConfirmVehiclePurchaseDialogView>(vehicle.CardPurchase);
+            Assert.True(dialog.IsInitialized);
+            var confirm = dialog.ToAbstractView().GetComponentsInChildren<SimpleButton>(true).First(b => b.name == "_confirmButton");
+            confirm.Button.onClick.Invoke();
+            PlayerLoop.RunFrames(2);
+
+            Assert.True(vehicle.IsPurchased);
+            Assert.Equal(money - price, player.Inventory.CountOf(ItemType.Money));
+        }
+    }
+}
