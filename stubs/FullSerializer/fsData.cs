@@ -20,11 +20,8 @@ namespace FullSerializer
         public fsData(Dictionary<string, fsData> dict) { _value = dict; }
 
         public static fsData Null { get { return new fsData(); } }
-        public static fsData True { get { return new fsData(true); } }
-        public static fsData False { get { return new fsData(false); } }
 
         public static fsData CreateDictionary() { return new fsData(new Dictionary<string, fsData>(StringComparer.Ordinal)); }
-        public static fsData CreateList() { return new fsData(new List<fsData>()); }
 
         public fsDataType Type
         {

@@ -12,8 +12,9 @@ namespace FullSerializer
     /// <summary>
     /// Turns objects into fsData and back. A type with a direct converter (the ones fsConverterRegistrar
     /// lists) goes through it; primitives, enums, dates, arrays, lists and dictionaries are built in;
-    /// any other type is written as its members (public fields, properties with a getter and a setter,
-    /// and anything marked [fsProperty] or [SerializeField]; [fsIgnore] and [NonSerialized] stay out).
+    /// any other type is written as its members (public fields, auto-properties with a public getter and
+    /// any setter, and anything marked [fsProperty] or [SerializeField]; [fsIgnore] and [NonSerialized]
+    /// stay out).
     /// A value whose runtime type is not the declared type carries "$type". Within one top-level call an
     /// object met twice is written once with "$id" and then as {"$ref": id}, so shared objects stay
     /// shared after reading back.
@@ -62,19 +63,6 @@ namespace FullSerializer
         {
             _processors.Add(processor);
             _processorsByType.Clear();
-        }
-
-        public fsResult TrySerialize<T>(T instance, out fsData data)
-        {
-            return TrySerialize(typeof(T), instance, out data);
-        }
-
-        public fsResult TryDeserialize<T>(fsData data, ref T instance)
-        {
-            object boxed = instance;
-            var result = TryDeserialize(data, typeof(T), ref boxed);
-            if (boxed is T || (boxed == null && !typeof(T).IsValueType)) instance = (T)boxed;
-            return result;
         }
 
         #region Writing
@@ -422,7 +410,7 @@ namespace FullSerializer
         #region Types and members
 
         /// <summary>A new object of the type: its parameterless constructor if it has one, else a blank object.</summary>
-        public static object CreateDefault(Type type)
+        internal static object CreateDefault(Type type)
         {
             if (type.IsInterface && type.IsGenericType)
             {
@@ -435,7 +423,7 @@ namespace FullSerializer
         }
 
         /// <summary>The type a "$type" entry names, looked for in every loaded assembly.</summary>
-        public static Type FindType(string name)
+        private static Type FindType(string name)
         {
             lock (_typesByName)
             {
@@ -494,7 +482,8 @@ namespace FullSerializer
                             Add(members, field, field.FieldType);
                     foreach (var property in t.GetProperties(flags))
                         if (property.GetIndexParameters().Length == 0 && property.GetGetMethod(true) != null &&
-                            property.GetSetMethod(true) != null && (property.GetGetMethod() != null || IsMarked(property)))
+                            property.GetSetMethod(true) != null &&
+                            (property.GetGetMethod() != null && property.GetGetMethod().IsDefined(typeof(CompilerGeneratedAttribute)) || IsMarked(property)))
                             Add(members, property, property.PropertyType);
                 }
                 _membersByType[type] = members;

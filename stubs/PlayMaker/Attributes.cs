@@ -14,6 +14,13 @@ namespace HutongGames.PlayMaker
         GameObject
     }
 
+    public enum TriggerType
+    {
+        OnTriggerEnter,
+        OnTriggerStay,
+        OnTriggerExit
+    }
+
     public sealed class ActionCategoryAttribute : Attribute
     {
         public ActionCategoryAttribute(string category) { Category = category; }

@@ -44,5 +44,10 @@ namespace HutongGames.PlayMaker
         {
             Finished = true;
         }
+
+        public void LogError(string text)
+        {
+            Debug.LogError(GetType().Name + ": " + text);
+        }
     }
 }

@@ -52,13 +52,16 @@ namespace UnityEngine
 			if (componentType.IsDefined(typeof(DisallowMultipleComponent), true) && GetComponent(componentType) != null) return null;
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (req != null && GetComponent(req) == null && !req.IsAbstract) AddComponent(req);
+					if (req != null && GetComponent(req) == null) AddComponent(req.IsAbstract ? ConcreteOf(req) : req);
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			c._gameObject = this;
 			_components.Add(c);
 			if (c is MonoBehaviour mb) PlayerLoop.Added(mb);
 			return c;
 		}
+
+		// An abstract required component (TMP_Text) stands for the concrete one a scene would hold there.
+		static Type ConcreteOf(Type type) => type.Assembly.GetTypes().FirstOrDefault(t => !t.IsAbstract && type.IsAssignableFrom(t)) ?? type;
 
 		Component ReplaceTransform()
 		{

@@ -11,9 +11,6 @@ using ParkingMania2.UGUI;
 using UnityEngine;
 using Xunit;
 
-// The game's managers and the screen machine are process-wide singletons.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace ParkingMania2.Tests
 {
     using GameEventSystem = ParkingMania2.Events.GameEventSystem;

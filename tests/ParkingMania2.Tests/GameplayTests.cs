@@ -202,6 +202,28 @@ namespace ParkingMania2.Tests
                     // What the scene's serialized references would hold.
                     typeof(HUDControlWidget).GetField(part.Item1, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(hud, go.AddComponent(part.Item2));
                 }
+                // The forward/backward throttle's two button layouts, each a slider between two
+                // buttons.
+                var forwardBackward = hud.GetComponentInChildren<ThrottleForwardBackwardWidget>();
+                foreach (var layout in new[] { "_compactButtonsWidget", "_fullButtonsWidget" })
+                {
+                    var buttons = new GameObject(layout, typeof(RectTransform));
+                    buttons.transform.SetParent(forwardBackward.transform, false);
+                    Func<string, GameObject> part = name =>
+                    {
+                        var go = new GameObject(name, typeof(RectTransform));
+                        go.transform.SetParent(buttons.transform, false);
+                        return go;
+                    };
+                    typeof(ThrottleForwardBackwardWidget).GetField(layout, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(forwardBackward,
+                        new ThrottleForwardBackwardWidget.ThrottleForwardBackwardButtonsWidget
+                        {
+                            RectTransform = (RectTransform)buttons.transform,
+                            BackwardButton = part("Backward").AddComponent<Button>(),
+                            Slider = part("Slider").AddComponent<Slider>(),
+                            ForwardButton = part("Forward").AddComponent<Button>()
+                        });
+                }
                 wheel = hud.GetComponentInChildren<WheelSliderWidget>();
                 throttle = hud.GetComponentInChildren<ThrottleAutoWidget>();
             });

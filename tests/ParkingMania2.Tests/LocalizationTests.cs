@@ -6,8 +6,10 @@ using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Containers;
 using ParkingMania2.LocalizationSystem;
 using ParkingMania2.LocalizationSystem.Components;
+using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Settings;
 using TMPro;
+using UniRx;
 using UnityEngine;
 using Xunit;
 
@@ -106,6 +108,10 @@ namespace ParkingMania2.Tests
         [Fact]
         public void SettingsChangeIsReadBackOnTheNextStart()
         {
+            // Saving goes through the world container, with the player loaded.
+            Assert.NotNull(PlayerManager.Instance.Player);
+            if (WorldContainer.Instance == null)
+                new GameObject("WorldContainer").AddComponent<WorldContainer>();
             GameSettings settings = PlayerManager.Settings;
             bool sound = !settings.SoundEnabled;
             int quality = settings.GraphicsQuality == 2 ? 3 : 2;

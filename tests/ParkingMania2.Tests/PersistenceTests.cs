@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
+using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Persistance.Prefs;
@@ -21,10 +22,16 @@ namespace ParkingMania2.Tests
                 Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-save-" + Guid.NewGuid())).FullName);
         }
 
-        // What a start of the program does before the logo: the player's storage and settings, then
-        // the player itself. The previous run's objects are gone, as when the program ends.
+        // What a start of the program does before the logo: the screen machine, the player's storage
+        // and settings, then the player itself. The previous run's player is gone, as when the
+        // program ends.
         internal static Player StartGame(bool emptyStore)
         {
+            if (FsmHelper.FsmInfo.MenuState == null)
+            {
+                FsmHelper.CreateParkingManiaFsm();
+                GameInfo.Initialize(FsmHelper.FsmInfo);
+            }
             PlayerManager.Destroy();
             if (emptyStore)
                 PlayerPrefs.DeleteAll();

@@ -4,9 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using ParkingMania2.City;
+using ParkingMania2.Crowd;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Visualization;
+using ParkingMania2.Effects;
 using ParkingMania2.Engine;
 using ParkingMania2.Events;
 using ParkingMania2.GameEventSystem.Events;
@@ -30,6 +32,10 @@ namespace ParkingMania2.Tests
         {
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
                 Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-world-" + Guid.NewGuid())).FullName);
+            // As UGUIRoot does before the player is loaded: the screen machine, then GameInfo.
+            if (FsmHelper.FsmInfo.MainFsm == null)
+                FsmHelper.CreateParkingManiaFsm();
+            GameInfo.Initialize(FsmHelper.FsmInfo);
             WorldContainer.LoadSettings();
         }
 
@@ -44,9 +50,28 @@ namespace ParkingMania2.Tests
         public void BoxCityBringsUpLoaderThenNavigationThenTraffic()
         {
             Assert.NotNull(PlayerManager.Instance.Player);
-            SceneManager.RegisterSceneBuilder("WorldTests_Engine", () => new GameObject("GameEngine").AddComponent<GameEngine>());
-            SceneManager.LoadSceneAsync("WorldTests_Engine", LoadSceneMode.Additive);
-            PlayerLoop.RunFrame();
+            if (GameEngine.Instance == null)
+            {
+                SceneManager.RegisterSceneBuilder("WorldTests_Engine", () =>
+                {
+                    var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+                    camera.AddComponent<Camera>();
+                    camera.AddComponent<CameraEffects>();
+                    var root = new GameObject("GameEngine");
+                    root.AddComponent<GameEngine>();
+                    var environment = new GameObject("EnvironmentManager").AddComponent<EnvironmentManager>();
+                    environment.SunTimes = new[] { new SunParameters(), new SunParameters(), new SunParameters() };
+                    environment.GarageSunParameters = new SunParameters();
+                    environment.transform.SetParent(root.transform, false);
+                    var sound = new GameObject("SoundManager").AddComponent<SoundManager>();
+                    sound.MusicTracks = new[] { AudioClip.Create("Music", 44100, 1, 44100, false) };
+                    sound.transform.SetParent(root.transform, false);
+                    foreach (var type in new[] { typeof(CrowdManager), typeof(MaterialsDamage), typeof(Pool) })
+                        new GameObject(type.Name).AddComponent(type).transform.SetParent(root.transform, false);
+                });
+                SceneManager.LoadSceneAsync("WorldTests_Engine", LoadSceneMode.Additive);
+                PlayerLoop.RunFrame();
+            }
             var engine = GameEngine.Instance;
             Assert.NotNull(engine);
 
@@ -177,10 +202,12 @@ namespace ParkingMania2.Tests
                 Assert.Equal(GameStatus.GamePause, GameInfo.PreviousState.GameStatus);
                 main.SetCurrentState(loading);
                 main.SetCurrentState(menu);
+                Assert.False(GameInfo.InCampaign);
             }
             finally
             {
                 GameInfo.GameStatusChanged -= onChanged;
+                GameInfo.Initialize(FsmHelper.FsmInfo);
             }
 
             Assert.Equal(new[]
@@ -191,7 +218,6 @@ namespace ParkingMania2.Tests
                 Tuple.Create(GameStatus.Game, GameStatus.GamePause),
                 Tuple.Create(GameStatus.MainMenu, GameStatus.Game),
             }, changes);
-            Assert.False(GameInfo.InCampaign);
         }
     }
 }

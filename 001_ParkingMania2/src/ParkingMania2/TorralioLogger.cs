@@ -1,5 +1,4 @@
 using System;
-using RX.Logger;
 
 namespace ParkingMania2
 {

@@ -353,8 +353,8 @@ namespace ParkingMania2.Algorithms.Strings
             trie.SetValue("year", new ExpressionTokenInfo(new FuncExpression<long>(() => { return DateTime.Now.Year; })));
             foreach (VehicleComponentType item in Enum.GetValues(typeof(VehicleComponentType)).Cast<VehicleComponentType>())
             {
-                // Type0 gets no component_level_ key.
-                if (item != VehicleComponentType.Type0)
+                // None (value 0) gets no component_level_ key.
+                if (item != VehicleComponentType.None)
                 {
                     VehicleComponentLevelSelfExpression expression5 = new VehicleComponentLevelSelfExpression(item);
                     trie.SetValue("component_level_" + item.ToString().ToLower(), new ExpressionTokenInfo(expression5));

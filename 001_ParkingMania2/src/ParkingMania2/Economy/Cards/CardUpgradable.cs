@@ -8,10 +8,10 @@ namespace ParkingMania2.Economy.Cards
 {
 	/// <summary>
 	/// Level progress bought with cards. Levels[i] is the step from level i to level i + 1: its
-	/// RequiredCards are the cards that step takes, so level i has been reached once the cards of
-	/// Levels[0..i-1] are collected. CurrentLevelIndex runs from 0 (nothing reached) to MaxLevel
-	/// (= Levels.Count). Collected cards are counted from level 0 on; Upgrade raises the level,
-	/// PotentialLevelIndex is the level the collected cards would allow.
+	/// RequiredCards are the cards that step takes. CurrentLevelIndex runs from 0 (nothing
+	/// reached) to MaxLevel (= Levels.Count). Cards collected count toward the next level; Upgrade
+	/// uses up the cards of the step it takes. PotentialLevelIndex is the level the collected cards
+	/// would allow.
 	/// </summary>
 	[fsObject]
 	public class CardUpgradable<T> : ICardUpgradable<T> where T : IUpgradeLevel
@@ -112,11 +112,11 @@ namespace ParkingMania2.Economy.Cards
 		}
 
 		/// <summary>
-		/// Cards collected beyond those the reached levels took.
+		/// Cards collected since the last level was reached.
 		/// </summary>
 		public int CollectedAfterLastLevel
 		{
-			get { return Math.Max(0, CardsCollected - Levels.Take(CurrentLevelIndex).Sum(l => l.RequiredCards)); }
+			get { return _cardsCollected; }
 		}
 
 		public int CollectedToNextLevel
@@ -151,12 +151,16 @@ namespace ParkingMania2.Economy.Cards
 		}
 
 		/// <summary>
-		/// Raises the level by one; callers check CanUpgrade and pay the requirements first.
+		/// Raises the level by one, using up the cards of that step (as many as there are);
+		/// callers check CanUpgrade and pay the requirements first.
 		/// </summary>
 		public void Upgrade()
 		{
-			if (!IsMaxLevel)
-				CurrentLevelIndex++;
+			if (IsMaxLevel)
+				return;
+
+			_cardsCollected = Math.Max(0, _cardsCollected - RequiredToNextLevel);
+			CurrentLevelIndex++;
 		}
 
 		/// <summary>

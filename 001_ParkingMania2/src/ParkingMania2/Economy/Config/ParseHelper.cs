@@ -24,7 +24,7 @@ namespace ParkingMania2.Economy.Config
 			return s.Trim();
 		}
 
-		public static int ParseInt(string s)
+		public static int ParseInt(this string s)
 		{
 			return ParseInt(s, 0);
 		}
@@ -35,7 +35,7 @@ namespace ParkingMania2.Economy.Config
 			return int.TryParse(s, out value) ? value : defaultValue;
 		}
 
-		public static long ParseLong(string s)
+		public static long ParseLong(this string s)
 		{
 			return ParseLong(s, 0L);
 		}
@@ -115,7 +115,7 @@ namespace ParkingMania2.Economy.Config
 			return bool.TryParse(s, out res) ? res : defaultValue;
 		}
 
-		public static List<string> ParseIdList(string values)
+		public static List<string> ParseIdList(this string values)
 		{
 			// The split already drops empty entries, so "a;;b," gives ["a", "b"].
 			return ParseIdList((values ?? string.Empty).Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries));
@@ -214,7 +214,7 @@ namespace ParkingMania2.Economy.Config
 			return ParseEnumValueList<T>(values == null ? new List<string>() : values.ToList());
 		}
 
-		public static List<T> ParseEnumValueList<T>(List<string> values)
+		public static List<T> ParseEnumValueList<T>(this List<string> values)
 		{
 			var endIndex = values.Count - 1;
 			while (endIndex >= 0 && string.IsNullOrEmpty(values[endIndex]))
@@ -244,7 +244,7 @@ namespace ParkingMania2.Economy.Config
 		/// <summary>
 		/// Empty input gives None, but an unrecognised name gives the enum's value 0.
 		/// </summary>
-		public static ItemType ParseItemType(string s)
+		public static ItemType ParseItemType(this string s)
 		{
 			if (string.IsNullOrEmpty(s))
 			{

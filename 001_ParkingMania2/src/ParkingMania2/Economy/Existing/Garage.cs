@@ -8,8 +8,6 @@ using ParkingMania2.Economy.MVPFramework.Events;
 using ParkingMania2.Geometry.Primitives;
 using ParkingMania2.MissionLogic.Campaign;
 using ParkingMania2.MissionLogic.Campaign.Commands;
-using ParkingMania2.MissionLogic.Campaign.Database;
-using Vehicle.Utils;
 using Vector3 = UnityEngine.Vector3;
 
 namespace ParkingMania2.Economy.Existing

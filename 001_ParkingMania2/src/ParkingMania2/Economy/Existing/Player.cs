@@ -14,7 +14,6 @@ using ParkingMania2.Economy.Missions.Generation;
 using ParkingMania2.Economy.Config;
 using ParkingMania2.Economy.Store;
 using ParkingMania2.MissionLogic.Campaign;
-using ParkingMania2.Timer;
 using UnityEngine;
 
 namespace ParkingMania2.Economy.Existing

@@ -13,7 +13,6 @@ using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Missions;
 using ParkingMania2.Economy.MVPFramework.Events;
 using ParkingMania2.Economy.Store;
-using ParkingMania2.Economy.TimeSimulation;
 using ParkingMania2.Events;
 using ParkingMania2.Geometry.Primitives;
 using ParkingMania2.MissionLogic.Campaign;

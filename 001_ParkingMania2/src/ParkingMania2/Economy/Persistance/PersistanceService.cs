@@ -75,7 +75,7 @@ namespace ParkingMania2.Economy.Persistance
 
 		public bool TryLoad(string entityId, out IEntity result)
 		{
-			return TryLoad(entityId + JsonKey, out result);
+			return TryLoad<IEntity>(entityId + JsonKey, out result);
 		}
 
 		public bool SaveRawFsData(fsData fsData)

@@ -9,7 +9,6 @@ namespace ParkingMania2.MissionLogic.Campaign
     using Economy.Missions;
     using Engine;
     using Geometry.Primitives;
-    using ModestTree;
     using FullSerializer;
 
     /// <summary>

@@ -2,14 +2,10 @@ using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Core.Fsm;
-using ParkingMania2.Economy.Core.Fsm.DataModels;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.MVPFramework;
 using ParkingMania2.Economy.Visualization;
-using ParkingMania2.Economy.Visualization.Events;
 using ParkingMania2.Events;
-using ParkingMania2.Stores.Dialogs;
-using SGMiniJSON;
 
 namespace ParkingMania2.UGUI.Managers
 {

@@ -7,8 +7,6 @@ using TMPro;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using ParkingMania2.LocalizationSystem.Config.Downloader;
-using ParkingMania2.LocalizationSystem.Config;
 
 namespace ParkingMania2.UGUI.Managers
 {

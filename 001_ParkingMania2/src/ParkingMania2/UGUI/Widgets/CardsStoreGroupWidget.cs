@@ -6,9 +6,7 @@ namespace ParkingMania2.UGUI.Widgets
 
     using UnityEngine;
 
-    using ParkingMania2.Common;
     using ParkingMania2.Economy.Core.Abstract;
-    using ParkingMania2.Economy.Purchases.Parameterizers;
     using ParkingMania2.LocalizationSystem;
     using ParkingMania2.LocalizationSystem.Components;
     using ParkingMania2.UGUI.Extension;

@@ -3,7 +3,6 @@ namespace ParkingMania2.UGUI.Widgets
     using System.Collections.Generic;
     using System.Linq;
 
-    using ParkingMania2.Common;
     using ParkingMania2.Economy.Core.Abstract;
     using ParkingMania2.Economy.Visualization.Views;
     using ParkingMania2.Economy.Visualization.Views.Store;

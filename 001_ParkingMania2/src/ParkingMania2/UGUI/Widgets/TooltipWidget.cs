@@ -3,7 +3,6 @@ namespace ParkingMania2.UGUI.Widgets
     using UnityEngine;
     using UnityEngine.UI;
 
-    using ParkingMania2.Common;
     using ParkingMania2.UGUI.Extension;
 
 

@@ -4,7 +4,6 @@ namespace ParkingMania2.UGUI.Widgets
 
     using UnityEngine;
 
-    using ParkingMania2.Common;
     using ParkingMania2.UGUI.Extension;
 
 

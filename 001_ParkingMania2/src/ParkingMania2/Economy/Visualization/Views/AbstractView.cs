@@ -1,6 +1,7 @@
 using System;
 using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization.Presenters;
+using ParkingMania2.UGUI.Widgets;
 using UnityEngine;
 
 namespace ParkingMania2.Economy.Visualization.Views
@@ -12,6 +13,9 @@ namespace ParkingMania2.Economy.Visualization.Views
     /// </summary>
     public abstract class AbstractView : MonoBehaviour, IView
     {
+        [SerializeField]
+        private AnimatorStateSaver _animatorStateSaver;
+
         private IEntityPresenter _presenter;
 
         #region IView
@@ -110,6 +114,21 @@ namespace ParkingMania2.Economy.Visualization.Views
         #endregion
 
         protected abstract IEntityPresenter CreatePresenter();
+
+        /// <summary>
+        /// Plays the view's animated states: the saver set on the view, else the one on its object.
+        /// </summary>
+        protected AnimatorStateSaver AnimatorStateSaver
+        {
+            get
+            {
+                if (_animatorStateSaver == null)
+                {
+                    _animatorStateSaver = GetComponent<AnimatorStateSaver>();
+                }
+                return _animatorStateSaver;
+            }
+        }
 
         protected virtual DestroyWhenInvisible DestroyWhenInvisibleComponent
         {

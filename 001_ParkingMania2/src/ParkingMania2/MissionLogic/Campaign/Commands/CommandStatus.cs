@@ -90,6 +90,8 @@ namespace ParkingMania2.MissionLogic.Campaign.Commands
 
         MissionPackExpired = 36,
 
-        NeedChooseOne = 37
+        NeedChooseOne = 37,
+
+        NotEnoughRepairCards = 38
     }
 }

@@ -5,23 +5,10 @@ using UnityEngine;
 namespace ParkingMania2.MissionLogic.Campaign.View
 {
     /// <summary>
-    /// View whose states are shown through the animator state saver on the same object.
+    /// View whose states are played by the animator state saver on its own object.
     /// </summary>
     [RequireComponent(typeof(AnimatorStateSaver))]
     public abstract class AbstractAnimatorView : AbstractView
     {
-        private AnimatorStateSaver _animatorStateSaver;
-
-        protected AnimatorStateSaver AnimatorStateSaver
-        {
-            get
-            {
-                if (_animatorStateSaver == null)
-                {
-                    _animatorStateSaver = GetComponent<AnimatorStateSaver>();
-                }
-                return _animatorStateSaver;
-            }
-        }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ParkingMania2.Extension;
 using ParkingMania2.Settings;
 using ParkingMania2.UGUI.Extension;
 using ParkingMania2.UGUI.Widgets.Control.Throttle;

@@ -5,7 +5,6 @@ namespace ParkingMania2.UGUI.Widgets.SettingsMenu
     using TMPro;
     using UnityEngine;
 
-    using ParkingMania2.Common;
     using ParkingMania2.Economy;
     using ParkingMania2.Economy.Items;
     using ParkingMania2.LocalizationSystem;

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ParkingMania2.Economy.MVPFramework.View;
-using ParkingMania2.Economy.PlayerManager;
+using ParkingMania2.Economy;
 using ParkingMania2.UGUI.Widgets.Tutorial;
 using UniRx;
 using UniRx.Triggers;
