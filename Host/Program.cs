@@ -7,8 +7,12 @@ using System.Linq;
 using ParkingMania2;
 using ParkingMania2.City;
 using ParkingMania2.Economy.Visualization;
+using ParkingMania2.Effects;
 using ParkingMania2.Engine;
+using ParkingMania2.Navigation;
 using ParkingMania2.UGUI;
+using ParkingMania2.UGUI.Managers;
+using ParkingMania2.UGUI.Windows;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -26,12 +30,37 @@ namespace Host
 			SceneManager.RegisterSceneBuilder("UI_Manager", () =>
 			{
 				new GameObject("EventSystem").AddComponent<EventSystem>();
-				new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+				var camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+				camera.gameObject.AddComponent<CameraEffects>();
+				// UGUIRoot wakes first: the other managers subscribe to the screen FSM it builds.
+				new GameObject("UGUIRoot").AddComponent<UGUIRoot>();
+				new GameObject("DpiManager").AddComponent<DpiManager>();
 				new GameObject("GameEngine").AddComponent<GameEngine>();
 				new GameObject("WorldContainer").AddComponent<WorldContainer>();
-				new GameObject("UGUIRoot").AddComponent<UGUIRoot>();
+				new GameObject("AmazonMobileAnalytics").AddComponent<AmazonMobileAnalytics>();
+				// The scene's lighting and music data: a day of four sun slots and one silent track.
+				var environment = new GameObject("EnvironmentManager").AddComponent<EnvironmentManager>();
+				environment.SunTimes = Enumerable.Range(0, 4).Select(i => new SunParameters { Name = "Sun" + i, Intensity = 1f }).ToArray();
+				environment.GarageSunParameters = new SunParameters { Name = "Garage", Intensity = 1f };
+				var sound = new GameObject("SoundManager").AddComponent<SoundManager>();
+				sound.MusicTracks = new[] { AudioClip.Create("Music", 44100 * 60, 1, 44100, false) };
+			},
+			// Windows are saved hidden: the screen FSM shows them.
+			() => { foreach (var window in UnityEngine.Object.FindObjectsOfType<AbstractWindow>()) window.gameObject.SetActive(false); });
+			SceneManager.RegisterSceneBuilder("BoxCity", () =>
+			{
+				var navigation = new GameObject("NavigationSystem");
+				navigation.AddComponent<PathFinder>();
+				navigation.AddComponent<NavigationSystem>();
+				new GameObject("StaticsRoot").AddComponent<StaticsRoot>();
 			});
-			SceneManager.RegisterSceneBuilder("BoxCity", () => new GameObject("StaticsRoot").AddComponent<StaticsRoot>());
+			// The location's map chunks (locations.json), each scene holding its chunk root.
+			var chunks = new[] { "BoxCity_0_0", "BoxCity_1_0" };
+			for (int i = 0; i < chunks.Length; i++)
+			{
+				int index = i;
+				SceneManager.RegisterSceneBuilder(chunks[i], () => new GameObject(chunks[index]).AddComponent<MapChunk>().ArrayIndex = index);
+			}
 		}
 
 		public static bool Click(string name)
@@ -65,7 +94,8 @@ namespace Host
 						PlayerLoop.RunFrames(parts.Length > 1 ? int.Parse(parts[1]) : 1);
 						break;
 					case "quit":
-						return;
+						Application.Quit();
+						break;
 					case "":
 						break;
 					default:
@@ -73,6 +103,9 @@ namespace Host
 						break;
 				}
 			}
+			// The end of input closes the game as a user would: Unity sends OnApplicationQuit, the game saves.
+			if (!Application.IsQuitRequested)
+				Application.Quit();
 		}
 	}
 }

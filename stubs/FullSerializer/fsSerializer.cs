@@ -295,7 +295,7 @@ namespace FullSerializer
             }
             if (IsPlain(type) || type == typeof(object)) return ReadPlain(data, type, ref result);
 
-            var result2 = fsResult.Success;
+            var read = fsResult.Success;
             if (type.IsArray)
             {
                 if (!data.IsList) return fsResult.Fail(type + " expects an array, got " + data.Type);
@@ -304,11 +304,11 @@ namespace FullSerializer
                 for (int i = 0; i < array.Length; i++)
                 {
                     object item = null;
-                    result2 += Read(data.AsList[i], itemType, ref item);
+                    read += Read(data.AsList[i], itemType, ref item);
                     array.SetValue(item, i);
                 }
                 result = array;
-                return result2;
+                return read;
             }
 
             var dictionaryType = GenericInterface(type, typeof(IDictionary<,>));
@@ -323,10 +323,10 @@ namespace FullSerializer
                 foreach (var itemData in data.AsList)
                 {
                     object item = null;
-                    result2 += Read(itemData, itemType, ref item);
+                    read += Read(itemData, itemType, ref item);
                     add.Invoke(result, new[] { item });
                 }
-                return result2;
+                return read;
             }
 
             if (dictionaryType != null)
@@ -344,11 +344,11 @@ namespace FullSerializer
                 foreach (var entry in entries)
                 {
                     object key = null, value = null;
-                    result2 += Read(entry.Key, args[0], ref key);
-                    result2 += Read(entry.Value, args[1], ref value);
+                    read += Read(entry.Key, args[0], ref key);
+                    read += Read(entry.Value, args[1], ref value);
                     if (key != null) indexer.SetValue(result, value, new[] { key });
                 }
-                return result2;
+                return read;
             }
 
             if (!data.IsDictionary) return fsResult.Fail(type + " expects an object, got " + data.Type);
@@ -363,10 +363,10 @@ namespace FullSerializer
                 fsData memberData;
                 if (!data.AsDictionary.TryGetValue(member.Name, out memberData)) continue;
                 var value = GetValue(member, result);
-                result2 += Read(memberData, MemberType(member), ref value);
+                read += Read(memberData, MemberType(member), ref value);
                 SetValue(member, result, value);
             }
-            return result2;
+            return read;
         }
 
         private static fsResult ReadPlain(fsData data, Type type, ref object result)

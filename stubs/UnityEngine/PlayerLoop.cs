@@ -120,23 +120,42 @@ namespace UnityEngine
 		public static void ApplicationFocus(bool focused) { foreach (var mb in Live()) Messages.Send(mb, "OnApplicationFocus", focused, true); }
 
 		// A scene as Unity would load it: the builder's objects first, then the serialized references wired, then Awake/OnEnable.
-		internal static void BuildScene(Action builder)
+		internal static void BuildScene(Action builder, Action wired)
 		{
 			int start = Behaviours.Count;
 			SuspendLifecycle++;
-			try { builder(); }
+			try
+			{
+				builder();
+				// The wired blank objects are wired in turn, a few levels down, all before any Awake.
+				for (int from = start, depth = 0; depth < 4 && from < Behaviours.Count; depth++)
+				{
+					var batch = Behaviours.Skip(from).ToArray();
+					from = Behaviours.Count;
+					foreach (var mb in batch) Wire(mb);
+				}
+				wired?.Invoke();
+			}
 			catch (Exception e) { Debug.LogException(e); }
 			finally { SuspendLifecycle--; }
-			var added = Behaviours.Skip(start).ToArray();
-			foreach (var mb in added) Wire(mb);
-			foreach (var mb in added) Refresh(mb);
+			foreach (var mb in Behaviours.Skip(start).ToArray()) Refresh(mb);
 		}
 
 		// Types of the stand-in libraries: their fields model Unity's own serialized data, not the game's.
 		static readonly HashSet<string> StandIns = new HashSet<string> { "UnityEngine", "UnityEngine.UI", "UnityEngine.UI.Extensions", "TextMeshPro", "PlayMaker", "DOTween", "RootMotion", "SRDebugger", "UniRx" };
 		internal static bool IsStandIn(Type t) => StandIns.Contains(t.Assembly.GetName().Name);
 
-		static void Wire(MonoBehaviour mb)
+		// A prefab as authored: its component's serialized references, and theirs, a few levels down.
+		internal static void WirePrefab(MonoBehaviour mb, int depth)
+		{
+			var before = new HashSet<MonoBehaviour>(mb.GetComponentsInChildren<MonoBehaviour>(true));
+			Wire(mb, false);
+			if (depth > 0)
+				foreach (var child in mb.GetComponentsInChildren<MonoBehaviour>(true))
+					if (!before.Contains(child)) WirePrefab(child, depth - 1);
+		}
+
+		static void Wire(MonoBehaviour mb, bool sceneRefs = true)
 		{
 			for (var t = mb.GetType(); t != null && !IsStandIn(t); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -147,7 +166,7 @@ namespace UnityEngine
 					var ft = f.FieldType;
 					object value = null;
 					// A game component the scene holds exactly once (a manager) is referenced; anything else gets a blank object of its own.
-					var existing = typeof(Component).IsAssignableFrom(ft) && !IsStandIn(ft)
+					var existing = sceneRefs && typeof(Component).IsAssignableFrom(ft) && !IsStandIn(ft)
 						? SceneObjects.Where(g => !g._destroyed && !g._isAsset).SelectMany(g => g._components).Where(c => ft.IsInstanceOfType(c) && c != mb).Take(2).ToArray() : new Component[0];
 					if (existing.Length == 1) value = existing[0];
 					else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
@@ -337,13 +356,15 @@ namespace UnityEngine.SceneManagement
 	public class SceneManager
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>();
+		static readonly Dictionary<string, Action> Wired = new Dictionary<string, Action>();
 		internal static readonly List<string> _order = new List<string>();
 		static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> Pending = new List<(string, LoadSceneMode, AsyncOperation)>();
 		static string _active;
 		internal static float _levelLoadTime;
 
-		// The host says what each scene holds: the builder creates its GameObjects and components.
-		public static void RegisterSceneBuilder(string name, Action builder) { Builders[name] = builder; if (!_order.Contains(name)) _order.Add(name); }
+		// The host says what each scene holds: the builder creates its GameObjects and components; wired, if given,
+		// runs once the references are wired and before Awake, to set what the scene authors (e.g. objects saved inactive).
+		public static void RegisterSceneBuilder(string name, Action builder, Action wired = null) { Builders[name] = builder; Wired[name] = wired; if (!_order.Contains(name)) _order.Add(name); }
 
 		public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
 		public static Scene GetActiveScene() => new Scene { _name = _active };
@@ -371,7 +392,7 @@ namespace UnityEngine.SceneManagement
 					foreach (var go in PlayerLoop.SceneObjects.ToArray())
 						if (!go._destroyed && go.transform.parent == null && !go._dontDestroy && !go._isAsset) PlayerLoop.DestroyNow(go);
 				if (p.mode == LoadSceneMode.Single || _active == null) { _active = p.name; _levelLoadTime = Time._time; }
-				PlayerLoop.BuildScene(Builders[p.name]);
+				PlayerLoop.BuildScene(Builders[p.name], Wired[p.name]);
 				p.op.Complete();
 				sceneLoaded?.Invoke(new Scene { _name = p.name }, p.mode);
 			}

@@ -11,8 +11,10 @@ using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Missions;
 using ParkingMania2.Economy.Visualization;
+using ParkingMania2.Engine;
 using ParkingMania2.MissionLogic.Campaign.Commands;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace ParkingMania2.Tests
@@ -30,9 +32,18 @@ namespace ParkingMania2.Tests
             GameInfo.Initialize(FsmHelper.FsmInfo);
         }
 
-        // A start with nothing stored: the player comes from the shipped config.
+        // A start with nothing stored: the player comes from the shipped config, with the engine
+        // and world services the UI scene holds.
         private static Player NewPlayer()
         {
+            if (GameEngine.Instance == null)
+            {
+                SceneManager.RegisterSceneBuilder("EconomyTests_Engine", () => new GameObject("GameEngine").AddComponent<GameEngine>());
+                SceneManager.LoadSceneAsync("EconomyTests_Engine", LoadSceneMode.Additive);
+                PlayerLoop.RunFrame();
+            }
+            if (WorldContainer.Instance == null)
+                new GameObject("WorldContainer").AddComponent<WorldContainer>();
             PlayerManager.Destroy();
             PlayerPrefs.DeleteAll();
             WorldContainer.LoadSettings();

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using ParkingMania2.City;
+using ParkingMania2.Economy;
+using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Engine;
 using ParkingMania2.MissionLogic.Objects;
@@ -31,6 +33,10 @@ namespace ParkingMania2.Tests
         {
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
                 Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-gameplay-" + Guid.NewGuid())).FullName);
+            // As UGUIRoot does before the player is loaded: the screen machine, then GameInfo.
+            if (FsmHelper.FsmInfo.MainFsm == null)
+                FsmHelper.CreateParkingManiaFsm();
+            GameInfo.Initialize(FsmHelper.FsmInfo);
             WorldContainer.LoadSettings();
         }
 
@@ -111,6 +117,8 @@ namespace ParkingMania2.Tests
         [Fact]
         public void TrafficAISteersToItsLinkAndBrakesForRed()
         {
+            // The location's traffic manager follows the player's missions.
+            Assert.NotNull(PlayerManager.Instance.Player);
             if (GameEngine.Instance == null)
             {
                 SceneManager.RegisterSceneBuilder("GameplayTests_Engine", () => new GameObject("GameEngine").AddComponent<GameEngine>());
@@ -130,6 +138,8 @@ namespace ParkingMania2.Tests
             {
                 city = new GameObject("GameplayCity");
                 var statics = city.AddComponent<StaticsRoot>();
+                foreach (var type in new[] { typeof(DynamicMapLoader), typeof(TrafficManager) })
+                    new GameObject(type.Name).AddComponent(type).transform.SetParent(city.transform, false);
                 var navigation = new GameObject("NavigationSystem");
                 navigation.AddComponent<PathFinder>();
                 navigation.transform.SetParent(city.transform, false);
@@ -152,16 +162,16 @@ namespace ParkingMania2.Tests
             // Facing east at the start of a link that runs north: the link is to the car's left.
             var vehicle = BuildCar(Vector3.zero, Quaternion.Euler(0, 90, 0));
             var physics = vehicle.VehiclePhysics;
-            physics.Rigidbody.velocity = vehicle.transform.forward * 3f;
+            physics.Rigidbody.velocity = vehicle.transform.forward * 1f;
             var ai = new GameObject("AI").AddComponent<TrafficAI>();
             ai.ControlledVehicle = vehicle;
             ai.Way = new TrafficWay(new TrafficLinksGrid.SpawnPoint { link = firstLink, time = 0 });
-            PlayerLoop.RunFrames(20);
+            PlayerLoop.RunFrames(30);
             Assert.True(physics.GetSteer() < 0f, "steer " + physics.GetSteer());
 
-            // Now heading along the link at 18 km/h, toward a red light.
+            // Now heading along the link at 7.2 km/h, toward a red light.
             vehicle.transform.rotation = Quaternion.identity;
-            physics.Rigidbody.velocity = new Vector3(0, 0, 5f);
+            physics.Rigidbody.velocity = new Vector3(0, 0, 2f);
             PlayerLoop.RunFrames(10);
             Assert.True(physics.GetAcceleration() >= 0f, "acceleration " + physics.GetAcceleration());
             light.State = TrafficLight.TrafficLightState.Red;

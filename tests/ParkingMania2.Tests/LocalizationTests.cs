@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Containers;
+using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.LocalizationSystem;
 using ParkingMania2.LocalizationSystem.Components;
 using ParkingMania2.Economy.Visualization;
@@ -23,6 +24,9 @@ namespace ParkingMania2.Tests
         {
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
                 Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-loc-" + Guid.NewGuid())).FullName);
+            // As UGUIRoot starts: the screen machine first, then the settings.
+            FsmHelper.CreateParkingManiaFsm();
+            GameInfo.Initialize(FsmHelper.FsmInfo);
             WorldContainer.LoadSettings();
         }
 

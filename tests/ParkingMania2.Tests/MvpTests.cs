@@ -22,6 +22,7 @@ namespace ParkingMania2.Tests
         {
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
                 Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-mvp-" + Guid.NewGuid())).FullName);
+            new GameObject("WorldContainer").AddComponent<WorldContainer>();
             FsmHelper.CreateParkingManiaFsm();
             GameInfo.Initialize(FsmHelper.FsmInfo);
             WorldContainer.LoadSettings();

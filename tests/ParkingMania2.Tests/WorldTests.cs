@@ -44,34 +44,38 @@ namespace ParkingMania2.Tests
             return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
+        // A child object with a T, given to the owner's serialized field as the scene would.
+        private static T Child<T>(Component owner, string field) where T : Component
+        {
+            var component = new GameObject(typeof(T).Name).AddComponent<T>();
+            component.transform.SetParent(owner.transform, false);
+            owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(owner, component);
+            return component;
+        }
+
         // The shipped BoxCity: its StaticsRoot starts the map loader, then navigation, then
         // traffic, a frame apart, and the chunk scenes of the locations data are loaded.
         [Fact]
         public void BoxCityBringsUpLoaderThenNavigationThenTraffic()
         {
             Assert.NotNull(PlayerManager.Instance.Player);
-            if (GameEngine.Instance == null)
+            // A world of its own, with the managers the UI_Manager scene would hold.
+            SceneManager.RegisterSceneBuilder("WorldTests_Engine", () =>
             {
-                SceneManager.RegisterSceneBuilder("WorldTests_Engine", () =>
-                {
-                    var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-                    camera.AddComponent<Camera>();
-                    camera.AddComponent<CameraEffects>();
-                    var root = new GameObject("GameEngine");
-                    root.AddComponent<GameEngine>();
-                    var environment = new GameObject("EnvironmentManager").AddComponent<EnvironmentManager>();
-                    environment.SunTimes = new[] { new SunParameters(), new SunParameters(), new SunParameters() };
-                    environment.GarageSunParameters = new SunParameters();
-                    environment.transform.SetParent(root.transform, false);
-                    var sound = new GameObject("SoundManager").AddComponent<SoundManager>();
-                    sound.MusicTracks = new[] { AudioClip.Create("Music", 44100, 1, 44100, false) };
-                    sound.transform.SetParent(root.transform, false);
-                    foreach (var type in new[] { typeof(CrowdManager), typeof(MaterialsDamage), typeof(Pool) })
-                        new GameObject(type.Name).AddComponent(type).transform.SetParent(root.transform, false);
-                });
-                SceneManager.LoadSceneAsync("WorldTests_Engine", LoadSceneMode.Additive);
-                PlayerLoop.RunFrame();
-            }
+                var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+                camera.AddComponent<Camera>();
+                camera.AddComponent<CameraEffects>();
+                var gameEngine = new GameObject("GameEngine").AddComponent<GameEngine>();
+                var environment = Child<EnvironmentManager>(gameEngine, "_environmentManager");
+                environment.SunTimes = new[] { new SunParameters(), new SunParameters(), new SunParameters() };
+                environment.GarageSunParameters = new SunParameters();
+                Child<SoundManager>(gameEngine, "_soundManager").MusicTracks = new[] { AudioClip.Create("Music", 44100, 1, 44100, false) };
+                Child<CrowdManager>(gameEngine, "_crowdManager");
+                Child<MaterialsDamage>(gameEngine, "_materialsDamage");
+                Child<Pool>(gameEngine, "_pool");
+            });
+            SceneManager.LoadSceneAsync("WorldTests_Engine", LoadSceneMode.Additive);
+            PlayerLoop.RunFrame();
             var engine = GameEngine.Instance;
             Assert.NotNull(engine);
 
@@ -85,14 +89,10 @@ namespace ParkingMania2.Tests
             }
             SceneManager.RegisterSceneBuilder("BoxCity", () =>
             {
-                var root = new GameObject("BoxCity");
-                root.AddComponent<StaticsRoot>();
-                foreach (var type in new[] { typeof(DynamicMapLoader), typeof(TrafficManager) })
-                    new GameObject(type.Name).AddComponent(type).transform.SetParent(root.transform, false);
-                var navigation = new GameObject("NavigationSystem");
-                navigation.AddComponent<PathFinder>();
-                navigation.AddComponent<NavigationSystem>();
-                navigation.transform.SetParent(root.transform, false);
+                var statics = new GameObject("BoxCity").AddComponent<StaticsRoot>();
+                Child<DynamicMapLoader>(statics, "_dynamicMapLoader");
+                Child<TrafficManager>(statics, "_trafficManager");
+                Child<NavigationSystem>(statics, "_navigationSystem").gameObject.AddComponent<PathFinder>();
             });
 
             var up = new List<bool[]>();
@@ -185,6 +185,10 @@ namespace ParkingMania2.Tests
 
             GameInfo.Initialize(new FsmInfo { MainFsm = main, MenuState = menu, LoadingState = loading, GameState = game, InGamePauseState = pause });
             var changes = new List<Tuple<GameStatus, GameStatus>>();
+            // Only this test listens: the managers other tests left behind are set aside.
+            var listeners = typeof(GameInfo).GetField("GameStatusChanged", BindingFlags.Static | BindingFlags.NonPublic);
+            var others = listeners.GetValue(null);
+            listeners.SetValue(null, null);
             Action<GameStatus, GameStatus> onChanged = (status, previous) => changes.Add(Tuple.Create(status, previous));
             GameInfo.GameStatusChanged += onChanged;
             try
@@ -207,6 +211,7 @@ namespace ParkingMania2.Tests
             finally
             {
                 GameInfo.GameStatusChanged -= onChanged;
+                listeners.SetValue(null, others);
                 GameInfo.Initialize(FsmHelper.FsmInfo);
             }
 

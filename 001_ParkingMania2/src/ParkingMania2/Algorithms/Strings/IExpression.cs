@@ -12,4 +12,13 @@ namespace ParkingMania2.Algorithms.Strings
         IExpression FindExpression(System.Func<IExpression, bool> condition);
         IEnumerable<IExpression> GetChildren();
     }
+
+    /// <summary>
+    /// Typed expression; this Evaluate hides the untyped IExpression.Evaluate, which stays
+    /// reachable through the base interface.
+    /// </summary>
+    public interface IExpression<T> : IExpression
+    {
+        T Evaluate();
+    }
 }

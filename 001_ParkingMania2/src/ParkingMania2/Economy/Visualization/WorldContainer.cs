@@ -24,8 +24,8 @@ namespace ParkingMania2.Economy.Visualization
         private static WorldContainer _instance;
 
         /// <summary>
-        /// Children are the vehicle links of the game, each named by its car id, as in the traffic
-        /// manager's cars prefab.
+        /// Children are the vehicles of the game, each named by its car id: a vehicle prefab, or a
+        /// resource link to one as in the traffic manager's cars prefab.
         /// </summary>
         [SerializeField]
         private GameObject _vehiclesPrefab;
@@ -224,8 +224,10 @@ namespace ParkingMania2.Economy.Visualization
                 if (service.PersistanceStorage.HasString(key))
                     save.AsDictionary[key] = service.PersistanceStorage.ReadFsData(key);
             }
-            var raw = fsJsonPrinter.CompressedJson(save);
-            AmazonMobileAnalytics.Instance.SavePlayer(Convert.ToBase64String(Encoding.UTF8.GetBytes(raw)));
+            // The cloud file holds the save as base64 text, and SavePlayer takes the file's bytes
+            // as base64.
+            var file = Convert.ToBase64String(Encoding.UTF8.GetBytes(fsJsonPrinter.CompressedJson(save)));
+            AmazonMobileAnalytics.Instance.SavePlayer(Convert.ToBase64String(Encoding.UTF8.GetBytes(file)));
         }
 
         #region Vehicle objects

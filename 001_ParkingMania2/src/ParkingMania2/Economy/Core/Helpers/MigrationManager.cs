@@ -1,38 +1,24 @@
-using System.Collections.Generic;
 using FullSerializer;
 using ParkingMania2.Economy.Existing;
 
 namespace ParkingMania2.Economy.Core.Helpers
 {
     /// <summary>
-    /// Brings a loaded player up to the current save version: migration i turns version i into
-    /// i + 1, so the current version is the number of migrations.
+    /// Checks a loaded player against the save version this game writes (the player processor
+    /// stamps it on every save). No migration (IMigration) is needed up to it.
     /// </summary>
     public static class MigrationManager
     {
-        private static readonly List<IMigration> Migrations = new List<IMigration>();
-
-        public static int CurrentSaveVersion
-        {
-            get { return Migrations.Count; }
-        }
+        public const int CurrentSaveVersion = 5;
 
         /// <summary>
         /// Null stays null; a save newer than the game throws MigrationHigherSaveVersionException.
         /// </summary>
         public static Player MigratePlayer(Player player, fsData playerData)
         {
-            if (player == null)
-                return null;
-
-            if (player.SaveVersion > CurrentSaveVersion)
+            if (player != null && player.SaveVersion > CurrentSaveVersion)
                 throw new MigrationHigherSaveVersionException(player.SaveVersion, CurrentSaveVersion);
 
-            for (int version = player.SaveVersion; version < CurrentSaveVersion; version++)
-            {
-                player = (Player) Migrations[version].Migrate(player, playerData);
-                player.SaveVersion = version + 1;
-            }
             return player;
         }
     }

@@ -101,7 +101,7 @@ namespace ParkingMania2.Economy.Missions.Generation
         }
 
         /// <summary>
-        /// Without a time limit there is no practical limit; maxTimeLimit is separate and always
+        /// Without a time limit there is no practical limit; the expire time limit is separate and always
         /// MissionExpireTime.
         /// </summary>
         private GarbageMission GenerateGarbageMission(ParkingPlace start, long requiredCount, Difficulty difficulty, IAward award, float timeLimit = float.MaxValue)
