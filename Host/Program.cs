@@ -7,9 +7,12 @@ using System.Linq;
 using ParkingMania2;
 using ParkingMania2.City;
 using ParkingMania2.Economy.Visualization;
+using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Effects;
 using ParkingMania2.Engine;
 using ParkingMania2.Navigation;
+using ParkingMania2.Vehicles;
+using ParkingMania2.Vehicles.VehiclesPhysics;
 using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Managers;
 using ParkingMania2.UGUI.Windows;
@@ -38,15 +41,42 @@ namespace Host
 				new GameObject("GameEngine").AddComponent<GameEngine>();
 				new GameObject("WorldContainer").AddComponent<WorldContainer>();
 				new GameObject("AmazonMobileAnalytics").AddComponent<AmazonMobileAnalytics>();
+				// The garage prefab (art, blank on the stand-in) holds the garage camera; it stands here instead.
+				new GameObject("CameraGarage").AddComponent<CameraGarage>();
 				// The scene's lighting and music data: a day of four sun slots and one silent track.
 				var environment = new GameObject("EnvironmentManager").AddComponent<EnvironmentManager>();
 				environment.SunTimes = Enumerable.Range(0, 4).Select(i => new SunParameters { Name = "Sun" + i, Intensity = 1f }).ToArray();
 				environment.GarageSunParameters = new SunParameters { Name = "Garage", Intensity = 1f };
 				var sound = new GameObject("SoundManager").AddComponent<SoundManager>();
 				sound.MusicTracks = new[] { AudioClip.Create("Music", 44100 * 60, 1, 44100, false) };
+				// The cars of the shipped config, one blank car each, to go into the world container's vehicles prefab.
+				foreach (var id in new[] { "sedan", "pickup" })
+				{
+					var car = new GameObject(id);
+					car.AddComponent<Rigidbody>();
+					var physics = car.AddComponent<WheelVehiclePhysicsWP7>();
+					physics.Wheels = new[] { -1f, 1f }.SelectMany(x => new[] { -1.5f, 1.5f }.Select(z =>
+					{
+						var wheel = new GameObject("Wheel");
+						wheel.transform.SetParent(car.transform, false);
+						wheel.transform.localPosition = new Vector3(x, 0.35f, z);
+						var visual = new GameObject("Visual");
+						visual.transform.SetParent(wheel.transform, false);
+						visual.AddComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(0.3f, 0.7f, 0.7f)) };
+						return new BasicVehiclePhysics.Wheel { WheelTransform = wheel.transform, WheelVisual = visual.AddComponent<MeshRenderer>() };
+					})).ToArray();
+					car.AddComponent<Vehicle>();
+				}
 			},
-			// Windows are saved hidden: the screen FSM shows them.
-			() => { foreach (var window in UnityEngine.Object.FindObjectsOfType<AbstractWindow>()) window.gameObject.SetActive(false); });
+			() =>
+			{
+				// Windows are saved hidden: the screen FSM shows them.
+				foreach (var window in UnityEngine.Object.FindObjectsOfType<AbstractWindow>()) window.gameObject.SetActive(false);
+				// The vehicles prefab is an asset, not live in the scene: its cars are only copied.
+				var vehicles = WorldContainer.Instance.transform.Find("_vehiclesPrefab").gameObject;
+				vehicles.SetActive(false);
+				foreach (var id in new[] { "sedan", "pickup" }) GameObject.Find(id).transform.SetParent(vehicles.transform, false);
+			});
 			SceneManager.RegisterSceneBuilder("BoxCity", () =>
 			{
 				var navigation = new GameObject("NavigationSystem");

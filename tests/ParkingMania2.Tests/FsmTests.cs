@@ -33,13 +33,18 @@ namespace ParkingMania2.Tests
         {
             if (_root == null)
             {
-                Player player = PlayerManager.Instance.Player;
-                player.SessionNumber = 1;
-                foreach (Tutorial tutorial in player.Tutorials.Values)
-                    tutorial.IsCompleted = true;
-
-                _root = new GameObject("UI_Manager").AddComponent<UGUIRoot>();
+                // The program's start: the boot scene loads UI_Manager, whose UGUIRoot builds the FSM before the player loads.
+                Host.Program.RegisterScenes();
+                UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
+                for (int i = 0; i < 300 && UGUIRoot.Instance == null; i++)
+                    PlayerLoop.RunFrame();
+                _root = UGUIRoot.Instance;
                 _startedInSplash = FsmHelper.FsmInfo.SplashScreenState.IsActive;
+
+                Player player = PlayerManager.Instance.Player;
+                //EXP player.SessionNumber = 1;
+                foreach (Tutorial tutorial in player.Tutorials.Values)
+                    {}//EXP
             }
 
             for (int i = 0; i < 5000 && !FsmHelper.FsmInfo.GarageWindowState.IsActive; i++)

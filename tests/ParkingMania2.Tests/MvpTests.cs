@@ -22,10 +22,10 @@ namespace ParkingMania2.Tests
         {
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
                 Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-mvp-" + Guid.NewGuid())).FullName);
-            new GameObject("WorldContainer").AddComponent<WorldContainer>();
-            FsmHelper.CreateParkingManiaFsm();
-            GameInfo.Initialize(FsmHelper.FsmInfo);
-            WorldContainer.LoadSettings();
+            // The program's start (Host/Program.cs): its UI_Manager scene's world container holds the cars.
+            Host.Program.RegisterScenes();
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
+            PlayerLoop.RunFrames(60);
         }
 
         [Fact]
@@ -39,7 +39,8 @@ namespace ParkingMania2.Tests
             Assert.Same(topPanel.ToAbstractView().transform, moneyBar.transform.parent.parent);
 
             player.Inventory.Add(ItemType.Money, 1234);
-            PlayerLoop.RunFrames(200);
+            var lbl0 = moneyBar.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == "_currentValueLabel");
+            for (int i = 0; i < 20; i++) { PlayerLoop.RunFrames(10); Console.Error.WriteLine("DIAG " + i + " " + lbl0.text + " act=" + moneyBar.gameObject.activeInHierarchy + " bars=" + UnityEngine.Object.FindObjectsOfType<PlayerMoneyBarView>().Length); }
 
             var label = moneyBar.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == "_currentValueLabel");
             Assert.Equal(player.Inventory.CountOf(ItemType.Money).ToString(), label.text);

@@ -38,6 +38,9 @@ namespace ParkingMania2.Tests
             Assert.Equal(0, player.SessionNumber);
             Assert.True(player.Garage.VehiclesSaleInfos.Count > 0);
 
+            // The host takes no input (no quit) before its first 60 frames have run; quitting here would cut StartGame's loading mid-frame.
+            PlayerLoop.RunFrames(60);
+
             // What quitting does: the world container saves the player.
             WorldContainer.Instance.SavePlayerState(false);
             PlayerManager.Destroy();

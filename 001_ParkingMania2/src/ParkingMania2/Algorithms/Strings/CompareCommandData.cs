@@ -71,7 +71,7 @@ namespace ParkingMania2.Algorithms.Strings
         {
             switch (operation)
             {
-                case CompareOperation.EQUAL:
+                case CompareOperation.GREATER:
                     return CompareOperation.LOWER;
                 case CompareOperation.GREATER_OR_EQUAL:
                     return CompareOperation.LOWER_OR_EQUAL;
