@@ -39,8 +39,7 @@ namespace ParkingMania2.Tests
             Assert.Same(topPanel.ToAbstractView().transform, moneyBar.transform.parent.parent);
 
             player.Inventory.Add(ItemType.Money, 1234);
-            var lbl0 = moneyBar.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == "_currentValueLabel");
-            for (int i = 0; i < 20; i++) { PlayerLoop.RunFrames(10); Console.Error.WriteLine("DIAG " + i + " " + lbl0.text + " act=" + moneyBar.gameObject.activeInHierarchy + " bars=" + UnityEngine.Object.FindObjectsOfType<PlayerMoneyBarView>().Length); }
+            PlayerLoop.RunFrames(200);
 
             var label = moneyBar.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == "_currentValueLabel");
             Assert.Equal(player.Inventory.CountOf(ItemType.Money).ToString(), label.text);
