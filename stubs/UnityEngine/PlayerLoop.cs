@@ -155,6 +155,22 @@ namespace UnityEngine
 					if (!before.Contains(child)) WirePrefab(child, depth - 1);
 		}
 
+		// A prefab made for a game component carries the game components that component looks up on its own object:
+		// a get-only property backed by a private, unserialized cache of the same type (e.g. a widget's AnimatorStateSaver,
+		// found by GetComponent). Their own RequireComponent (the saver's Animator) comes with them.
+		internal static void AddAuthoredCompanions(GameObject go, Type type)
+		{
+			const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			for (var t = type; t != null && !IsStandIn(t); t = t.BaseType)
+				foreach (var p in t.GetProperties(Declared))
+				{
+					var pt = p.PropertyType;
+					if (!p.CanRead || p.CanWrite || pt.IsAbstract || !typeof(Component).IsAssignableFrom(pt) || IsStandIn(pt) || pt.IsAssignableFrom(type)) continue;
+					bool cached = t.GetFields(Declared).Any(f => f.FieldType == pt && f.IsPrivate && !f.IsDefined(typeof(SerializeField)));
+					if (cached && go.GetComponent(pt) == null) go.AddComponent(pt);
+				}
+		}
+
 		static void Wire(MonoBehaviour mb, bool sceneRefs = true)
 		{
 			for (var t = mb.GetType(); t != null && !IsStandIn(t); t = t.BaseType)
@@ -174,6 +190,7 @@ namespace UnityEngine
 						var go = new GameObject(f.Name, mb.transform is RectTransform || ft == typeof(RectTransform) ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
 						go.transform.SetParent(mb.transform, false);
 						value = ft == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(ft) ? (object)go.transform : go.AddComponent(ft);
+						if (value is Component added && !(value is Transform)) AddAuthoredCompanions(go, added.GetType());
 					}
 					else if (ft == typeof(string)) value = "";
 					else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
