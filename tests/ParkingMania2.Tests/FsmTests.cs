@@ -19,10 +19,6 @@ namespace ParkingMania2.Tests
     // advances it; the game's own start leads a returning player from the splash to the garage.
     public class FsmTests
     {
-        // A returning player's garage never finishes loading on the stand-in: its parameter widgets look for an
-        // AnimatorStateSaver on their blank prefabs (BarVehicleParameterWidget.SetDeltaValue).
-        private const string Blocked = "garage widgets need the AnimatorStateSaver their prefabs carry";
-
         private static UGUIRoot _root;
         private static bool _startedInSplash;
 
@@ -66,7 +62,7 @@ namespace ParkingMania2.Tests
             PlayerLoop.RunFrames(2);
         }
 
-        [Fact(Skip = Blocked)]
+        [Fact]
         public void SplashReachesGarage()
         {
             ReachGarage();
@@ -77,7 +73,7 @@ namespace ParkingMania2.Tests
             Assert.Same(_root.GetWindowByType(UGUIRoot.WindowType.GarageMenu), _root.CurrentShownWindow);
         }
 
-        [Fact(Skip = Blocked)]
+        [Fact]
         public void ControlEventsMoveToTheWiredStates()
         {
             ReachGarage();
@@ -98,7 +94,7 @@ namespace ParkingMania2.Tests
             Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
         }
 
-        [Fact(Skip = Blocked)]
+        [Fact]
         public void TutorialStartsOnlyWhenItsConditionsHold()
         {
             ReachGarage();
