@@ -4,6 +4,7 @@
 // The game's log is printed by the engine stand-in's Debug.
 using System;
 using System.Linq;
+using System.Reflection;
 using ParkingMania2;
 using ParkingMania2.City;
 using ParkingMania2.Economy.Visualization;
@@ -16,6 +17,7 @@ using ParkingMania2.Vehicles.VehiclesPhysics;
 using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Managers;
 using ParkingMania2.UGUI.Windows;
+using ParkingMania2.UGUI.World;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -35,12 +37,17 @@ namespace Host
 				new GameObject("EventSystem").AddComponent<EventSystem>();
 				var camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 				camera.gameObject.AddComponent<CameraEffects>();
-				// UGUIRoot wakes first: the other managers subscribe to the screen FSM it builds.
-				new GameObject("UGUIRoot").AddComponent<UGUIRoot>();
+				// UGUIRoot wakes first: the other managers subscribe to the screen FSM it builds. It is the canvas: a rect.
+				new GameObject("UGUIRoot", typeof(RectTransform)).AddComponent<UGUIRoot>();
 				new GameObject("DpiManager").AddComponent<DpiManager>();
 				new GameObject("GameEngine").AddComponent<GameEngine>();
 				new GameObject("WorldContainer").AddComponent<WorldContainer>();
 				new GameObject("AmazonMobileAnalytics").AddComponent<AmazonMobileAnalytics>();
+				// The map render: the city's map seen from above, drawn into the texture of the map and the minimap. Its road
+				// materials are assets the scene references.
+				var mapRender = new GameObject("WorldMapRender").AddComponent<WorldMapRender>();
+				foreach (var material in new[] { "_roadMaterial", "_road2Material" })
+					typeof(WorldMapRender).GetField(material, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mapRender, new Material(Shader.Find("Road")));
 				// The garage prefab (art, blank on the stand-in) holds the garage camera; it stands here instead.
 				new GameObject("CameraGarage").AddComponent<CameraGarage>();
 				// The scene's lighting and music data: a day of four sun slots and one silent track.

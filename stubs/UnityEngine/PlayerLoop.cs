@@ -158,6 +158,8 @@ namespace UnityEngine
 		// A prefab made for a game component carries the game components that component looks up on its own object:
 		// a get-only property backed by a private, unserialized cache of the same type (e.g. a widget's AnimatorStateSaver,
 		// found by GetComponent). Their own RequireComponent (the saver's Animator) comes with them.
+		// The stand-in UI components on it are as the editor's default controls make them ("AuthorAsBlank": a scroll
+		// view's viewport and content, a control's animator).
 		internal static void AddAuthoredCompanions(GameObject go, Type type)
 		{
 			const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -169,36 +171,71 @@ namespace UnityEngine
 					bool cached = t.GetFields(Declared).Any(f => f.FieldType == pt && f.IsPrivate && !f.IsDefined(typeof(SerializeField)));
 					if (cached && go.GetComponent(pt) == null) go.AddComponent(pt);
 				}
+			foreach (var c in go._components.OfType<MonoBehaviour>().Where(c => IsStandIn(c.GetType())).ToArray())
+				Messages.Send(c, "AuthorAsBlank", null, false);
 		}
 
-		static void Wire(MonoBehaviour mb, bool sceneRefs = true)
+		static void Wire(MonoBehaviour mb, bool sceneRefs = true) => WireFields(mb, mb.GetType(), mb, sceneRefs, 0);
+
+		// The fields of a component, or of a [Serializable] game class it holds (a scene stores those inline, their
+		// references wired as the component's own): blank objects go under the component's object.
+		static void WireFields(object target, Type type, MonoBehaviour mb, bool sceneRefs, int depth)
 		{
-			for (var t = mb.GetType(); t != null && !IsStandIn(t); t = t.BaseType)
+			for (var t = type; t != null && t != typeof(object) && !IsStandIn(t); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
-					var v = f.GetValue(mb);
-					if (v is Object o ? !Object.IsNull(o) : v != null) continue;
+					var v = f.GetValue(target);
 					var ft = f.FieldType;
+					if (v is Object o ? !Object.IsNull(o) : v != null)
+					{
+						if (depth < 3 && IsInlineGameClass(v.GetType())) WireFields(v, v.GetType(), mb, sceneRefs, depth + 1);
+						continue;
+					}
 					object value = null;
 					// A game component the scene holds exactly once (a manager) is referenced; anything else gets a blank object of its own.
 					var existing = sceneRefs && typeof(Component).IsAssignableFrom(ft) && !IsStandIn(ft)
 						? SceneObjects.Where(g => !g._destroyed && !g._isAsset).SelectMany(g => g._components).Where(c => ft.IsInstanceOfType(c) && c != mb).Take(2).ToArray() : new Component[0];
 					if (existing.Length == 1) value = existing[0];
-					else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
+					else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && ConcreteFor(ft, f.Name) != null))
 					{
-						var go = new GameObject(f.Name, mb.transform is RectTransform || ft == typeof(RectTransform) ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
+						var ct = ft == typeof(GameObject) ? ft : ConcreteFor(ft, f.Name);
+						var go = new GameObject(f.Name, mb.transform is RectTransform || ct == typeof(RectTransform) || IsUi(ct) ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
 						go.transform.SetParent(mb.transform, false);
-						value = ft == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(ft) ? (object)go.transform : go.AddComponent(ft);
+						value = ct == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(ct) ? (object)go.transform : go.AddComponent(ct);
 						if (value is Component added && !(value is Transform)) AddAuthoredCompanions(go, added.GetType());
 					}
 					else if (ft == typeof(string)) value = "";
 					else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
-					else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null) value = Activator.CreateInstance(ft);
-					if (value != null) f.SetValue(mb, value);
+					else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+					{
+						value = Activator.CreateInstance(ft);
+						if (depth < 3 && IsInlineGameClass(ft)) WireFields(value, ft, mb, sceneRefs, depth + 1);
+					}
+					if (value != null) f.SetValue(target, value);
 				}
 		}
+
+		// An abstract reference holds one of its concrete classes in a scene: the one the field names (_wheelRotate: a
+		// WheelRotateWidget), else the only one there is.
+		static Type ConcreteFor(Type type, string fieldName)
+		{
+			if (!type.IsAbstract) return type;
+			var concrete = type.Assembly.GetTypes().Where(t => !t.IsAbstract && !t.ContainsGenericParameters && type.IsAssignableFrom(t)).ToArray();
+			var named = concrete.Where(t => t.Name.StartsWith(fieldName.TrimStart('_'), StringComparison.OrdinalIgnoreCase)).ToArray();
+			return named.Length == 1 ? named[0] : concrete.Length == 1 ? concrete[0] : null;
+		}
+
+		// A UI component (a UIBehaviour) sits on a rect, as UI objects do.
+		static bool IsUi(Type t)
+		{
+			for (; t != null; t = t.BaseType) if (t.FullName == "UnityEngine.EventSystems.UIBehaviour") return true;
+			return false;
+		}
+
+		static bool IsInlineGameClass(Type t) => t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && !IsStandIn(t)
+			&& t.Assembly != typeof(object).Assembly && !t.Assembly.GetName().Name.StartsWith("System");
 	}
 
 	public sealed class Time

@@ -49,4 +49,37 @@ namespace ParkingMania2.Tests
             Assert.Equal(player.UserId, PlayerManager.Instance.Player.UserId);
         }
     }
+
+    // A returning player's start (a class of its own: the game starts once per process) shows the garage; the host's
+    // click on its cars button opens the cars window, and back there, its store button the store.
+    public class ReturningPlayerStartTests
+    {
+        static ReturningPlayerStartTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
+                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-return-" + Guid.NewGuid())).FullName);
+        }
+
+        [Fact]
+        public void GarageButtonClicksOpenTheirWindows()
+        {
+            // The player has had a session before, as one loaded from a first run's save.
+            PlayerManager.PlayerLoaded += (player, isNew) => player.UpdateTime(true, 0f);
+            Host.Program.RegisterScenes();
+            SceneManager.LoadScene(Host.Program.BootScene);
+            PlayerLoop.RunFrames(200);
+            var fsm = FsmHelper.FsmInfo;
+            Assert.True(fsm.GarageWindowState.IsActive);
+
+            Assert.True(Host.Program.Click("_carsButton"));
+            PlayerLoop.RunFrames(30);
+            Assert.True(fsm.CarsWindowState.IsActive);
+
+            ParkingMania2.Events.GameEventSystem.Instance.AddEvent(new BackButtonClickEvent());
+            PlayerLoop.RunFrames(30);
+            Assert.True(Host.Program.Click("_storeButton"));
+            PlayerLoop.RunFrames(30);
+            Assert.True(fsm.StoreWindowState.IsActive);
+        }
+    }
 }

@@ -36,6 +36,18 @@ namespace UnityEngine.UI
 		public float horizontalNormalizedPosition { set { SetNormalizedPosition(value, 0); } }
 		public float verticalNormalizedPosition { set { SetNormalizedPosition(value, 1); } }
 
+		// A scroll view made blank for a reference is laid out as the editor's Scroll View: a Viewport holding the Content
+		// (see PlayerLoop.AddAuthoredCompanions).
+		private void AuthorAsBlank()
+		{
+			if (m_Content != null)
+				return;
+			m_Viewport = new GameObject("Viewport", typeof(RectTransform)).GetComponent<RectTransform>();
+			m_Viewport.SetParent(transform, false);
+			m_Content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
+			m_Content.SetParent(m_Viewport, false);
+		}
+
 		private RectTransform ViewRect { get { return m_Viewport != null ? m_Viewport : transform as RectTransform; } }
 
 		private static float Get(Vector2 v, int axis) { return axis == 0 ? v.x : v.y; }

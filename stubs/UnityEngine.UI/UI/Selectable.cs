@@ -18,6 +18,13 @@ namespace UnityEngine.UI
 		public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
 		public Animator animator { get { return GetComponent<Animator>(); } }
 
+		// A control made blank for a reference carries the animator its animation transition plays (see PlayerLoop.AddAuthoredCompanions).
+		private void AuthorAsBlank()
+		{
+			if (GetComponent<Animator>() == null)
+				gameObject.AddComponent<Animator>();
+		}
+
 		protected override void Awake()
 		{
 			base.Awake();

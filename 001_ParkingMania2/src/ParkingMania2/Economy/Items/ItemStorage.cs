@@ -127,7 +127,10 @@ namespace ParkingMania2.Economy.Items
             if (_container != null)
                 stored.Register(_container);
             if (_initialized)
+            {
+                stored.Initialize();
                 Subscribe(stored);
+            }
 
             if (ItemAdded != null)
                 ItemAdded(this, stored);
@@ -259,6 +262,7 @@ namespace ParkingMania2.Economy.Items
 
             foreach (var item in Items.Values)
             {
+                item.Initialize();
                 Subscribe(item);
             }
             return true;
@@ -272,6 +276,7 @@ namespace ParkingMania2.Economy.Items
             foreach (var item in Items.Values)
             {
                 Unsubscribe(item);
+                item.Uninitialize();
             }
             return true;
         }

@@ -87,7 +87,7 @@ namespace ParkingMania2.Economy.Visualization
 
         /// <summary>
         /// The concrete view class for a view interface: the one named after the interface (IFooView
-        /// and FooView), else the only class implementing it.
+        /// and FooView), else the only class implementing it, else FooView for IAbstractFooView.
         /// </summary>
         private static Type GetViewType(Type interfaceType)
         {
@@ -106,6 +106,12 @@ namespace ParkingMania2.Economy.Visualization
             if (viewType == null && candidates.Count == 1)
             {
                 viewType = candidates[0];
+            }
+
+            // A base interface that several views share (IAbstractFooView) means its plain view, FooView.
+            if (viewType == null)
+            {
+                viewType = candidates.FirstOrDefault(t => string.Equals("IAbstract" + t.Name, interfaceType.Name, StringComparison.OrdinalIgnoreCase));
             }
 
             _viewTypes[interfaceType] = viewType;

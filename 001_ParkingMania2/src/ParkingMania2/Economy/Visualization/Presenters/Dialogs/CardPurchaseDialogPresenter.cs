@@ -1,4 +1,5 @@
 using ParkingMania2.Economy.Cards;
+using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Store;
 using ParkingMania2.Economy.Visualization.Views.Cards;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
@@ -6,7 +7,8 @@ using ParkingMania2.Economy.Visualization.Views.Dialogs;
 namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
 {
     /// <summary>
-    /// Confirms buying a card; the dialog shows the card being bought.
+    /// Confirms buying a card; the dialog shows the card being bought, in the card view of its
+    /// kind (as the suitcases show cards, so the store's own view of the card stays in the store).
     /// </summary>
     public class CardPurchaseDialogPresenter : AbstractConfirmPurchaseDialogPresenter<CardPurchase, ICardPurchaseDialogView>
     {
@@ -17,7 +19,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
         protected override void Initialize(CardPurchase model, ICardPurchaseDialogView view)
         {
             base.Initialize(model, view);
-            _cardView = new ViewCache<IEntity, IAbstractCardView>(() => _model.Card, ViewFactory.GetOrCreateView<IEntity, IAbstractCardView>);
+            _cardView = new ViewCache<IEntity, IAbstractCardView>(() => _model.Card, GetOrCreateCardView);
         }
 
         protected override void Uninitialize(CardPurchase model, ICardPurchaseDialogView view)
@@ -37,6 +39,37 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
         {
             base.SetViewFields(model);
             _view.SetCardView(_cardView.View);
+        }
+
+        /// <summary>
+        /// A card of another kind, or an ItemsCard of another item type, gets no view.
+        /// </summary>
+        protected IAbstractCardView GetOrCreateCardView(IEntity card)
+        {
+            var itemsCard = card as ItemsCard;
+            if (itemsCard != null)
+            {
+                switch (itemsCard.ItemQuantity.ItemType)
+                {
+                    case ItemType.Money:
+                    case ItemType.Crystal:
+                        return ViewFactory.GetOrCreateView<IEntity, ICurrencyItemsCardView>(itemsCard);
+                    case ItemType.RepairSmall:
+                    case ItemType.RepairMiddle:
+                    case ItemType.RepairLarge:
+                        return ViewFactory.GetOrCreateView<IEntity, IRepairItemsCardView>(itemsCard.ItemQuantity);
+                }
+                return null;
+            }
+            if (card is VehicleUpgradeCard)
+                return ViewFactory.GetOrCreateView<IEntity, IVehicleUpgradeCardView>(card);
+            if (card is VisualUpgradeCard)
+                return ViewFactory.GetOrCreateView<IEntity, IVisualUpgradeCardView>(card);
+            if (card is VehicleCard)
+                return ViewFactory.GetOrCreateView<IEntity, IVehicleSaleInfoCardView>(card);
+            if (card is SkinColorCard)
+                return ViewFactory.GetOrCreateView<IEntity, ISkinColorCardView>(card);
+            return null;
         }
     }
 }

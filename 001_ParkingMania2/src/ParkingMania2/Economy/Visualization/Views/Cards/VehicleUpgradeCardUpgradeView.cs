@@ -1,0 +1,16 @@
+using ParkingMania2.Economy.Visualization.Presenters;
+using ParkingMania2.Economy.Visualization.Presenters.Cards;
+
+namespace ParkingMania2.Economy.Visualization.Views.Cards
+{
+	/// <summary>
+	/// Vehicle component card of the upgrade confirmation dialog, where its progress plays the level up.
+	/// </summary>
+	public class VehicleUpgradeCardUpgradeView : AbstractVehicleUpgradeCardView, IVehicleUpgradeCardUpgradeView
+	{
+		protected override IEntityPresenter CreatePresenter()
+		{
+			return new VehicleUpgradeCardPresenter(this);
+		}
+	}
+}

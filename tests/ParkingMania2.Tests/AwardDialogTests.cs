@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using ParkingMania2.Economy;
+using ParkingMania2.Economy.Award;
+using ParkingMania2.Economy.Core.Fsm;
+using ParkingMania2.Economy.Existing;
+using ParkingMania2.Economy.Items;
+using ParkingMania2.Economy.Visualization;
+using ParkingMania2.Economy.Visualization.Views;
+using ParkingMania2.Economy.Visualization.Views.Dialogs;
+using ParkingMania2.Economy.Visualization.Views.Items;
+using ParkingMania2.Events;
+using ParkingMania2.UGUI;
+using ParkingMania2.UGUI.Extension;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+namespace ParkingMania2.Tests
+{
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
+
+    // The garage's award, repair and offer dialogs as the dialog machine opens them: each shows
+    // its model and a click reaches the model.
+    public class AwardDialogTests
+    {
+        static AwardDialogTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
+                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-award-" + Guid.NewGuid())).FullName);
+            WorldContainer.LoadSettings();
+            Host.Program.RegisterScenes();
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
+            for (int i = 0; i < 300 && UGUIRoot.Instance == null; i++)
+                PlayerLoop.RunFrame();
+            PlayerManager.Instance.Player.SessionNumber = 1;
+            foreach (Tutorial tutorial in PlayerManager.Instance.Player.Tutorials.Values)
+                tutorial.IsCompleted = true;
+            for (int i = 0; i < 5000 && !FsmHelper.FsmInfo.GarageWindowState.IsActive; i++)
+                PlayerLoop.RunFrame();
+            PlayerLoop.RunFrames(60);
+        }
+
+        // Each test starts in the garage with no dialog open.
+        public AwardDialogTests()
+        {
+            for (int i = 0; i < 10 && FsmHelper.FsmInfo.GarageDialogFsm.CurrentState is IDialogState; i++)
+                Send(new CloseDialogControlEvent(((IDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogType));
+            Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
+        }
+
+        private static void Send(IGameEvent controlEvent)
+        {
+            GameEventSystem.Instance.AddEvent(controlEvent);
+            PlayerLoop.RunFrames(2);
+        }
+
+        private static void Click(Component view, string buttonName)
+        {
+            view.GetComponentsInChildren<SimpleButton>(true).First(b => b.name == buttonName).Button.onClick.Invoke();
+            PlayerLoop.RunFrames(2);
+        }
+
+        [Fact]
+        public void DailyAwardDialogShowsTheAwardAndGrantsIt()
+        {
+            Player player = PlayerManager.Instance.Player;
+            var award = new ItemsAward(AwardType.DailyAward, null, new List<ItemQuantity> { new ItemQuantity(ItemType.Money, 777) });
+            player.AddAward(award);
+            long money = player.Inventory.CountOf(ItemType.Money);
+
+            Send(new ShowDailyAwardDialogControlEvent(award));
+            var view = (DailyAwardDialogView)((DailyAwardDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
+            Assert.Equal("777", view.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == "_quantityLabel").text);
+
+            Click(view, "_applyButton");
+            Assert.Equal(money + 777, player.Inventory.CountOf(ItemType.Money));
+            Assert.DoesNotContain(award, player.Awards);
+            Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
+        }
+
+        [Fact]
+        public void RepairCardChosenInSpeedUpDialogIsSpentOnConfirm()
+        {
+            Player player = PlayerManager.Instance.Player;
+            VehicleSaleInfo vehicle = player.Garage.SelectedVehicleInfo;
+            vehicle.SetHealth(0.2f);
+            player.Inventory.Add(ItemType.RepairLarge, 1);
+
+            Send(new ShowSpeedUpRepairDialogControlEvent());
+            var speedUp = (SpeedUpRepairDialogView)((SpeedUpRepairDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
+            Assert.NotNull(speedUp.GetComponentInChildren<ItemStorageRepairCardView>(true));
+
+            // The card storage raises this when a card is picked.
+            ItemQuantity card = player.Inventory.GetItems().First(i => i.ItemType == ItemType.RepairLarge);
+            Send(new SelectRepairCardControlEvent(card));
+            var useRepair = ViewFactory.GetView<IEntity, IUseRepairDialogView>(card).ToAbstractView();
+            Click(useRepair, "_confirmButton");
+
+            // One card is spent (the shipped config gives repair cards no capacity, so the
+            // health it restores is not checked).
+            Assert.Equal(0, player.Inventory.CountOf(ItemType.RepairLarge));
+        }
+
+        [Fact]
+        public void ConvertCrystalsOfferPaysTheLackingMoney()
+        {
+            Player player = PlayerManager.Instance.Player;
+            VehicleComponent component = player.Garage.SelectedVehicleInfo.Components.First(c => !c.IsLocked && !c.Upgradable.IsMaxLevel);
+            component.Upgradable.AddCards(component.Upgradable.RemainToNextLevel);
+            player.Inventory.Remove(ItemType.Money, player.Inventory.CountOf(ItemType.Money));
+            player.Inventory.Add(ItemType.Crystal, 1000000);
+            long price = component.Upgradable.NextLevel.Requirements.ItemsForConversion.First(i => i.ItemType == ItemType.Money).Quantity;
+            long crystals = player.Inventory.CountOf(ItemType.Crystal);
+
+            // The category upgrade dialog opens this offer when money is lacking.
+            Send(new ShowConfirmCategoryUpgradeDialogControlEvent(component));
+            Send(new ShowOfferConvertCrystalsDialogControlEvent(component));
+            var offer = (VehicleUpgradeCategoryConvertCrystalsDialogView)((OfferConvertCrystalsDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
+            Click(offer, "_confirmButton");
+
+            long rate = player.City.GlobalVariables.GemToCoinConversion;
+            Assert.Equal(price, player.Inventory.CountOf(ItemType.Money));
+            Assert.Equal(crystals - (price + rate - 1) / rate, player.Inventory.CountOf(ItemType.Crystal));
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using System.Linq;
+using ParkingMania2.Economy;
+using ParkingMania2.Economy.Core.Fsm;
+using ParkingMania2.Economy.Existing;
+using ParkingMania2.Economy.MVPFramework.View;
+using ParkingMania2.Economy.Visualization;
+using ParkingMania2.Economy.Visualization.Views.Dialogs;
+using ParkingMania2.Economy.Visualization.Views.Dialogs.TutorialDialog;
+using ParkingMania2.Events;
+using ParkingMania2.LocalizationSystem.Components;
+using ParkingMania2.UGUI;
+using ParkingMania2.UGUI.Extension;
+using UnityEngine;
+using Xunit;
+
+namespace ParkingMania2.Tests
+{
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
+
+    // A player new to the tutorials reaches the garage (as in FsmTests, but with the tutorials on): the tutorial
+    // dialogs the FSM shows are views bound to their presenters, and their buttons drive the tutorial.
+    public class TutorialDialogTests
+    {
+        static TutorialDialogTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
+                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-tutorial-" + Guid.NewGuid())).FullName);
+            WorldContainer.LoadSettings();
+            Host.Program.RegisterScenes();
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
+            for (int i = 0; i < 300 && UGUIRoot.Instance == null; i++)
+                PlayerLoop.RunFrame();
+            PlayerManager.Instance.Player.SessionNumber = 1;
+            for (int i = 0; i < 5000 && !FsmHelper.FsmInfo.GarageWindowState.IsActive; i++)
+                PlayerLoop.RunFrame();
+            PlayerLoop.RunFrames(60);
+        }
+
+        private static T ShownView<T>() where T : AbstractDialogView
+        {
+            return UnityEngine.Object.FindObjectsOfType<T>().Single(v => !v.IsViewDestroyed);
+        }
+
+        private static void Click(Component view, string buttonName)
+        {
+            view.GetComponentsInChildren<SimpleButton>(true).First(b => b.name == buttonName).Button.onClick.Invoke();
+            PlayerLoop.RunFrames(3);
+        }
+
+        [Fact]
+        public void SkipEndsTheTutorialAndNextMovesItOn()
+        {
+            Player player = PlayerManager.Instance.Player;
+
+            // The garage starts the cloud tutorial by itself and offers to skip it.
+            Tutorial cloud = player.Tutorials[TutorialType.CloudTutorial];
+            Assert.Same(cloud, player.ActiveTutorial);
+            SkipTutorialDialogView skipView = ShownView<SkipTutorialDialogView>();
+            Assert.True(skipView.IsInitialized);
+            Click(skipView, "_completeTutorialButton");
+            Assert.True(cloud.IsCompleted);
+            Assert.Null(player.ActiveTutorial);
+            Assert.True(skipView.IsViewDestroyed);
+
+            // A broken vehicle starts the repair tutorial with its first message; Next on its only page closes
+            // it, which moves the tutorial on to its next step.
+            player.Garage.SelectedVehicleInfo.SetHealth(0f);
+            GameEventSystem.Instance.AddEvent(new InTutorialControlEvent(new StartTutorialControlEvent(TutorialType.RepairTutorial)));
+            PlayerLoop.RunFrames(3);
+            Tutorial repair = player.Tutorials[TutorialType.RepairTutorial];
+            Assert.Same(repair, player.ActiveTutorial);
+            MessageTutorialDialogView messageView = ShownView<MessageTutorialDialogView>();
+            Assert.True(messageView.IsInitialized);
+            Assert.Equal("&prefabs.dialogs.messageTutorialDialogView.RepairTutorial_1&",
+                messageView.GetComponentInChildren<LocalizedText>(true).SourceString);
+            Click(messageView, "_nextButton");
+            Assert.True(messageView.IsViewDestroyed);
+            Assert.True(repair.IsInProgress);
+            Assert.False(repair.IsCompleted);
+        }
+    }
+}
