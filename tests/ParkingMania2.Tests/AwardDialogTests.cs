@@ -99,9 +99,9 @@ namespace ParkingMania2.Tests
             var useRepair = ViewFactory.GetView<IEntity, IUseRepairDialogView>(card).ToAbstractView();
             Click(useRepair, "_confirmButton");
 
-            // One card is spent (the shipped config gives repair cards no capacity, so the
-            // health it restores is not checked).
+            // One card is spent and it repairs the car fully (a large card restores the car's 100 durability points).
             Assert.Equal(0, player.Inventory.CountOf(ItemType.RepairLarge));
+            Assert.Equal(1f, vehicle.Health, 3);
         }
 
         [Fact]
