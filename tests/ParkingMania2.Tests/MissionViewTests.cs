@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Linq;
+using ParkingMania2.Economy;
+using ParkingMania2.Economy.Existing;
+using ParkingMania2.Economy.Items;
+using ParkingMania2.Economy.Missions.Daily;
+using ParkingMania2.Economy.Visualization;
+using ParkingMania2.Economy.Visualization.Views;
+using ParkingMania2.MissionLogic.Campaign;
+using ParkingMania2.MissionLogic.Campaign.View;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+namespace ParkingMania2.Tests
+{
+    // A new player is sent into the first campaign mission: the HUD's city game view holds a view
+    // per mission of the city, and the in-game pause dialog shows the progress of the player's job.
+    public class MissionViewTests
+    {
+        static MissionViewTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
+                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-missionview-" + Guid.NewGuid())).FullName);
+            // The program's start (Host/Program.cs), then on until the campaign mission runs.
+            Host.Program.RegisterScenes();
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
+            for (int i = 0; i < 300 && ParkingMania2.UGUI.UGUIRoot.Instance == null; i++)
+                PlayerLoop.RunFrame();
+            for (int i = 0; i < 3000 && RunningCampaignMission() == null; i++)
+                PlayerLoop.RunFrame();
+            PlayerLoop.RunFrames(10);
+        }
+
+        private static BaseCampaignMission RunningCampaignMission()
+        {
+            return PlayerManager.Instance.Player.City.GetMissionPacks().SelectMany(p => p.Missions)
+                .OfType<BaseCampaignMission>().SingleOrDefault(m => m.IsActive);
+        }
+
+        [Fact]
+        public void CityGameViewHoldsTheRunningCampaignMissionsView()
+        {
+            var mission = RunningCampaignMission();
+            Assert.NotNull(mission);
+
+            var hud = ViewFactory.GetView<IEntity, IHUDWindowView>(PlayerManager.Instance.Player).ToAbstractView();
+            var cityGame = hud.GetComponentsInChildren<CityGameView>(true).Single();
+            var view = cityGame.GetComponentsInChildren<CampaignMissionView>(true).Single(v => v.Id == mission.Id);
+            Assert.True(view.IsInitialized);
+        }
+
+        [Fact]
+        public void PauseDialogShowsTheJobsMoneyProgress()
+        {
+            var player = PlayerManager.Instance.Player;
+            // The job target the map's earn button sets when money for the next vehicle is short.
+            player.SetJobMoneyCounter(new DailyMissionItemCounter(VehicleKind.Universal, ItemType.Money, 500));
+
+            Assert.True(Host.Program.Click("_settingsButton"));
+            PlayerLoop.RunFrames(30);
+            player.Inventory.Add(ItemType.Money, 120);
+            PlayerLoop.RunFrames(2);
+
+            var dialog = ViewFactory.GetView<IEntity, IInGamePauseDialogView>(player).ToAbstractView();
+            var progress = dialog.GetComponentsInChildren<DailyMissionItemCounterProgressView>(true).Single();
+            var labels = progress.GetComponentsInChildren<TextMeshProUGUI>(true);
+            Assert.Equal("120", labels.Single(l => l.name == "_currentCountLabel").text);
+            Assert.Equal("500", labels.Single(l => l.name == "_requiredCountLabel").text);
+        }
+    }
+}
