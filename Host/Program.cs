@@ -80,8 +80,7 @@ namespace Host
 				// Windows are saved hidden: the screen FSM shows them.
 				foreach (var window in UnityEngine.Object.FindObjectsOfType<AbstractWindow>()) window.gameObject.SetActive(false);
 				// The vehicles prefab is an asset, not live in the scene: its cars are only copied.
-				var vehicles = WorldContainer.Instance.transform.Find("_vehiclesPrefab").gameObject;
-				vehicles.SetActive(false);
+				var vehicles = (GameObject)typeof(WorldContainer).GetField("_vehiclesPrefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(WorldContainer.Instance);
 				foreach (var id in new[] { "sedan", "pickup" }) GameObject.Find(id).transform.SetParent(vehicles.transform, false);
 			});
 			SceneManager.RegisterSceneBuilder("BoxCity", () =>

@@ -175,6 +175,8 @@ namespace UnityEngine
 				Messages.Send(c, "AuthorAsBlank", null, false);
 		}
 
+		static int _prefabNesting;
+
 		static void Wire(MonoBehaviour mb, bool sceneRefs = true) => WireFields(mb, mb.GetType(), mb, sceneRefs, 0);
 
 		// The fields of a component, or of a [Serializable] game class it holds (a scene stores those inline, their
@@ -201,11 +203,25 @@ namespace UnityEngine
 					{
 						var ct = ft == typeof(GameObject) ? ft : ConcreteFor(ft, f.Name);
 						var go = new GameObject(f.Name, mb.transform is RectTransform || ct == typeof(RectTransform) || IsUi(ct) ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
-						go.transform.SetParent(mb.transform, false);
+						// A prefab reference (_starPrefab) is a prefab asset, as Resources makes one: outside the scene, never live,
+						// only copied by Instantiate. A position (_targetPosition) is a place in the prefab around the holder, not
+						// one of its parts: it goes beside the holder, leaving the holder's children (e.g. a tween's particles) as
+						// the game makes them. Anything else is a part of the holder, under its object.
+						bool prefab = f.Name.EndsWith("Prefab", StringComparison.OrdinalIgnoreCase);
+						bool position = typeof(Transform).IsAssignableFrom(ct) && f.Name.EndsWith("Position", StringComparison.OrdinalIgnoreCase) && mb.transform.parent != null;
+						if (prefab) { go._isAsset = true; SceneObjects.Remove(go); }
+						else go.transform.SetParent(position ? mb.transform.parent : mb.transform, false);
 						value = ct == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(ct) ? (object)go.transform : go.AddComponent(ct);
 						if (value is Component added && !(value is Transform)) AddAuthoredCompanions(go, added.GetType());
+						if (prefab && value is MonoBehaviour asset && _prefabNesting < 2)
+						{
+							_prefabNesting++;
+							try { WirePrefab(asset, 2); } finally { _prefabNesting--; }
+						}
 					}
 					else if (ft == typeof(string)) value = "";
+					// A UI component's list of rects (the parts it measures or keeps on screen) lists one at least: its own.
+					else if (ft == typeof(RectTransform[]) && mb.transform is RectTransform rect) value = new[] { rect };
 					else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
 					else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
