@@ -5,6 +5,7 @@ using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Visualization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using ParkingMania2.UGUI;
 using Xunit;
 
 namespace ParkingMania2.Tests
@@ -75,11 +76,18 @@ namespace ParkingMania2.Tests
             PlayerLoop.RunFrames(30);
             Assert.True(fsm.CarsWindowState.IsActive);
 
-            ParkingMania2.Events.GameEventSystem.Instance.AddEvent(new BackButtonClickEvent());
+            // The top panel, shown in the menu, holds the back and settings buttons.
+            Assert.True(Host.Program.Click("_backButton"));
             PlayerLoop.RunFrames(30);
             Assert.True(Host.Program.Click("_storeButton"));
             PlayerLoop.RunFrames(30);
             Assert.True(fsm.StoreWindowState.IsActive);
+
+            Assert.True(Host.Program.Click("_backButton"));
+            PlayerLoop.RunFrames(30);
+            Assert.True(Host.Program.Click("_settingsButton"));
+            PlayerLoop.RunFrames(30);
+            Assert.Same(UGUIRoot.Instance.GetWindowByType(UGUIRoot.WindowType.SettingsMenu), UGUIRoot.Instance.CurrentShownWindow);
         }
     }
 }
