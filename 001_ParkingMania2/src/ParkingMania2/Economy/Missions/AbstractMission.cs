@@ -16,7 +16,8 @@ using MissionInfo = ParkingMania2.Economy.Config.MissionInfo;
 namespace ParkingMania2.Economy.Missions
 {
     /// <summary>
-    /// Base mission. Lifecycle: Open → (start command) InProgress → Finished, Failed or Canceled.
+    /// Base mission. Lifecycle: Open → (start command) InProgress → Finished, Failed or Canceled;
+    /// an ended mission may be started again (a restart).
     /// A completed mission counts as passed, stores its finish time and queues its awards (the
     /// leaves of MissionAward and ExtraAward) on the player. Start needs the selected vehicle to
     /// fit, the wait after the parent mission to be over and StartCondition to hold.
@@ -465,10 +466,7 @@ namespace ParkingMania2.Economy.Missions
             var completed = state == MissionState.Finished;
             MissionState = state;
             if (Vehicle != null)
-            {
                 Vehicle.HealthChanged -= OnVehicleHealthChanged;
-                Vehicle.RemoveActiveMission(this);
-            }
 
             var player = PlayerManager.Instance.Player;
             if (completed)
@@ -488,8 +486,12 @@ namespace ParkingMania2.Economy.Missions
                     player.IncrementFreerideMissionsPassed();
             }
 
+            // The vehicle still holds the mission while MissionFinished is raised, so the HUD shows
+            // the mission's result dialog; the offers after it find the vehicle free.
             if (MissionFinished != null)
                 MissionFinished(this, completed);
+            if (Vehicle != null)
+                Vehicle.RemoveActiveMission(this);
             Change();
         }
 
@@ -775,7 +777,7 @@ namespace ParkingMania2.Economy.Missions
 
             public virtual ICommandData CanInternalExecute(VehicleSaleInfo vehicleSaleInfo)
             {
-                if (_mission.MissionState != MissionState.Open)
+                if (_mission.IsActive)
                     return CommandData.GetData(CommandStatus.IncorrectMissionState);
                 if (_mission.ExpireRemainTime <= 0f)
                     return CommandData.GetData(CommandStatus.MissionExpired);

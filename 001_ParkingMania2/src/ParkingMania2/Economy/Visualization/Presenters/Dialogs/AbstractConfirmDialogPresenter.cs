@@ -5,8 +5,9 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
 {
     using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
-    /// Base of confirm dialogs. A confirm or close click runs the subclass handler and then closes
-    /// the dialog type the view reports.
+    /// Base of confirm dialogs. A confirm or close click closes the dialog type the view reports and
+    /// then runs the subclass handler, so what the handler queues (closing the dialogs beneath,
+    /// leaving the window) finds this dialog already closed.
     /// </summary>
     public abstract class AbstractConfirmDialogPresenter<TModel, TView> : AbstractPresenter<TModel, TView>
         where TModel : IEntity
@@ -50,14 +51,14 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
 
         protected virtual void OnConfirmButtonClicked()
         {
-            ConfirmButtonClicked();
             CloseDialog();
+            ConfirmButtonClicked();
         }
 
         protected virtual void OnCloseButtonClicked()
         {
-            CloseButtonClicked();
             CloseDialog();
+            CloseButtonClicked();
         }
 
         protected void CloseDialog()

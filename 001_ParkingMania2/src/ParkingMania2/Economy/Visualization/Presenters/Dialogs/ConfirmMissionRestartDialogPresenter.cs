@@ -65,6 +65,24 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
 
 
         /// <summary>
+        /// The dialog closes after the mission is ended: closed first, the HUD would offer it again for
+        /// the still finished mission before the game is left.
+        /// </summary>
+        protected override void OnConfirmButtonClicked()
+        {
+            ConfirmButtonClicked();
+            CloseDialog();
+        }
+
+
+        protected override void OnCloseButtonClicked()
+        {
+            CloseButtonClicked();
+            CloseDialog();
+        }
+
+
+        /// <summary>
         /// Ending the mission with restart allowed starts the game again with the same mission.
         /// </summary>
         protected override void ConfirmButtonClicked()
