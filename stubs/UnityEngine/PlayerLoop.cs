@@ -195,10 +195,13 @@ namespace UnityEngine
 						continue;
 					}
 					object value = null;
+					// A prefab the game ships under the field's name (Resources/<name>.prefab.json) is referenced as that asset.
+					var shipped = typeof(Component).IsAssignableFrom(ft) && Resources.HasPrefab(f.Name.TrimStart('_')) ? Resources.Load(f.Name.TrimStart('_'), ft) : null;
 					// A game component the scene holds exactly once (a manager) is referenced; anything else gets a blank object of its own.
-					var existing = sceneRefs && typeof(Component).IsAssignableFrom(ft) && !IsStandIn(ft)
+					var existing = shipped == null && sceneRefs && typeof(Component).IsAssignableFrom(ft) && !IsStandIn(ft)
 						? SceneObjects.Where(g => !g._destroyed && !g._isAsset).SelectMany(g => g._components).Where(c => ft.IsInstanceOfType(c) && c != mb).Take(2).ToArray() : new Component[0];
-					if (existing.Length == 1) value = existing[0];
+					if (shipped != null) value = shipped;
+					else if (existing.Length == 1) value = existing[0];
 					else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && ConcreteFor(ft, f.Name) != null))
 					{
 						var ct = ft == typeof(GameObject) ? ft : ConcreteFor(ft, f.Name);

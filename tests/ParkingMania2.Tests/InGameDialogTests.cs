@@ -135,9 +135,9 @@ namespace ParkingMania2.Tests
             Assert.Equal(MissionState.Canceled, mission.MissionState);
             Assert.Same(FsmHelper.FsmInfo.GameDialogEmptyState, FsmHelper.FsmInfo.GameDialogFsm.CurrentState);
             Assert.Empty(InGameDialogs.OpenDialogViews());
-            // The game is left for the menu's loading. The menu itself is not reached here: loading the store window
-            // stops at the blank sprite atlas's missing attach points (README, known gaps).
-            Assert.Same(FsmHelper.FsmInfo.LoadingState, FsmHelper.FsmInfo.MainFsm.CurrentState);
+            // The game is left for the menu (its windows load, the store's suitcase offer among them).
+            PlayerLoop.RunFrames(300);
+            Assert.True(FsmHelper.FsmInfo.MenuState.IsActive);
         }
     }
 }
