@@ -1,106 +1,35 @@
-using ParkingMania2.Economy.Core.Fsm;
-using ParkingMania2.Economy.Missions;
-using ParkingMania2.Economy.Missions.Daily;
+using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
 
 namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
 {
-    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
-    /// Presenter for the dialog that offers the next mission after a finished one. Confirm restarts the
-    /// game with the next mission; map, back and close leave the game for the map.
+    /// Offers the next mission after a finished one.
     /// </summary>
-    public class ConfirmMissionNextDialogPresenter : AbstractConfirmDialogPresenter<IFreerideMission, IConfirmMissionNextDialogView>
+    public class ConfirmMissionNextDialogPresenter : AbstractConfirmMissionDialogPresenter<IConfirmMissionNextDialogView>
     {
-        private ViewCache<DailyMissionElement, IAbstractDailyMissionElementProgressView> _jobMissionElementProgressView;
-
-
         public ConfirmMissionNextDialogPresenter(IConfirmMissionNextDialogView view) : base(view) { }
 
 
-        protected override void Initialize(IFreerideMission model, IConfirmMissionNextDialogView view)
+        protected override bool IsNextMission
         {
-            base.Initialize(model, view);
-            _jobMissionElementProgressView = new ViewCache<DailyMissionElement, IAbstractDailyMissionElementProgressView>(() => PlayerManager.Instance.Player.JobMoneyCounter, InGamePauseDialogPresenter.GetOrCreateJobMissionElementProgressView);
+            get { return true; }
         }
 
-
-        protected override void Uninitialize(IFreerideMission model, IConfirmMissionNextDialogView view)
+        protected override IViewButton MapButton
         {
-            _jobMissionElementProgressView.DestroyView();
-            _jobMissionElementProgressView = null;
-            base.Uninitialize(model, view);
+            get { return _view.MapButton; }
         }
 
-
-        protected override void UpdateViewCache(IFreerideMission model)
+        protected override IViewButton BackButton
         {
-            base.UpdateViewCache(model);
-            _jobMissionElementProgressView.UpdateViewCache();
+            get { return _view.BackButton; }
         }
 
-
-        protected override void SetViewFields(IFreerideMission model)
+        protected override void SetJobMissionElementProgressView(IAbstractDailyMissionElementProgressView view)
         {
-            base.SetViewFields(model);
-            _view.SetJobMissionElementProgressView(_jobMissionElementProgressView.View);
-        }
-
-
-        protected override void SubscribeEvents(IFreerideMission model, IConfirmMissionNextDialogView view)
-        {
-            base.SubscribeEvents(model, view);
-            view.MapButton.ButtonClicked += OnCloseButtonClicked;
-            view.BackButton.ButtonClicked += OnCloseButtonClicked;
-        }
-
-
-        protected override void UnsubscribeEvents(IFreerideMission model, IConfirmMissionNextDialogView view)
-        {
-            view.MapButton.ButtonClicked -= OnCloseButtonClicked;
-            view.BackButton.ButtonClicked -= OnCloseButtonClicked;
-            base.UnsubscribeEvents(model, view);
-        }
-
-
-        /// <summary>
-        /// The dialog closes after the mission is ended: closed first, the HUD would offer it again for
-        /// the still finished mission before the game is left.
-        /// </summary>
-        protected override void OnConfirmButtonClicked()
-        {
-            ConfirmButtonClicked();
-            CloseDialog();
-        }
-
-
-        protected override void OnCloseButtonClicked()
-        {
-            CloseButtonClicked();
-            CloseDialog();
-        }
-
-
-        /// <summary>
-        /// Ending the mission with restart allowed starts the game again with the next mission.
-        /// </summary>
-        protected override void ConfirmButtonClicked()
-        {
-            GameEventSystem.Instance.AddEvent(new GameCanRestartControlEvent(true, true));
-            GameEventSystem.Instance.AddEvent(new CancelMissionControlEvent());
-        }
-
-
-        /// <summary>
-        /// Ending the mission without restart finishes the game, which returns to the map. Only
-        /// leaving ends the offer: the game shows it again each time no other dialog is open.
-        /// </summary>
-        protected override void CloseButtonClicked()
-        {
-            GameEventSystem.Instance.AddEvent(new GameVehicleBrokenControlEvent(_model.Vehicle.IsBroken));
-            GameEventSystem.Instance.AddEvent(new GameCanRestartControlEvent(false, false));
-            GameEventSystem.Instance.AddEvent(new CancelMissionControlEvent());
+            _view.SetJobMissionElementProgressView(view);
         }
     }
 }
