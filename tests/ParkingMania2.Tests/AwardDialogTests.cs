@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Award;
@@ -11,56 +9,31 @@ using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
 using ParkingMania2.Economy.Visualization.Views.Items;
-using ParkingMania2.Events;
 using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Extension;
 using TMPro;
-using UnityEngine;
 using Xunit;
+using static ParkingMania2.Tests.GameStart;
 
 namespace ParkingMania2.Tests
 {
-    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
-
     // The garage's award, repair and offer dialogs as the dialog machine opens them: each shows
     // its model and a click reaches the model.
     public class AwardDialogTests
     {
         static AwardDialogTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-award-" + Guid.NewGuid())).FullName);
+            GameStart.NewDataFolder("award");
             WorldContainer.LoadSettings();
-            Host.Program.RegisterScenes();
-            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
-            for (int i = 0; i < 300 && UGUIRoot.Instance == null; i++)
-                PlayerLoop.RunFrame();
-            PlayerManager.Instance.Player.SessionNumber = 1;
-            foreach (Tutorial tutorial in PlayerManager.Instance.Player.Tutorials.Values)
-                tutorial.IsCompleted = true;
-            for (int i = 0; i < 5000 && !FsmHelper.FsmInfo.GarageWindowState.IsActive; i++)
-                PlayerLoop.RunFrame();
-            PlayerLoop.RunFrames(60);
+            GameStart.Boot();
+            GameStart.ToGarage();
         }
 
         // Each test starts in the garage with no dialog open.
         public AwardDialogTests()
         {
-            for (int i = 0; i < 10 && FsmHelper.FsmInfo.GarageDialogFsm.CurrentState is IDialogState; i++)
-                Send(new CloseDialogControlEvent(((IDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogType));
+            GameStart.CloseGarageDialogs();
             Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
-        }
-
-        private static void Send(IGameEvent controlEvent)
-        {
-            GameEventSystem.Instance.AddEvent(controlEvent);
-            PlayerLoop.RunFrames(2);
-        }
-
-        private static void Click(Component view, string buttonName)
-        {
-            view.GetComponentsInChildren<SimpleButton>(true).First(b => b.name == buttonName).Button.onClick.Invoke();
-            PlayerLoop.RunFrames(2);
         }
 
         [Fact]

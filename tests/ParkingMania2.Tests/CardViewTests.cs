@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Existing;
@@ -22,10 +20,8 @@ namespace ParkingMania2.Tests
     {
         static CardViewTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-cards-" + Guid.NewGuid())).FullName);
-            Host.Program.RegisterScenes();
-            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
+            GameStart.NewDataFolder("cards");
+            GameStart.Boot();
             PlayerLoop.RunFrames(60);
         }
 

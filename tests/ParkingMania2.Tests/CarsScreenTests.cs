@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
@@ -9,50 +7,29 @@ using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
 using ParkingMania2.Economy.Visualization.Views.Windows;
-using ParkingMania2.Events;
 using ParkingMania2.LocalizationSystem;
 using ParkingMania2.LocalizationSystem.Components;
 using ParkingMania2.MissionLogic.Campaign.View;
-using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Extension;
 using ParkingMania2.UGUI.Widgets.Cars;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static ParkingMania2.Tests.GameStart;
 
 namespace ParkingMania2.Tests
 {
-    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
-
     // The cars window as the garage's cars button opens it: one entry per vehicle of the garage,
     // and an entry's select button selects a purchased car or asks to buy a locked one.
     public class CarsScreenTests
     {
         static CarsScreenTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-cars-" + Guid.NewGuid())).FullName);
-            Host.Program.RegisterScenes();
-            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
-            for (int i = 0; i < 300 && UGUIRoot.Instance == null; i++)
-                PlayerLoop.RunFrame();
-            // A returning player with the tutorials done goes from the splash to the garage.
-            Player player = PlayerManager.Instance.Player;
-            player.SessionNumber = 1;
-            foreach (Tutorial tutorial in player.Tutorials.Values)
-                tutorial.IsCompleted = true;
-            for (int i = 0; i < 5000 && !FsmHelper.FsmInfo.GarageWindowState.IsActive; i++)
-                PlayerLoop.RunFrame();
-            PlayerLoop.RunFrames(60);
-            for (int i = 0; i < 10 && FsmHelper.FsmInfo.GarageDialogFsm.CurrentState is IDialogState; i++)
-                Send(new CloseDialogControlEvent(((IDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogType));
-        }
-
-        private static void Send(IGameEvent controlEvent)
-        {
-            GameEventSystem.Instance.AddEvent(controlEvent);
-            PlayerLoop.RunFrames(2);
+            GameStart.NewDataFolder("cars");
+            GameStart.Boot();
+            GameStart.ToGarage();
+            GameStart.CloseGarageDialogs();
         }
 
         [Fact]
@@ -74,17 +51,16 @@ namespace ParkingMania2.Tests
 
             // A locked car's click opens the purchase confirmation; buying it selects it and returns to the garage.
             var locked = garage.VehiclesSaleInfos.First(v => v.IsLocked);
-            Click(entries.Single(e => e.Id == locked.Id));
+            Click(entries.Single(e => e.Id == locked.Id), "_selectButton");
             Assert.True(FsmHelper.FsmInfo.CarsConfirmVehiclePurchaseDialogState.IsActive);
             player.Inventory.Add(ItemType.Money, locked.CardPurchase.SpeindingItemCount());
             var dialog = ViewFactory.GetView<IEntity, IConfirmVehiclePurchaseDialogView>(locked.CardPurchase).ToAbstractView();
-            Child<SimpleButton>(dialog, "_confirmButton").Button.onClick.Invoke();
-            PlayerLoop.RunFrames(2);
+            Click(dialog, "_confirmButton");
             Assert.True(locked.IsPurchased && locked.IsSelected);
 
             // A purchased car's click selects it.
             var other = garage.VehiclesSaleInfos.First(v => v.IsPurchased && !v.IsSelected);
-            Click(OpenCarsWindow(player).Single(e => e.Id == other.Id));
+            Click(OpenCarsWindow(player).Single(e => e.Id == other.Id), "_selectButton");
             Assert.True(other.IsSelected);
             Assert.True(FsmHelper.FsmInfo.GarageWindowState.IsActive);
         }
@@ -92,17 +68,10 @@ namespace ParkingMania2.Tests
         private static VehicleSaleInfoGarageMenuView[] OpenCarsWindow(Player player)
         {
             var garageWindow = ViewFactory.GetView<IEntity, IGarageWindowView>(player).ToAbstractView();
-            Child<SimpleButton>(garageWindow, "_carsButton").Button.onClick.Invoke();
-            PlayerLoop.RunFrames(2);
+            Click(garageWindow, "_carsButton");
             Assert.True(FsmHelper.FsmInfo.CarsWindowState.IsActive);
             var window = ViewFactory.GetView<IEntity, ICarsWindowView>(player).ToAbstractView();
             return window.GetComponentsInChildren<VehicleSaleInfoGarageMenuView>(true);
-        }
-
-        private static void Click(Component entry)
-        {
-            Child<SimpleButton>(entry, "_selectButton").Button.onClick.Invoke();
-            PlayerLoop.RunFrames(2);
         }
 
         private static T Child<T>(Component view, string name) where T : Component

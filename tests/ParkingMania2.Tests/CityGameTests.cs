@@ -1,14 +1,10 @@
-using System;
-using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
-using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Missions;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Missions.MissionMenu;
-using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Extension;
 using ParkingMania2.UGUI.Helper;
 using TMPro;
@@ -17,8 +13,6 @@ using Xunit;
 
 namespace ParkingMania2.Tests
 {
-    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
-
     // The HUD in the city: its city game view holds a view per mission of the city, whose
     // presenters play the mission at the parking place views; its mission info shows the running
     // mission's time.
@@ -26,28 +20,16 @@ namespace ParkingMania2.Tests
     {
         static CityGameTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-city-" + Guid.NewGuid())).FullName);
-            // The program's start (Host/Program.cs), then on to the garage with no tutorial pending.
-            Host.Program.RegisterScenes();
-            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
-            for (int i = 0; i < 300 && UGUIRoot.Instance == null; i++)
-                PlayerLoop.RunFrame();
-            PlayerManager.Instance.Player.SessionNumber = 1;
-            foreach (Tutorial tutorial in PlayerManager.Instance.Player.Tutorials.Values)
-                tutorial.IsCompleted = true;
-            for (int i = 0; i < 5000 && !FsmHelper.FsmInfo.GarageWindowState.IsActive; i++)
-                PlayerLoop.RunFrame();
-            PlayerLoop.RunFrames(60);
+            GameStart.NewDataFolder("city");
+            GameStart.Boot();
+            GameStart.ToGarage();
         }
 
         [Fact]
         public void EarnedTaxiJobIsShownAndFinishedAtItsDestination()
         {
             // The map's earn button starts the job mission in the city.
-            GameEventSystem.Instance.AddEvent(new PauseButtonClickEvent());
-            for (int i = 0; i < 600 && !FsmHelper.FsmInfo.GamePauseState.IsActive; i++)
-                PlayerLoop.RunFrame();
+            GameStart.OpenMap();
             var city = PlayerManager.Instance.Player.City;
             IMissionPack pack = city.GetMissionPacks().First();
             city.SetSelectedMissionPack(pack);

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
@@ -11,43 +9,24 @@ using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
 using ParkingMania2.Events;
-using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Extension;
 using ParkingMania2.UGUI.Widgets;
 using UnityEngine;
 using Xunit;
+using static ParkingMania2.Tests.GameStart;
 
 namespace ParkingMania2.Tests
 {
-    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
-
     // Dialogs the screen machine opens from the garage, the map and the settings window: each gets
     // its view with its presenter, and a click reaches what the presenter wires.
     public class DialogTests
     {
         static DialogTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-dialog-" + Guid.NewGuid())).FullName);
+            GameStart.NewDataFolder("dialog");
             WorldContainer.LoadSettings();
-            // The program's start, led to the garage as a returning player (FsmTests).
-            Host.Program.RegisterScenes();
-            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
-            for (int i = 0; i < 300 && UGUIRoot.Instance == null; i++)
-                PlayerLoop.RunFrame();
-            Player player = PlayerManager.Instance.Player;
-            player.SessionNumber = 1;
-            foreach (Tutorial tutorial in player.Tutorials.Values)
-                tutorial.IsCompleted = true;
-            for (int i = 0; i < 5000 && !FsmHelper.FsmInfo.GarageWindowState.IsActive; i++)
-                PlayerLoop.RunFrame();
-            PlayerLoop.RunFrames(60);
-        }
-
-        private static void Send(IGameEvent gameEvent)
-        {
-            GameEventSystem.Instance.AddEvent(gameEvent);
-            PlayerLoop.RunFrames(2);
+            GameStart.Boot();
+            GameStart.ToGarage();
         }
 
         // Each test starts in the garage and leads back to it.
@@ -56,12 +35,6 @@ namespace ParkingMania2.Tests
             Send(gameEvent);
             for (int i = 0; i < 300 && !FsmHelper.FsmInfo.GarageWindowState.IsActive; i++)
                 PlayerLoop.RunFrame();
-        }
-
-        private static void Click(IView view, string buttonName)
-        {
-            view.ToAbstractView().GetComponentsInChildren<SimpleButton>(true).First(b => b.name == buttonName).Button.onClick.Invoke();
-            PlayerLoop.RunFrames(2);
         }
 
         [Fact]

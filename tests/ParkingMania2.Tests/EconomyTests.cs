@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Cards;
 using ParkingMania2.Economy.Config;
-using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Missions;
@@ -26,10 +24,8 @@ namespace ParkingMania2.Tests
     {
         static EconomyTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-economy-" + Guid.NewGuid())).FullName);
-            FsmHelper.CreateParkingManiaFsm();
-            GameInfo.Initialize(FsmHelper.FsmInfo);
+            GameStart.NewDataFolder("economy");
+            GameStart.BuildScreenMachine();
         }
 
         // A start with nothing stored: the player comes from the shipped config, with the engine

@@ -15,8 +15,7 @@ namespace ParkingMania2.Tests
     {
         static ExpressionTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-expr-" + Guid.NewGuid())).FullName);
+            GameStart.NewDataFolder("expr");
         }
 
         private static ParserContext Context(float h)

@@ -1,20 +1,15 @@
-using System;
-using System.IO;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views.Windows;
-using ParkingMania2.Events;
 using ParkingMania2.UGUI;
-using UnityEngine;
 using Xunit;
+using static ParkingMania2.Tests.GameStart;
 
 namespace ParkingMania2.Tests
 {
-    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
-
     // The screen machine as UGUIRoot joins it: FsmHelper builds it in Awake and every frame
     // advances it; the game's own start leads a returning player from the splash to the garage.
     public class FsmTests
@@ -24,8 +19,7 @@ namespace ParkingMania2.Tests
 
         static FsmTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-fsm-" + Guid.NewGuid())).FullName);
+            GameStart.NewDataFolder("fsm");
             WorldContainer.LoadSettings();
         }
 
@@ -34,32 +28,14 @@ namespace ParkingMania2.Tests
             if (_root == null)
             {
                 // The program's start: the boot scene loads UI_Manager, whose UGUIRoot builds the FSM before the player loads.
-                Host.Program.RegisterScenes();
-                UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
-                for (int i = 0; i < 300 && UGUIRoot.Instance == null; i++)
-                    PlayerLoop.RunFrame();
+                GameStart.Boot();
                 _root = UGUIRoot.Instance;
                 _startedInSplash = FsmHelper.FsmInfo.SplashScreenState.IsActive;
-
-                Player player = PlayerManager.Instance.Player;
-                player.SessionNumber = 1;
-                foreach (Tutorial tutorial in player.Tutorials.Values)
-                    tutorial.IsCompleted = true;
+                GameStart.ToGarage();
             }
-
-            for (int i = 0; i < 5000 && !FsmHelper.FsmInfo.GarageWindowState.IsActive; i++)
-                PlayerLoop.RunFrame();
-            PlayerLoop.RunFrames(60);
-
-            // Dialogs the garage opens by itself are closed.
-            for (int i = 0; i < 10 && FsmHelper.FsmInfo.GarageDialogFsm.CurrentState is IDialogState; i++)
-                Send(new CloseDialogControlEvent(((IDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogType));
-        }
-
-        private static void Send(IGameEvent controlEvent)
-        {
-            GameEventSystem.Instance.AddEvent(controlEvent);
-            PlayerLoop.RunFrames(2);
+            else
+                GameStart.WaitForGarage();
+            GameStart.CloseGarageDialogs();
         }
 
         [Fact]

@@ -1,11 +1,9 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using ParkingMania2.City;
 using ParkingMania2.Economy;
-using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Engine;
 using ParkingMania2.MissionLogic.Objects;
@@ -31,12 +29,8 @@ namespace ParkingMania2.Tests
     {
         static GameplayTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-gameplay-" + Guid.NewGuid())).FullName);
-            // As UGUIRoot does before the player is loaded: the screen machine, then GameInfo.
-            if (FsmHelper.FsmInfo.MainFsm == null)
-                FsmHelper.CreateParkingManiaFsm();
-            GameInfo.Initialize(FsmHelper.FsmInfo);
+            GameStart.NewDataFolder("gameplay");
+            GameStart.BuildScreenMachine();
             WorldContainer.LoadSettings();
         }
 

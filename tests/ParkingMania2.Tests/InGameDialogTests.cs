@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
@@ -11,43 +9,17 @@ using ParkingMania2.LocalizationSystem;
 using ParkingMania2.LocalizationSystem.Components;
 using ParkingMania2.MissionLogic.Campaign;
 using ParkingMania2.MissionLogic.Campaign.View;
-using ParkingMania2.UGUI.Extension;
 using ParkingMania2.Visualization.Views.Dialogs;
 using UnityEngine;
 using Xunit;
+using static ParkingMania2.Tests.GameStart;
 using MissionState = ParkingMania2.Economy.Missions.MissionState;
 
 namespace ParkingMania2.Tests
 {
-    // The game started as the host does, on until the campaign mission runs, and what the tests below do in it.
+    // What the in-game dialog tests below look at.
     internal static class InGameDialogs
     {
-        internal static void StartIntoMission(string dataFolder)
-        {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), dataFolder + Guid.NewGuid())).FullName);
-            // The program's start (Host/Program.cs), then on until the campaign mission runs.
-            Host.Program.RegisterScenes();
-            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
-            for (int i = 0; i < 300 && ParkingMania2.UGUI.UGUIRoot.Instance == null; i++)
-                PlayerLoop.RunFrame();
-            for (int i = 0; i < 3000 && RunningCampaignMission() == null; i++)
-                PlayerLoop.RunFrame();
-            PlayerLoop.RunFrames(10);
-        }
-
-        internal static BaseCampaignMission RunningCampaignMission()
-        {
-            return PlayerManager.Instance.Player.City.GetMissionPacks().SelectMany(p => p.Missions)
-                .OfType<BaseCampaignMission>().SingleOrDefault(m => m.IsActive);
-        }
-
-        internal static void Click(IView dialog, string buttonName)
-        {
-            dialog.ToAbstractView().GetComponentsInChildren<SimpleButton>(true).Single(b => b.name == buttonName).Button.onClick.Invoke();
-            PlayerLoop.RunFrames(30);
-        }
-
         internal static string[] OpenDialogViews()
         {
             return UnityEngine.Object.FindObjectsOfType<AbstractDialogView>()
@@ -61,7 +33,8 @@ namespace ParkingMania2.Tests
     {
         static InGameDialogTests()
         {
-            InGameDialogs.StartIntoMission("pm2-ingamedialog-");
+            GameStart.NewDataFolder("ingamedialog");
+            GameStart.IntoMission();
         }
 
         private static void RunUntilRunning(BaseCampaignMission mission)
@@ -74,13 +47,13 @@ namespace ParkingMania2.Tests
         [Fact]
         public void PauseRestartConfirmPlaysTheMissionAgain()
         {
-            var mission = InGameDialogs.RunningCampaignMission();
+            var mission = RunningCampaignMission();
             int attempts = mission.AttemptCount;
 
             Assert.True(Host.Program.Click("_settingsButton"));
             PlayerLoop.RunFrames(30);
-            InGameDialogs.Click(ViewFactory.GetView<IEntity, IInGamePauseDialogView>(PlayerManager.Instance.Player), "_restartButton");
-            InGameDialogs.Click(ViewFactory.GetView<IEntity, IConfirmGameRestartDialogView>(mission), "_confirmButton");
+            Click(ViewFactory.GetView<IEntity, IInGamePauseDialogView>(PlayerManager.Instance.Player), "_restartButton", 30);
+            Click(ViewFactory.GetView<IEntity, IConfirmGameRestartDialogView>(mission), "_confirmButton", 30);
             RunUntilRunning(mission);
 
             Assert.True(mission.IsActive);
@@ -92,7 +65,7 @@ namespace ParkingMania2.Tests
         [Fact]
         public void FinishedMissionShowsItsResultAndNextStartsTheNextMission()
         {
-            var mission = InGameDialogs.RunningCampaignMission();
+            var mission = RunningCampaignMission();
             var next = (BaseCampaignMission) PlayerManager.Instance.Player.City.GetMissionPacks()
                 .SelectMany(p => p.Missions).Single(m => m.ParentMission == mission);
 
@@ -103,8 +76,8 @@ namespace ParkingMania2.Tests
             var complete = ViewFactory.GetView<IEntity, IMissionCompleteDialogView>(mission);
             Assert.Equal(DialogsKeyBuilder.BuildMissionCompleteTitleKey(MissionCompletesDialogViewState.Completed),
                 complete.ToAbstractView().GetComponentsInChildren<LocalizedText>(true).Single(t => t.name == "_titleText").SourceString);
-            InGameDialogs.Click(complete, "_closeButton");
-            InGameDialogs.Click(ViewFactory.GetView<IEntity, IConfirmMissionNextDialogView>(mission), "_confirmButton");
+            Click(complete, "_closeButton", 30);
+            Click(ViewFactory.GetView<IEntity, IConfirmMissionNextDialogView>(mission), "_confirmButton", 30);
             RunUntilRunning(next);
 
             Assert.True(next.IsActive);
@@ -119,18 +92,19 @@ namespace ParkingMania2.Tests
     {
         static InGameQuitDialogTests()
         {
-            InGameDialogs.StartIntoMission("pm2-ingamequit-");
+            GameStart.NewDataFolder("ingamequit");
+            GameStart.IntoMission();
         }
 
         [Fact]
         public void PauseQuitConfirmClosesTheDialogsAndLeavesTheGame()
         {
-            var mission = InGameDialogs.RunningCampaignMission();
+            var mission = RunningCampaignMission();
 
             Assert.True(Host.Program.Click("_settingsButton"));
             PlayerLoop.RunFrames(30);
-            InGameDialogs.Click(ViewFactory.GetView<IEntity, IInGamePauseDialogView>(PlayerManager.Instance.Player), "_quitButton");
-            InGameDialogs.Click(ViewFactory.GetView<IEntity, IConfirmGameQuitDialogView>(mission), "_confirmButton");
+            Click(ViewFactory.GetView<IEntity, IInGamePauseDialogView>(PlayerManager.Instance.Player), "_quitButton", 30);
+            Click(ViewFactory.GetView<IEntity, IConfirmGameQuitDialogView>(mission), "_confirmButton", 30);
 
             Assert.Equal(MissionState.Canceled, mission.MissionState);
             Assert.Same(FsmHelper.FsmInfo.GameDialogEmptyState, FsmHelper.FsmInfo.GameDialogFsm.CurrentState);

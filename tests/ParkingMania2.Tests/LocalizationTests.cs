@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Containers;
-using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.LocalizationSystem;
 using ParkingMania2.LocalizationSystem.Components;
 using ParkingMania2.Economy.Visualization;
@@ -22,11 +21,8 @@ namespace ParkingMania2.Tests
     {
         static LocalizationTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-loc-" + Guid.NewGuid())).FullName);
-            // As UGUIRoot starts: the screen machine first, then the settings.
-            FsmHelper.CreateParkingManiaFsm();
-            GameInfo.Initialize(FsmHelper.FsmInfo);
+            GameStart.NewDataFolder("loc");
+            GameStart.BuildScreenMachine();
             WorldContainer.LoadSettings();
         }
 

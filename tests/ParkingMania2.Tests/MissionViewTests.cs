@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Existing;
@@ -7,7 +5,6 @@ using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Missions.Daily;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
-using ParkingMania2.MissionLogic.Campaign;
 using ParkingMania2.MissionLogic.Campaign.View;
 using TMPro;
 using UnityEngine;
@@ -21,28 +18,14 @@ namespace ParkingMania2.Tests
     {
         static MissionViewTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-missionview-" + Guid.NewGuid())).FullName);
-            // The program's start (Host/Program.cs), then on until the campaign mission runs.
-            Host.Program.RegisterScenes();
-            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
-            for (int i = 0; i < 300 && ParkingMania2.UGUI.UGUIRoot.Instance == null; i++)
-                PlayerLoop.RunFrame();
-            for (int i = 0; i < 3000 && RunningCampaignMission() == null; i++)
-                PlayerLoop.RunFrame();
-            PlayerLoop.RunFrames(10);
-        }
-
-        private static BaseCampaignMission RunningCampaignMission()
-        {
-            return PlayerManager.Instance.Player.City.GetMissionPacks().SelectMany(p => p.Missions)
-                .OfType<BaseCampaignMission>().SingleOrDefault(m => m.IsActive);
+            GameStart.NewDataFolder("missionview");
+            GameStart.IntoMission();
         }
 
         [Fact]
         public void CityGameViewHoldsTheRunningCampaignMissionsView()
         {
-            var mission = RunningCampaignMission();
+            var mission = GameStart.RunningCampaignMission();
             Assert.NotNull(mission);
 
             var hud = ViewFactory.GetView<IEntity, IHUDWindowView>(PlayerManager.Instance.Player).ToAbstractView();

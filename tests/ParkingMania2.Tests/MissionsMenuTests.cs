@@ -1,14 +1,10 @@
-using System;
-using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
-using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Missions;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Missions.MissionMenu;
-using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Widgets;
 using TMPro;
 using UnityEngine;
@@ -16,35 +12,21 @@ using Xunit;
 
 namespace ParkingMania2.Tests
 {
-    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
-
     // The map the garage opens: the pause window lists a missions menu per mission pack, whose
     // buttons are made through ViewFactory and bound to the pack's missions.
     public class MissionsMenuTests
     {
         static MissionsMenuTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-missions-" + Guid.NewGuid())).FullName);
-            // The program's start (Host/Program.cs), then on to the garage with no tutorial pending.
-            Host.Program.RegisterScenes();
-            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
-            for (int i = 0; i < 300 && UGUIRoot.Instance == null; i++)
-                PlayerLoop.RunFrame();
-            PlayerManager.Instance.Player.SessionNumber = 1;
-            foreach (Tutorial tutorial in PlayerManager.Instance.Player.Tutorials.Values)
-                tutorial.IsCompleted = true;
-            for (int i = 0; i < 5000 && !FsmHelper.FsmInfo.GarageWindowState.IsActive; i++)
-                PlayerLoop.RunFrame();
-            PlayerLoop.RunFrames(60);
+            GameStart.NewDataFolder("missions");
+            GameStart.Boot();
+            GameStart.ToGarage();
         }
 
         [Fact]
         public void MapShowsAButtonPerMissionAndAClickSelectsIt()
         {
-            GameEventSystem.Instance.AddEvent(new PauseButtonClickEvent());
-            for (int i = 0; i < 600 && !FsmHelper.FsmInfo.GamePauseState.IsActive; i++)
-                PlayerLoop.RunFrame();
+            GameStart.OpenMap();
             PlayerLoop.RunFrames(10);
             Assert.True(FsmHelper.FsmInfo.GamePauseState.IsActive);
 

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
@@ -20,11 +18,9 @@ namespace ParkingMania2.Tests
     {
         static MvpTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-mvp-" + Guid.NewGuid())).FullName);
+            GameStart.NewDataFolder("mvp");
             // The program's start (Host/Program.cs): its UI_Manager scene's world container holds the cars.
-            Host.Program.RegisterScenes();
-            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
+            GameStart.Boot();
             PlayerLoop.RunFrames(60);
         }
 

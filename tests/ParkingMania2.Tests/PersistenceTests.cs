@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
@@ -18,8 +16,7 @@ namespace ParkingMania2.Tests
     {
         static PersistenceTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-save-" + Guid.NewGuid())).FullName);
+            GameStart.NewDataFolder("save");
         }
 
         // What a start of the program does before the logo: the screen machine, the player's storage

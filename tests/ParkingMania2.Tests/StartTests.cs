@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Visualization;
@@ -15,8 +13,7 @@ namespace ParkingMania2.Tests
     {
         static StartTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-start-" + Guid.NewGuid())).FullName);
+            GameStart.NewDataFolder("start");
         }
 
         [Fact]
@@ -57,8 +54,7 @@ namespace ParkingMania2.Tests
     {
         static ReturningPlayerStartTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-return-" + Guid.NewGuid())).FullName);
+            GameStart.NewDataFolder("return");
         }
 
         [Fact]

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
@@ -10,10 +8,10 @@ using ParkingMania2.Economy.Visualization.Views.Dialogs;
 using ParkingMania2.Economy.Visualization.Views.Dialogs.TutorialDialog;
 using ParkingMania2.Events;
 using ParkingMania2.LocalizationSystem.Components;
-using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Extension;
 using UnityEngine;
 using Xunit;
+using static ParkingMania2.Tests.GameStart;
 
 namespace ParkingMania2.Tests
 {
@@ -25,28 +23,15 @@ namespace ParkingMania2.Tests
     {
         static TutorialDialogTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-tutorial-" + Guid.NewGuid())).FullName);
+            GameStart.NewDataFolder("tutorial");
             WorldContainer.LoadSettings();
-            Host.Program.RegisterScenes();
-            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.Program.BootScene);
-            for (int i = 0; i < 300 && UGUIRoot.Instance == null; i++)
-                PlayerLoop.RunFrame();
-            PlayerManager.Instance.Player.SessionNumber = 1;
-            for (int i = 0; i < 5000 && !FsmHelper.FsmInfo.GarageWindowState.IsActive; i++)
-                PlayerLoop.RunFrame();
-            PlayerLoop.RunFrames(60);
+            GameStart.Boot();
+            GameStart.ToGarage(tutorialsDone: false);
         }
 
         private static T ShownView<T>() where T : AbstractDialogView
         {
             return UnityEngine.Object.FindObjectsOfType<T>().Single(v => !v.IsViewDestroyed);
-        }
-
-        private static void Click(Component view, string buttonName)
-        {
-            view.GetComponentsInChildren<SimpleButton>(true).First(b => b.name == buttonName).Button.onClick.Invoke();
-            PlayerLoop.RunFrames(3);
         }
 
         [Fact]
@@ -59,7 +44,7 @@ namespace ParkingMania2.Tests
             Assert.Same(cloud, player.ActiveTutorial);
             SkipTutorialDialogView skipView = ShownView<SkipTutorialDialogView>();
             Assert.True(skipView.IsInitialized);
-            Click(skipView, "_completeTutorialButton");
+            Click(skipView, "_completeTutorialButton", 3);
             Assert.True(cloud.IsCompleted);
             Assert.Null(player.ActiveTutorial);
             Assert.True(skipView.IsViewDestroyed);
@@ -75,7 +60,7 @@ namespace ParkingMania2.Tests
             Assert.True(messageView.IsInitialized);
             Assert.Equal("&prefabs.dialogs.messageTutorialDialogView.RepairTutorial_1&",
                 messageView.GetComponentInChildren<LocalizedText>(true).SourceString);
-            Click(messageView, "_nextButton");
+            Click(messageView, "_nextButton", 3);
             Assert.True(messageView.IsViewDestroyed);
             Assert.True(repair.IsInProgress);
             Assert.False(repair.IsCompleted);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using ParkingMania2.City;
@@ -30,12 +29,8 @@ namespace ParkingMania2.Tests
     {
         static WorldTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pm2-world-" + Guid.NewGuid())).FullName);
-            // As UGUIRoot does before the player is loaded: the screen machine, then GameInfo.
-            if (FsmHelper.FsmInfo.MainFsm == null)
-                FsmHelper.CreateParkingManiaFsm();
-            GameInfo.Initialize(FsmHelper.FsmInfo);
+            GameStart.NewDataFolder("world");
+            GameStart.BuildScreenMachine();
             WorldContainer.LoadSettings();
         }
 
