@@ -27,9 +27,7 @@ namespace UnityEngine
 		public Keyframe this[int index] => _keys[index];
 		public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
 		public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
-		public int AddKey(float time, float value) { _keys = _keys.Append(new Keyframe(time, value)).OrderBy(k => k.time).ToArray(); return Array.FindIndex(_keys, k => k.time == time); }
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) { float s = (valueEnd - valueStart) / (timeEnd - timeStart); return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, s), new Keyframe(timeEnd, valueEnd, s, 0)); }
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) => new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
 		// Cubic Hermite between keys, with the wrap modes outside them.
 		public float Evaluate(float time)
 		{
@@ -56,11 +54,9 @@ namespace UnityEngine
 		internal int _hash;
 		internal float _time, _length;
 		public int shortNameHash => _hash;
-		public int fullPathHash => _hash;
 		public float normalizedTime => _length > 0 ? _time / _length : 0;
 		public float length => _length;
 		public bool loop => false;
-		public bool IsName(string name) => Animator.StringToHash(name) == _hash || Animator.StringToHash("Base Layer." + name) == _hash;
 	}
 
 	public enum AnimatorCullingMode { AlwaysAnimate, CullUpdateTransforms, CullCompletely }
@@ -72,11 +68,7 @@ namespace UnityEngine
 		readonly Dictionary<int, int> _states = new Dictionary<int, int>();
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public float speed { get; set; } = 1f;
-		public bool applyRootMotion { get; set; }
-		public AnimatorCullingMode cullingMode { get; set; }
-		public AnimatorUpdateMode updateMode { get; set; }
 		public bool isInitialized => runtimeAnimatorController != null;
-		public int layerCount => 1;
 		// CRC-32 of the name, as Unity hashes state and parameter names.
 		public static int StringToHash(string name)
 		{
@@ -91,7 +83,6 @@ namespace UnityEngine
 		public bool GetBool(int id) => Get<bool>(id);
 		public void SetInteger(string name, int value) => _params[StringToHash(name)] = value;
 		public void SetInteger(int id, int value) => _params[id] = value;
-		public int GetInteger(string name) => Get<int>(StringToHash(name));
 		public void SetFloat(string name, float value) => _params[StringToHash(name)] = value;
 		public void SetFloat(int id, float value) => _params[id] = value;
 		public float GetFloat(string name) => Get<float>(StringToHash(name));
@@ -104,10 +95,6 @@ namespace UnityEngine
 		public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) => Play(stateName, layer, normalizedTime);
 		public void CrossFade(int stateNameHash, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) => Play(stateNameHash, layer, normalizedTime);
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { _hash = _states.TryGetValue(layerIndex, out var h) ? h : 0 };
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
-		public bool IsInTransition(int layerIndex) => false;
-		public void SetLayerWeight(int layerIndex, float weight) { }
-		public float GetLayerWeight(int layerIndex) => layerIndex == 0 ? 1 : 0;
 		public void Update(float deltaTime) { }
 		public void Rebind() { _params.Clear(); _states.Clear(); }
 		public T GetBehaviour<T>() where T : StateMachineBehaviour => null;
@@ -117,10 +104,6 @@ namespace UnityEngine
 	public abstract class StateMachineBehaviour : ScriptableObject
 	{
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash) { }
 		public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
 	}
@@ -143,21 +126,16 @@ namespace UnityEngine
 		public float pitch { get; set; } = 1f;
 		public bool mute { get; set; }
 		public bool loop { get; set; }
-		public bool playOnAwake { get; set; } = true;
-		public float spatialBlend { get; set; }
 		public int priority { get; set; } = 128;
 		public float time => _paused ? _pausedAt : _playing ? (Time.time - _startedAt) * pitch : 0f;
 		// Playing from Play until the clip has run its length (or until Stop/Pause).
 		public bool isPlaying => _playing && !_paused && (loop || (clip != null && time < clip.length));
 		public void Play() { _playing = true; _paused = false; _startedAt = Time.time; }
 		public void Play(ulong delay) { Play(); _startedAt += delay / 44100f; }
-		public void PlayDelayed(float delay) { Play(); _startedAt += delay; }
 		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public void Stop() { _playing = false; _paused = false; }
 		public void Pause() { if (_playing && !_paused) { _pausedAt = time; _paused = true; } }
-		public void UnPause() { if (_paused) { _paused = false; _startedAt = Time.time - _pausedAt / Math.Max(pitch, 1e-6f); } }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) { }
 	}
 
 	public sealed class AudioListener : Behaviour

@@ -47,12 +47,3 @@ namespace UnityEngine.Serialization
 		public string oldName { get; }
 	}
 }
-
-namespace UnityEngine.Assertions
-{
-	public static class Assert
-	{
-		public static void IsTrue(bool condition, string message = null) { if (!condition) throw new AssertionException("Assertion failed. Value was False", message); }
-	}
-	public class AssertionException : Exception { public AssertionException(string message, string userMessage) : base(userMessage == null ? message : message + "\n" + userMessage) { } }
-}

@@ -12,7 +12,6 @@ namespace UnityEngine
 	public sealed class Debug
 	{
 		public static bool isDebugBuild => false;
-		public static bool developerConsoleVisible { get; set; }
 		static void Write(LogType type, string message, string stackTrace = "")
 		{
 			Console.WriteLine(type == LogType.Log ? message : $"{type}: {message}");
@@ -35,7 +34,6 @@ namespace UnityEngine
 		public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
 		public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message?.ToString()); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f, bool depthTest = true) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f, bool depthTest = true) { }
 		public static void Break() { }
 	}
 
@@ -49,7 +47,6 @@ namespace UnityEngine
 	public class StackTraceUtility
 	{
 		public static string ExtractStackTrace() => Environment.StackTrace;
-		public static string ExtractStringFromException(object exception) => exception?.ToString() ?? "";
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
@@ -68,7 +65,6 @@ namespace UnityEngine
 		public static bool isPlaying => true;
 		public static bool isEditor => false;
 		public static bool isMobilePlatform => false;
-		public static bool isConsolePlatform => false;
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 		public static string productName => Entry?.GetName().Name ?? "Game";
 		public static string companyName => "DefaultCompany";
@@ -76,12 +72,7 @@ namespace UnityEngine
 		public static string identifier => $"com.{companyName}.{productName}";
 		public static string bundleIdentifier => identifier;
 		public static string unityVersion => "5.6.0f3";
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
-		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
-		public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
 		public static string persistentDataPath
 		{
 			get
@@ -140,11 +131,6 @@ namespace UnityEngine
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 		public static bool fullScreen { get; set; }
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Landscape;
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; } = true;
-		public static bool autorotateToLandscapeRight { get; set; } = true;
-		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; fullScreen = fullscreen; }
 	}
 
 	public enum DeviceType { Unknown, Handheld, Console, Desktop }
@@ -163,11 +149,7 @@ namespace UnityEngine
 					return BitConverter.ToString(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName + Environment.UserName))).Replace("-", "").ToLowerInvariant();
 			}
 		}
-		public static string operatingSystem => Environment.OSVersion.ToString();
-		public static int systemMemorySize => (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20);
-		public static int processorCount => Environment.ProcessorCount;
 		public static GraphicsDeviceType graphicsDeviceType => GraphicsDeviceType.Null;
-		public static int graphicsMemorySize => 0;
 		public static NPOTSupport npotSupport => NPOTSupport.Full;
 		public static bool SupportsRenderTextureFormat(RenderTextureFormat format) => true;
 	}
@@ -181,9 +163,7 @@ namespace UnityEngine
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) => SetQualityLevel(index);
 		public static int shadowCascades { get; set; } = 1;
 		public static float shadowDistance { get; set; } = 40f;
-		public static int vSyncCount { get; set; }
 		public static int antiAliasing { get; set; }
-		public static int pixelLightCount { get; set; } = 1;
 	}
 
 	public sealed class Caching

@@ -16,8 +16,6 @@ namespace UnityEngine.Events
 		internal readonly List<Delegate> _calls = new List<Delegate>();
 		protected void Add(Delegate call) => _calls.Add(call);
 		protected void Remove(Delegate call) { int i = _calls.LastIndexOf(call); if (i >= 0) _calls.RemoveAt(i); }
-		public void RemoveAllListeners() => _calls.Clear();
-		public int GetPersistentEventCount() => 0;
 		internal IEnumerable<Delegate> Calls => _calls.ToArray();
 	}
 

@@ -32,7 +32,6 @@ namespace UnityEngine
 		public bool activeInHierarchy => !_destroyed && !_isAsset && _activeSelf && (_transform._parent == null || _transform._parent.gameObject.activeInHierarchy);
 		public string tag { get => _tag; set => _tag = value; }
 		public int layer { get => _layer; set { if (value < 0 || value > 31) Debug.LogError("A game object can only be in one layer. The layer needs to be in the range [0...31]"); else _layer = value; } }
-		public bool isStatic { get; set; }
 		public Scene scene => SceneManager.GetActiveScene();
 		public bool CompareTag(string tag) => _tag == tag;
 
@@ -136,9 +135,7 @@ namespace UnityEngine
 			return PlayerLoop.SceneObjects.FirstOrDefault(go => !go._destroyed && go.activeInHierarchy && go._name == name);
 		}
 		public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => PlayerLoop.SceneObjects.Where(go => !go._destroyed && go.activeInHierarchy && go._tag == tag).ToArray();
-		public static GameObject CreatePrimitive(PrimitiveType type) { var go = new GameObject(type.ToString()); go.AddComponent<MeshFilter>(); go.AddComponent<MeshRenderer>(); return go; }
 	}
 
 	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }

@@ -18,9 +18,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -28,18 +26,8 @@ namespace UnityEngine
 	{
 		public static Vector3 acceleration => Vector3.zero;
 		public static Vector3 mousePosition => Vector3.zero;
-		public static Vector2 mouseScrollDelta => Vector2.zero;
-		public static bool anyKey => false;
-		public static bool anyKeyDown => false;
-		public static int touchCount => 0;
 		public static Touch[] touches => new Touch[0];
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static Touch GetTouch(int index) => throw new System.ArgumentException("Index out of bounds.");
 		public static float GetAxis(string axisName) => 0f;
-		public static float GetAxisRaw(string axisName) => 0f;
-		public static bool GetButton(string buttonName) => false;
-		public static bool GetButtonDown(string buttonName) => false;
-		public static bool GetButtonUp(string buttonName) => false;
 		public static bool GetKey(KeyCode key) => false;
 		public static bool GetKeyDown(KeyCode key) => false;
 		public static bool GetKeyUp(KeyCode key) => false;

@@ -18,7 +18,6 @@ namespace UnityEngine
 		internal bool _destroyed;
 
 		public string name { get => this is Component c ? c.gameObject._name : _name; set { if (this is Component c) c.gameObject._name = value; else _name = value; } }
-		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID() => _instanceId;
 		public override int GetHashCode() => _instanceId;
 		public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
@@ -111,7 +110,6 @@ namespace UnityEngine
 	{
 		internal bool _awoken, _started, _live;
 		internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
-		public bool useGUILayout { get; set; } = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -143,7 +141,6 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { foreach (var c in _coroutines.ToArray()) if (c._invokeName != null) c.Stop(); }
 		public void CancelInvoke(string methodName) { foreach (var c in _coroutines.ToArray()) if (c._invokeName == methodName) c.Stop(); }
-		public bool IsInvoking(string methodName) => _coroutines.Any(c => c._invokeName == methodName);
 		public static void print(object message) => Debug.Log(message);
 	}
 

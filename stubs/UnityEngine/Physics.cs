@@ -19,18 +19,13 @@ namespace UnityEngine
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
 		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; } = true;
 		public bool detectCollisions { get; set; } = true;
-		public float maxAngularVelocity { get; set; } = 7f;
 		public Vector3 centerOfMass { get; set; }
 		public Vector3 worldCenterOfMass => transform.TransformPoint(centerOfMass);
-		public RigidbodyConstraints constraints { get; set; }
 		public CollisionDetectionMode collisionDetectionMode { get; set; }
 		public RigidbodyInterpolation interpolation { get; set; }
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-		public void MovePosition(Vector3 position) => transform.position = position;
-		public void MoveRotation(Quaternion rot) => transform.rotation = rot;
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
@@ -39,7 +34,6 @@ namespace UnityEngine
 			velocity += mode == ForceMode.Force ? force * Time.fixedDeltaTime / mass : mode == ForceMode.Acceleration ? force * Time.fixedDeltaTime : mode == ForceMode.Impulse ? force / mass : force;
 		}
 		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
-		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(force), mode);
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) => AddForce(force, mode);
 		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
 		{
@@ -59,9 +53,6 @@ namespace UnityEngine
 	{
 		public PhysicMaterial() { }
 		public PhysicMaterial(string name) { this.name = name; }
-		public float dynamicFriction { get; set; } = 0.6f;
-		public float staticFriction { get; set; } = 0.6f;
-		public float bounciness { get; set; }
 	}
 
 	public class Collider : Component
@@ -72,7 +63,6 @@ namespace UnityEngine
 		public PhysicMaterial material { get => sharedMaterial; set => sharedMaterial = value; }
 		public Rigidbody attachedRigidbody => gameObject.GetComponentsInParent<Rigidbody>(true).FirstOrDefault();
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-		public Vector3 ClosestPointOnBounds(Vector3 position) => bounds.ClosestPoint(position);
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
 		internal Bounds WorldBounds(Vector3 center, Vector3 size)
 		{
@@ -114,8 +104,6 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public Collider thisCollider { get; internal set; }
-		public Collider otherCollider { get; internal set; }
 	}
 
 	public class Collision
@@ -143,8 +131,6 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
-		public const int IgnoreRaycastLayer = 4;
-		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { hitInfo = default; return false; }
 		public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => false;
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { hitInfo = default; return false; }
@@ -153,15 +139,9 @@ namespace UnityEngine
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
 		public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => 0;
 		public static int RaycastNonAlloc(Vector3 origin, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => 0;
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { hitInfo = default; return false; }
 		public static int SphereCastNonAlloc(Vector3 origin, float radius, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => 0;
 		public static int CapsuleCastNonAlloc(Vector3 point1, Vector3 point2, float radius, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => 0;
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => new Collider[0];
-		public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => 0;
-		public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => new Collider[0];
 		public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => false;
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) { hitInfo = default; return false; }
 		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true) { }
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
 	}
 }

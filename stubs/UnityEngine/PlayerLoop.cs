@@ -115,10 +115,6 @@ namespace UnityEngine
 
 		public static void RunFrames(int count) { for (int i = 0; i < count; i++) RunFrame(); }
 
-		// What the device tells the game when it goes to the background and back.
-		public static void ApplicationPause(bool paused) { foreach (var mb in Live()) Messages.Send(mb, "OnApplicationPause", paused, true); }
-		public static void ApplicationFocus(bool focused) { foreach (var mb in Live()) Messages.Send(mb, "OnApplicationFocus", focused, true); }
-
 		// A scene as Unity would load it: the builder's objects first, then the serialized references wired, then Awake/OnEnable.
 		internal static void BuildScene(Action builder, Action wired)
 		{
@@ -276,15 +272,11 @@ namespace UnityEngine
 		public static float time => _inFixedStep ? _fixedTime : _time;
 		public static float unscaledTime => _unscaledTime;
 		public static float fixedTime => _fixedTime;
-		public static float fixedUnscaledTime => _fixedTime;
-		public static float timeSinceLevelLoad => _time - SceneManager._levelLoadTime;
 		// The stand-in's clock is the frame clock: real time advances one frame step per frame.
 		public static float realtimeSinceStartup => _unscaledTime;
 		public static float timeScale { get => _timeScale; set => _timeScale = Math.Max(0f, value); }
 		public static float fixedDeltaTime { get => _fixedDeltaTime; set => _fixedDeltaTime = Math.Max(0.0001f, value); }
-		public static float maximumDeltaTime { get; set; } = 1f / 3f;
 		public static int frameCount => _frameCount;
-		public static bool inFixedTimeStep => _inFixedStep;
 	}
 
 	public class YieldInstruction { }
@@ -420,10 +412,7 @@ namespace UnityEngine.SceneManagement
 	{
 		internal string _name;
 		public string name => _name;
-		public bool isLoaded => _name != null;
 		public bool IsValid() => _name != null;
-		public int buildIndex => _name == null ? -1 : SceneManager._order.IndexOf(_name);
-		public GameObject[] GetRootGameObjects() => PlayerLoop.SceneObjects.Where(g => g.transform.parent == null && !g._destroyed).ToArray();
 	}
 
 	public class SceneManager
@@ -441,7 +430,6 @@ namespace UnityEngine.SceneManagement
 
 		public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
 		public static Scene GetActiveScene() => new Scene { _name = _active };
-		public static int sceneCountInBuildSettings => _order.Count;
 
 		public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
 		public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadSceneAsync(sceneName, mode);

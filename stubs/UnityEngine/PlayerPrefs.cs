@@ -34,10 +34,8 @@ namespace UnityEngine
 			target[key] = value;
 			Save();
 		}
-		public static void SetInt(string key, int value) => Set(Data.Ints, key, value);
 		public static void SetFloat(string key, float value) => Set(Data.Floats, key, value);
 		public static void SetString(string key, string value) => Set(Data.Strings, key, value);
-		public static int GetInt(string key, int defaultValue = 0) => Data.Ints.TryGetValue(key, out var v) ? v : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0f) => Data.Floats.TryGetValue(key, out var v) ? v : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => Data.Strings.TryGetValue(key, out var v) ? v : defaultValue;
 		public static bool HasKey(string key) => Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key);

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureWrapMode { Repeat, Clamp }
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7, RHalf = 15 }
 
 	public class Texture : Object
@@ -15,7 +14,6 @@ namespace UnityEngine
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode { get; set; }
 	}
 	public sealed class Texture2D : Texture
 	{
@@ -57,12 +55,9 @@ namespace UnityEngine
 		public static int PropertyToID(string name) { if (!Ids.TryGetValue(name, out var id)) Ids[name] = id = Ids.Count + 1; return id; }
 		public static void EnableKeyword(string keyword) => Keywords.Add(keyword);
 		public static void DisableKeyword(string keyword) => Keywords.Remove(keyword);
-		public static bool IsKeywordEnabled(string keyword) => Keywords.Contains(keyword);
 		public static void SetGlobalFloat(int nameID, float value) => Globals[nameID] = value;
 		public static void SetGlobalFloat(string name, float value) => Globals[PropertyToID(name)] = value;
-		public static void SetGlobalColor(string name, Color value) => Globals[PropertyToID(name)] = value;
 		public static void SetGlobalTexture(string name, Texture value) => Globals[PropertyToID(name)] = value;
-		public static void SetGlobalVector(string name, Vector4 value) => Globals[PropertyToID(name)] = value;
 	}
 
 	// Property values by id, as material and property block hold them.
@@ -81,20 +76,16 @@ namespace UnityEngine
 		public int renderQueue { get; set; } = -1;
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-		public bool HasProperty(string name) => _props._values.ContainsKey(Shader.PropertyToID(name));
 		public float GetFloat(string name) => _props.Get<float>(Shader.PropertyToID(name));
 		public float GetFloat(int nameID) => _props.Get<float>(nameID);
 		public void SetFloat(string name, float value) => _props._values[Shader.PropertyToID(name)] = value;
 		public void SetFloat(int nameID, float value) => _props._values[nameID] = value;
-		public int GetInt(string name) => (int)GetFloat(name);
-		public void SetInt(string name, int value) => SetFloat(name, value);
 		public Color GetColor(string name) => _props.Get<Color>(Shader.PropertyToID(name));
 		public void SetColor(string name, Color value) => _props._values[Shader.PropertyToID(name)] = value;
 		public void SetColor(int nameID, Color value) => _props._values[nameID] = value;
 		public Texture GetTexture(string name) => _props.Get<Texture>(Shader.PropertyToID(name));
 		public void SetTexture(string name, Texture value) => _props._values[Shader.PropertyToID(name)] = value;
 		public void SetVector(string name, Vector4 value) => _props._values[Shader.PropertyToID(name)] = value;
-		public Vector4 GetVector(string name) => _props.Get<Vector4>(Shader.PropertyToID(name));
 		public void EnableKeyword(string keyword) { }
 		public void DisableKeyword(string keyword) { }
 	}
@@ -111,7 +102,6 @@ namespace UnityEngine
 		public float GetFloat(string name) => _props.Get<float>(Shader.PropertyToID(name));
 		public Color GetColor(string name) => _props.Get<Color>(Shader.PropertyToID(name));
 		public void Clear() => _props._values.Clear();
-		public bool isEmpty => _props._values.Count == 0;
 	}
 
 	public sealed class Mesh : Object
@@ -134,7 +124,6 @@ namespace UnityEngine
 		}
 		public void RecalculateNormals() => normals = new Vector3[_vertices.Length];
 		public void UploadMeshData(bool markNoLongerReadable) { }
-		public void MarkDynamic() { }
 	}
 
 	public sealed class MeshFilter : Component
@@ -157,13 +146,8 @@ namespace UnityEngine
 		public Material material { get { if (_materials.Length > 0 && _materials[0] != null && !_materials[0].name.EndsWith("(Instance)")) { _materials[0] = new Material(_materials[0]) { name = _materials[0].name + " (Instance)" }; } return sharedMaterial; } set => sharedMaterial = value; }
 		public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
 		public int sortingOrder { get; set; }
-		public int sortingLayerID { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
-		public bool receiveShadows { get; set; } = true;
-		public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
 		MaterialPropertyBlock _block;
 		public void SetPropertyBlock(MaterialPropertyBlock properties) => _block = properties;
-		public void GetPropertyBlock(MaterialPropertyBlock dest) { dest.Clear(); if (_block != null) foreach (var p in _block._props._values) dest._props._values[p.Key] = p.Value; }
 	}
 	public class MeshRenderer : Renderer
 	{
@@ -189,8 +173,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
 	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 
@@ -198,7 +180,6 @@ namespace UnityEngine
 	{
 		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 		public static Camera current => main;
-		public static Camera[] allCameras => Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
@@ -206,11 +187,9 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 5f;
 		float? _aspect;
 		public float aspect { get => _aspect ?? (float)pixelWidth / pixelHeight; set => _aspect = value; }
-		public void ResetAspect() => _aspect = null;
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
 		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public RenderTexture targetTexture { get; set; }
 		public bool useOcclusionCulling { get; set; } = true;
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
@@ -235,13 +214,11 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 position) { var v = WorldToViewportPoint(position); return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z); }
 		public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
 		public Vector3 ScreenToViewportPoint(Vector3 position) => new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
-		public Vector3 ViewportToScreenPoint(Vector3 position) => new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
 		public Ray ViewportPointToRay(Vector3 position)
 		{
 			if (orthographic) return new Ray(ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), transform.forward);
 			return new Ray(transform.position, ViewportToWorldPoint(new Vector3(position.x, position.y, 1f)) - transform.position);
 		}
-		public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));
 	}
 
 	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
@@ -249,19 +226,12 @@ namespace UnityEngine
 
 	public sealed class Canvas : Behaviour
 	{
-		public RenderMode renderMode { get; set; }
-		public Camera worldCamera { get; set; }
 		public float scaleFactor { get; set; } = 1f;
-		public float referencePixelsPerUnit { get; set; } = 100f;
-		public bool overrideSorting { get; set; }
 		public int sortingOrder { get; set; }
-		public bool pixelPerfect { get; set; }
-		public float planeDistance { get; set; } = 100f;
 		public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
 		public Canvas rootCanvas { get { var c = this; for (var t = transform.parent; t != null; t = t.parent) { var p = t.GetComponent<Canvas>(); if (p != null) c = p; } return c; } }
 		public Rect pixelRect => new Rect(0, 0, Screen.width, Screen.height);
 		public int renderOrder => Object.FindObjectsOfType<Canvas>().Where(c => c.isRootCanvas).OrderBy(c => c.sortingOrder).ToList().IndexOf(rootCanvas);
-		public static void ForceUpdateCanvases() { }
 	}
 
 	public sealed class CanvasGroup : Behaviour, ICanvasRaycastFilter
@@ -269,7 +239,6 @@ namespace UnityEngine
 		public float alpha { get; set; } = 1f;
 		public bool interactable { get; set; } = true;
 		public bool blocksRaycasts { get; set; } = true;
-		public bool ignoreParentGroups { get; set; }
 		public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) => blocksRaycasts;
 	}
 
@@ -281,7 +250,6 @@ namespace UnityEngine
 		public Color GetColor() => _color;
 		public void SetColor(Color color) => _color = color;
 		Color _color = Color.white;
-		public bool cull { get; set; }
 	}
 
 	public enum LightType { Spot, Directional, Point, Area }
@@ -292,7 +260,6 @@ namespace UnityEngine
 		public Color color { get; set; } = Color.white;
 		public float intensity { get; set; } = 1f;
 		public float range { get; set; } = 10f;
-		public float spotAngle { get; set; } = 30f;
 		public LightShadows shadows { get; set; }
 		public float shadowStrength { get; set; } = 1f;
 	}
@@ -302,10 +269,8 @@ namespace UnityEngine
 		public float nearClipPlane { get; set; } = 0.1f;
 		public float farClipPlane { get; set; } = 100f;
 		public float fieldOfView { get; set; } = 60f;
-		public float aspectRatio { get; set; } = 1f;
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 10f;
-		public int ignoreLayers { get; set; }
 	}
 
 	public sealed class RenderSettings : Object
@@ -351,16 +316,11 @@ namespace UnityEngine
 		public static Color color { get; set; } = Color.white;
 		public static void DrawLine(Vector3 from, Vector3 to) { }
 		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawSphere(Vector3 center, float radius) { }
-		public static void DrawWireCube(Vector3 center, Vector3 size) { }
-		public static void DrawCube(Vector3 center, Vector3 size) { }
-		public static void DrawRay(Vector3 from, Vector3 direction) { }
 	}
 	public sealed class Graphics
 	{
 		public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation, Material material, int layer) { }
 		public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
-		public static void Blit(Texture source, RenderTexture dest) { }
 	}
 	public class GUI
 	{
@@ -378,7 +338,6 @@ namespace UnityEngine
 	{
 		public GradientColorKey[] colorKeys { get; set; } = { new GradientColorKey(Color.white, 0), new GradientColorKey(Color.white, 1) };
 		public GradientAlphaKey[] alphaKeys { get; set; } = { new GradientAlphaKey(1, 0), new GradientAlphaKey(1, 1) };
-		public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys) { this.colorKeys = colorKeys; this.alphaKeys = alphaKeys; }
 	}
 
 	public sealed class ParticleSystem : Component
@@ -387,14 +346,9 @@ namespace UnityEngine
 		float _time;
 		public float duration { get; set; } = 5f;
 		public Color startColor { get; set; } = Color.white;
-		public float startSize { get; set; } = 1f;
-		public float startLifetime { get; set; } = 5f;
-		public float startSpeed { get; set; } = 5f;
-		public float playbackSpeed { get; set; } = 1f;
 		public bool loop { get; set; } = true;
 		public float time { get => _time; set => _time = value; }
 		public bool isPlaying => _playing;
-		public bool isStopped => !_playing;
 		public void Play() => Play(true);
 		public void Play(bool withChildren) { _playing = true; if (withChildren) foreach (var p in Children()) p._playing = true; }
 		public void Stop() => Stop(true);
@@ -403,7 +357,6 @@ namespace UnityEngine
 		public void Clear() { }
 		public void Simulate(float t, bool withChildren, bool restart) { _time = restart ? t : _time + t; if (withChildren) foreach (var p in Children()) p.Simulate(t, false, restart); }
 		public void Simulate(float t) => Simulate(t, true, true);
-		public void Emit(int count) { }
 		IEnumerable<ParticleSystem> Children() => GetComponentsInChildren<ParticleSystem>(true).Where(p => p != this);
 	}
 }

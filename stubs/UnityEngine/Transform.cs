@@ -105,8 +105,6 @@ namespace UnityEngine
 			PlayerLoop.RefreshHierarchy(gameObject);
 		}
 		static void ChildrenChanged(Transform t) { foreach (var mb in t.gameObject._components.OfType<MonoBehaviour>().ToArray()) Messages.Send(mb, "OnTransformChildrenChanged", null, false); }
-		public void DetachChildren() { foreach (var c in _children.ToArray()) c.SetParent(null, true); }
-		public bool IsChildOf(Transform parent) { for (var t = this; t != null; t = t._parent) if (t == parent) return true; return false; }
 		public Transform Find(string n)
 		{
 			var t = this;
@@ -156,7 +154,6 @@ namespace UnityEngine
 			}
 		}
 		public Vector2 anchoredPosition { get => (Vector2)localPosition - AnchorReference; set { var a = AnchorReference; localPosition = new Vector3(value.x + a.x, value.y + a.y, localPosition.z); } }
-		public Vector3 anchoredPosition3D { get { var a = anchoredPosition; return new Vector3(a.x, a.y, localPosition.z); } set { anchoredPosition = value; localPosition = new Vector3(localPosition.x, localPosition.y, value.z); } }
 		public Rect rect
 		{
 			get
@@ -173,14 +170,6 @@ namespace UnityEngine
 			sd[i] = size - ParentSize[i] * (anchorMax[i] - anchorMin[i]);
 			sizeDelta = sd;
 		}
-		public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-		{
-			int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-			bool end = edge == Edge.Top || edge == Edge.Right;
-			var amin = anchorMin; var amax = anchorMax; amin[axis] = amax[axis] = end ? 1 : 0; anchorMin = amin; anchorMax = amax;
-			var sd = sizeDelta; sd[axis] = size; sizeDelta = sd;
-			var ap = anchoredPosition; ap[axis] = end ? -inset - size * (1 - pivot[axis]) : inset + size * pivot[axis]; anchoredPosition = ap;
-		}
 		public void GetLocalCorners(Vector3[] fourCornersArray)
 		{
 			var r = rect;
@@ -192,7 +181,6 @@ namespace UnityEngine
 			GetLocalCorners(fourCornersArray);
 			for (int i = 0; i < 4; i++) fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
 		}
-		public void ForceUpdateRectTransforms() { }
 		internal override void CopyLocalTo(Transform t)
 		{
 			base.CopyLocalTo(t);
@@ -206,11 +194,6 @@ namespace UnityEngine
 		{
 			Vector3 world = cam == null ? (Vector3)screenPoint : cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, 0));
 			localPoint = rect.InverseTransformPoint(world);
-			return true;
-		}
-		public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
-		{
-			worldPoint = cam == null ? (Vector3)screenPoint : cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, 0));
 			return true;
 		}
 		public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) => cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);

@@ -53,10 +53,13 @@ namespace ParkingMania2.Tests
             var locked = garage.VehiclesSaleInfos.First(v => v.IsLocked);
             Click(entries.Single(e => e.Id == locked.Id), "_selectButton");
             Assert.True(FsmHelper.FsmInfo.CarsConfirmVehiclePurchaseDialogState.IsActive);
-            player.Inventory.Add(ItemType.Money, locked.CardPurchase.SpeindingItemCount());
+            var price = locked.CardPurchase.SpeindingItemCount();
+            player.Inventory.Add(ItemType.Money, price);
+            var money = player.Inventory.CountOf(ItemType.Money);
             var dialog = ViewFactory.GetView<IEntity, IConfirmVehiclePurchaseDialogView>(locked.CardPurchase).ToAbstractView();
             Click(dialog, "_confirmButton");
             Assert.True(locked.IsPurchased && locked.IsSelected);
+            Assert.Equal(money - price, player.Inventory.CountOf(ItemType.Money));
 
             // A purchased car's click selects it.
             var other = garage.VehiclesSaleInfos.First(v => v.IsPurchased && !v.IsSelected);

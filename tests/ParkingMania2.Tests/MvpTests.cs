@@ -40,24 +40,5 @@ namespace ParkingMania2.Tests
             var label = moneyBar.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == "_currentValueLabel");
             Assert.Equal(player.Inventory.CountOf(ItemType.Money).ToString(), label.text);
         }
-
-        [Fact]
-        public void ConfirmClickBuysVehicle()
-        {
-            var player = PlayerManager.Instance.Player;
-            var vehicle = player.Garage.VehiclesSaleInfos.First(v => !v.IsPurchased);
-            player.Inventory.Add(ItemType.Money, vehicle.CardPurchase.SpeindingItemCount());
-            var money = player.Inventory.CountOf(ItemType.Money);
-            var price = vehicle.CardPurchase.SpeindingItemCount();
-
-            var dialog = ViewFactory.GetOrCreateView<IEntity, IConfirmVehiclePurchaseDialogView>(vehicle.CardPurchase);
-            Assert.True(dialog.IsInitialized);
-            var confirm = dialog.ToAbstractView().GetComponentsInChildren<SimpleButton>(true).First(b => b.name == "_confirmButton");
-            confirm.Button.onClick.Invoke();
-            PlayerLoop.RunFrames(2);
-
-            Assert.True(vehicle.IsPurchased);
-            Assert.Equal(money - price, player.Inventory.CountOf(ItemType.Money));
-        }
     }
 }

@@ -6,7 +6,6 @@ using ParkingMania2.Events;
 using ParkingMania2.Events.Events;
 using ParkingMania2.Waypoints;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityObject = UnityEngine.Object;

@@ -1,6 +1,5 @@
 using ParkingMania2.Economy.Visualization.Views;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace ParkingMania2.UGUI.Widgets
 {

@@ -16,7 +16,6 @@ using ParkingMania2.Navigation;
 using ParkingMania2.Events.Events;
 using ParkingMania2.UGUI.Extension;
 using ParkingMania2.Geometry;
-using UnityEngine.Assertions;
 
 namespace ParkingMania2.UGUI.Widgets
 {
