@@ -6,7 +6,6 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
 	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7, RHalf = 15 }
 
 	public class Texture : Object
