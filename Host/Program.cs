@@ -1,6 +1,7 @@
 // The host: does Unity's part for the game and no more. It registers what each scene holds, starts the
 // boot scene and runs the player loop frame by frame. Standard input does what Unity's input does:
-// "click NAME" clicks the active button of that name, "frames N" runs N frames, "quit" ends.
+// "click NAME" clicks the active button of that name ("click NAME N" the Nth of several, in the order they were made),
+// "key NAME" presses a key (KeyCode name, e.g. Escape: Android's back) for one frame, "frames N" runs N frames, "quit" ends.
 // The game's log is printed by the engine stand-in's Debug.
 using System;
 using System.Linq;
@@ -99,12 +100,12 @@ namespace Host
 			}
 		}
 
-		public static bool Click(string name)
+		public static bool Click(string name, int number = 1)
 		{
-			var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.isActiveAndEnabled);
+			var button = UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.name == name && b.isActiveAndEnabled).ElementAtOrDefault(number - 1);
 			if (button == null)
 			{
-				Console.WriteLine("no active button named " + name);
+				Console.WriteLine("no active button named " + name + (number > 1 ? " number " + number : ""));
 				return false;
 			}
 			button.OnPointerClick(new PointerEventData(EventSystem.current));
@@ -123,8 +124,18 @@ namespace Host
 				switch (parts[0])
 				{
 					case "click":
-						if (parts.Length > 1 && Click(parts[1].Trim()))
+						var button = parts.Length > 1 ? parts[1].Trim().Split(' ') : new string[0];
+						if (button.Length > 0 && Click(button[0], button.Length > 1 ? int.Parse(button[1]) : 1))
 							PlayerLoop.RunFrames(30);
+						break;
+					case "key":
+						if (parts.Length > 1 && Enum.TryParse(parts[1].Trim(), out KeyCode key))
+						{
+							Input.PressKey(key);
+							PlayerLoop.RunFrames(30);
+						}
+						else
+							Console.WriteLine("no key named " + (parts.Length > 1 ? parts[1] : ""));
 						break;
 					case "frames":
 						PlayerLoop.RunFrames(parts.Length > 1 ? int.Parse(parts[1]) : 1);
@@ -135,7 +146,7 @@ namespace Host
 					case "":
 						break;
 					default:
-						Console.WriteLine("commands: click NAME, frames N, quit");
+						Console.WriteLine("commands: click NAME [N], key NAME, frames N, quit");
 						break;
 				}
 			}

@@ -1,4 +1,4 @@
-// Small replacement for UniRx, written from the game's calls: Subject, ReactiveProperty and ScheduledNotifier.
+// Small replacement for UniRx, written from the game's calls: Subject, AsyncSubject, ReactiveProperty and ScheduledNotifier.
 using System;
 using System.Collections.Generic;
 using System.Reactive.Subjects;
@@ -10,6 +10,17 @@ namespace UniRx
     public sealed class Subject<T> : IObservable<T>, IObserver<T>
     {
         readonly ISubject<T> _subject = System.Reactive.Subjects.Subject.Synchronize(new System.Reactive.Subjects.Subject<T>());
+
+        public void OnNext(T value) => _subject.OnNext(value);
+        public void OnError(Exception error) => _subject.OnError(error);
+        public void OnCompleted() => _subject.OnCompleted();
+        public IDisposable Subscribe(IObserver<T> observer) => _subject.Subscribe(observer);
+    }
+
+    /// <summary>Keeps the last value it is told; once completed, gives it to every subscriber, also to later ones.</summary>
+    public sealed class AsyncSubject<T> : IObservable<T>, IObserver<T>
+    {
+        readonly System.Reactive.Subjects.AsyncSubject<T> _subject = new System.Reactive.Subjects.AsyncSubject<T>();
 
         public void OnNext(T value) => _subject.OnNext(value);
         public void OnError(Exception error) => _subject.OnError(error);

@@ -172,6 +172,29 @@ namespace UnityEngine
 		}
 
 		static int _prefabNesting;
+		// The objects the wiring made as blanks.
+		static readonly HashSet<GameObject> Blanks = new HashSet<GameObject>();
+
+		static bool IsOptional(FieldInfo f)
+		{
+			foreach (var p in f.DeclaringType.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				var il = p.GetMethod?.GetMethodBody()?.GetILAsByteArray();
+				if (il == null) continue;
+				int reads = 0;
+				bool nullCheck = false;
+				for (int i = 0; i + 4 < il.Length; i++)
+				{
+					int token = BitConverter.ToInt32(il, i + 1);
+					if (il[i] == 0x7B && token == f.MetadataToken) reads++;
+					else if (il[i] == 0x7D && token == f.MetadataToken) return false;
+					else if (il[i] == 0x28 && ((token >> 24) == 0x0A || (token >> 24) == 0x06))
+						try { var m = f.Module.ResolveMethod(token); nullCheck |= m.Name == "op_Inequality" || m.Name == "op_Equality"; } catch (ArgumentException) { }
+				}
+				if (reads >= 2 && nullCheck) return true;
+			}
+			return false;
+		}
 
 		static void Wire(MonoBehaviour mb, bool sceneRefs = true) => WireFields(mb, mb.GetType(), mb, sceneRefs, 0);
 
@@ -193,11 +216,14 @@ namespace UnityEngine
 					object value = null;
 					// A prefab the game ships under the field's name (Resources/<name>.prefab.json) is referenced as that asset.
 					var shipped = typeof(Component).IsAssignableFrom(ft) && Resources.HasPrefab(f.Name.TrimStart('_')) ? Resources.Load(f.Name.TrimStart('_'), ft) : null;
-					// A game component the scene holds exactly once (a manager) is referenced; anything else gets a blank object of its own.
+					// A game component the scene holds exactly once (a manager the host built) is referenced; anything else gets a
+					// blank object of its own (another field's blank is that field's part, never shared).
 					var existing = shipped == null && sceneRefs && typeof(Component).IsAssignableFrom(ft) && !IsStandIn(ft)
-						? SceneObjects.Where(g => !g._destroyed && !g._isAsset).SelectMany(g => g._components).Where(c => ft.IsInstanceOfType(c) && c != mb).Take(2).ToArray() : new Component[0];
+						? SceneObjects.Where(g => !g._destroyed && !g._isAsset && !Blanks.Contains(g)).SelectMany(g => g._components).Where(c => ft.IsInstanceOfType(c) && c != mb).Take(2).ToArray() : new Component[0];
 					if (shipped != null) value = shipped;
 					else if (existing.Length == 1) value = existing[0];
+					// A reference the class reads only through a fallback (field != null ? field : other) is optional: left unset, as a scene leaves it.
+					else if (IsOptional(f)) continue;
 					else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && ConcreteFor(ft, f.Name) != null))
 					{
 						var ct = ft == typeof(GameObject) ? ft : ConcreteFor(ft, f.Name);
@@ -208,8 +234,19 @@ namespace UnityEngine
 						// the game makes them. Anything else is a part of the holder, under its object.
 						bool prefab = f.Name.EndsWith("Prefab", StringComparison.OrdinalIgnoreCase);
 						bool position = typeof(Transform).IsAssignableFrom(ct) && f.Name.EndsWith("Position", StringComparison.OrdinalIgnoreCase) && mb.transform.parent != null;
+						Blanks.Add(go);
 						if (prefab) { go._isAsset = true; SceneObjects.Remove(go); }
-						else go.transform.SetParent(position ? mb.transform.parent : mb.transform, false);
+						else if (position) go.transform.SetParent(mb.transform.parent, false);
+						// A UI control (a component other than a bare rect) sits in an object of its own under the holder, as a
+						// prefab's controls sit in their rows and groups: hiding the control's parent hides the control, not the holder.
+						else if (go.transform is RectTransform && ct != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(ct))
+						{
+							var group = new GameObject(f.Name + "Group", typeof(RectTransform));
+							Blanks.Add(group);
+							group.transform.SetParent(mb.transform, false);
+							go.transform.SetParent(group.transform, false);
+						}
+						else go.transform.SetParent(mb.transform, false);
 						value = ct == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(ct) ? (object)go.transform : go.AddComponent(ct);
 						if (value is Component added && !(value is Transform)) AddAuthoredCompanions(go, added.GetType());
 						if (prefab && value is MonoBehaviour asset && _prefabNesting < 2)
@@ -246,6 +283,18 @@ namespace UnityEngine
 		static bool IsUi(Type t)
 		{
 			for (; t != null; t = t.BaseType) if (t.FullName == "UnityEngine.EventSystems.UIBehaviour") return true;
+			return false;
+		}
+
+		// A game component whose serialized parts are UI (controls, graphics, rects) is a UI object: its prefab sits on a rect.
+		internal static bool HasUiParts(Type type)
+		{
+			for (var t = type; t != null && typeof(Component).IsAssignableFrom(t) && !IsStandIn(t); t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					var ft = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && (ft == typeof(RectTransform) || IsUi(ft))) return true;
+				}
 			return false;
 		}
 

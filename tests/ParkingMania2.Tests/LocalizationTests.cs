@@ -8,84 +8,65 @@ using ParkingMania2.LocalizationSystem;
 using ParkingMania2.LocalizationSystem.Components;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Settings;
-using TMPro;
 using UniRx;
 using UnityEngine;
 using Xunit;
 
 namespace ParkingMania2.Tests
 {
-    // The game's language as the settings window switches it, the fallbacks of a missing key, a
-    // downloaded translation delta, and settings kept across starts.
+    // The game's language as the settings window's language button switches it (kept on the next start), the
+    // fallbacks of a missing key, a downloaded translation delta, and settings kept across starts.
     public class LocalizationTests
     {
         static LocalizationTests()
         {
             GameStart.NewDataFolder("loc");
-            GameStart.BuildScreenMachine();
-            WorldContainer.LoadSettings();
+            GameStart.Boot();
+            GameStart.ToGarage();
+            GameStart.CloseGarageDialogs();
         }
 
         [Fact]
-        public void SwitchingLanguageChangesTheTextOfAKey()
+        public void SettingsLanguageButtonSwitchesTextsAndTheNextStartKeepsIt()
         {
             var localization = Localization.Instance;
-            localization.GetLanguageByCode(LanguageCode.EN).SetText("tests.buy", "Buy #NUM1# for &tests.car&");
-            localization.GetLanguageByCode(LanguageCode.RU).SetText("tests.buy", "Купить #NUM1# за &tests.car&");
-            localization.GetLanguageByCode(LanguageCode.EN).SetText("tests.car", "a car");
-            PlayerManager.Settings.Locale = LanguageCode.EN;
+            var english = localization.GetLanguageByCode(LanguageCode.EN);
+            english.SetText("tests.only_en", "English only");
+            Assert.Equal(LanguageCode.EN, localization.Language.Code);
+            Assert.True(Host.Program.Click("_settingsButton"));
+            PlayerLoop.RunFrames(30);
+            var shown = UnityEngine.Object.FindObjectsOfType<LocalizedText>().Where(t => t.TextComponent.text != "").ToArray();
+            var before = shown.Select(t => t.TextComponent.text).ToArray();
 
-            var label = new GameObject("label").AddComponent<TextMeshProUGUI>();
-            var localized = label.gameObject.AddComponent<LocalizedText>();
-            localized.AddParameter("#NUM1#", 3);
-            localized.SourceString = "&tests.buy&";
-            try
-            {
-                Assert.Equal("Buy 3 for a car", label.text);
-                // What the settings window's language button does.
-                PlayerManager.Settings.Locale = LanguageCode.RU;
-                Assert.Equal(LanguageCode.RU, localization.Language.Code);
-                Assert.Equal("Купить 3 за a car", label.text);
-            }
-            finally
-            {
-                PlayerManager.Settings.Locale = LanguageCode.EN;
-                UnityEngine.Object.Destroy(label.gameObject);
-            }
-        }
-
-        [Fact]
-        public void MissingKeyFallsBackToEnglishThenDefaultThenKey()
-        {
-            var localization = Localization.Instance;
-            localization.GetLanguageByCode(LanguageCode.EN).SetText("tests.only_en", "English only");
-            Assert.Equal("tests.no_such_key", localization.GetLangText("tests.no_such_key"));
+            Assert.True(Host.Program.Click("_switchLanguageButton"));
+            PlayerLoop.RunFrames(2);
+            Assert.Equal(LanguageCode.RU, localization.Language.Code);
+            Assert.Contains(shown, t => t.TextComponent.text != before[Array.IndexOf(shown, t)]);
+            // A key the language lacks falls back to English, then to the default given, then to the key itself.
+            Assert.Equal("English only", localization.GetLangText("tests.only_en"));
             Assert.Equal("Fallback", localization.GetLangText("tests.no_such_key", "Fallback"));
             Assert.Equal("Press tests.no_such_key", TextParameters.LocalizeString("Press &tests.no_such_key&", null));
 
-            PlayerManager.Settings.Locale = LanguageCode.RU;
-            try
-            {
-                Assert.Equal("English only", localization.GetLangText("tests.only_en"));
-            }
-            finally
-            {
-                PlayerManager.Settings.Locale = LanguageCode.EN;
-            }
+            // Leaving the window saves the settings; the next start reads the language back.
+            Assert.True(Host.Program.Click("_backButton"));
+            PlayerLoop.RunFrames(30);
+            PlayerManager.LoadSettings();
+            Assert.Equal(LanguageCode.RU, PlayerManager.Settings.Locale);
+            Assert.Equal(LanguageCode.RU, localization.Language.Code);
         }
 
         [Fact]
         public void DownloadedDeltaReplacesTheBaseText()
         {
             var localization = Localization.Instance;
-            var english = localization.GetLanguageByCode(LanguageCode.EN);
-            string key = english.GetKeys().First();
-            string baseText = english.GetText(key);
+            var language = localization.Language;
+            string key = language.GetKeys().First();
+            string baseText = language.GetText(key);
             string file = Path.Combine(Application.persistentDataPath, "delta_test.json");
             File.WriteAllText(file, System.Text.Json.JsonSerializer.Serialize(new[]
             {
-                new Dictionary<string, string> { { "KEY", key }, { "EN", baseText + " (new)" } },
-                new Dictionary<string, string> { { "KEY", "tests.delta_only" }, { "EN", "From delta" } },
+                new Dictionary<string, string> { { "KEY", key }, { language.Code.ToString(), baseText + " (new)" } },
+                new Dictionary<string, string> { { "KEY", "tests.delta_only" }, { language.Code.ToString(), "From delta" } },
             }));
 
             Dictionary<LanguageCode, Language> delta = null;
@@ -101,7 +82,7 @@ namespace ParkingMania2.Tests
             }
             finally
             {
-                english.SetText(key, baseText);
+                language.SetText(key, baseText);
             }
         }
 

@@ -6,9 +6,8 @@ namespace ParkingMania2.Engine
 {
     /// <summary>
     /// Video ads through the ad service: whether an ad is ready (checked every frame, with an event
-    /// when that changes), showing one, and when one was last shown. The ad service of this build
-    /// reports readiness only and has no ad to play, so a show reports Failed, which every caller
-    /// treats as "no ad, no reward", and no ad is ever showing.
+    /// when that changes), showing one, and when one was last shown. A show ends with the result the
+    /// service reports (Failed: no ad, no reward, for every caller).
     /// </summary>
     public class AdvertisementsManager
     {
@@ -51,17 +50,27 @@ namespace ParkingMania2.Engine
 
         public bool IsShowing()
         {
-            return false;
+            return Advertisement.isShowing;
         }
 
         /// <summary>
-        /// Emits how the ad ended, then completes. A skippable ad is an interstitial; otherwise it
-        /// is a rewarded video.
+        /// Emits how the ad ended, then completes. A skippable ad is an interstitial (the service's
+        /// "video" placement); otherwise it is a rewarded video.
         /// </summary>
         public IObservable<AdsShowResult> ShowVideoAds(bool skippable = false)
         {
-            TorralioLogger.Info("AdvertisementsManager: no " + (skippable ? "interstitial" : "rewarded") + " ad to show");
-            return Observable.Start(() => AdsShowResult.Failed, Scheduler.MainThread);
+            var result = new AsyncSubject<AdsShowResult>();
+            Advertisement.Show(skippable ? "video" : "rewardedVideo", new ShowOptions
+            {
+                resultCallback = r =>
+                {
+                    if (r != ShowResult.Failed)
+                        LastShowTime = DateTime.UtcNow;
+                    result.OnNext(r == ShowResult.Finished ? AdsShowResult.Finished : r == ShowResult.Skipped ? AdsShowResult.Skipped : AdsShowResult.Failed);
+                    result.OnCompleted();
+                }
+            });
+            return result;
         }
 
         private static bool CheckIsReady()
