@@ -17,6 +17,7 @@ using ParkingMania2.Vehicles;
 using ParkingMania2.Vehicles.VehiclesPhysics;
 using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Managers;
+using ParkingMania2.UGUI.Widgets;
 using ParkingMania2.UGUI.Windows;
 using ParkingMania2.UGUI.World;
 using UnityEngine;
@@ -80,6 +81,8 @@ namespace Host
 			{
 				// Windows are saved hidden: the screen FSM shows them.
 				foreach (var window in UnityEngine.Object.FindObjectsOfType<AbstractWindow>()) window.gameObject.SetActive(false);
+				// The top panel is drawn over the windows: the canvas's last child (the first to get Android's back key).
+				UnityEngine.Object.FindObjectOfType<UGUIRoot>().transform.Cast<Transform>().First(t => t.GetComponentInChildren<TopPanelWidget>(true) != null).SetAsLastSibling();
 				// The vehicles prefab is an asset, not live in the scene: its cars are only copied.
 				var vehicles = (GameObject)typeof(WorldContainer).GetField("_vehiclesPrefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(WorldContainer.Instance);
 				foreach (var id in new[] { "sedan", "pickup" }) GameObject.Find(id).transform.SetParent(vehicles.transform, false);

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Containers;
+using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.LocalizationSystem;
 using ParkingMania2.LocalizationSystem.Components;
 using ParkingMania2.Economy.Visualization;
@@ -47,9 +48,11 @@ namespace ParkingMania2.Tests
             Assert.Equal("Fallback", localization.GetLangText("tests.no_such_key", "Fallback"));
             Assert.Equal("Press tests.no_such_key", TextParameters.LocalizeString("Press &tests.no_such_key&", null));
 
-            // Leaving the window saves the settings; the next start reads the language back.
-            Assert.True(Host.Program.Click("_backButton"));
+            // Android's back key (the top panel, drawn over the window, gets it) leaves the window, which saves the
+            // settings; the next start reads the language back.
+            Input.PressKey(KeyCode.Escape);
             PlayerLoop.RunFrames(30);
+            Assert.True(FsmHelper.FsmInfo.GarageWindowState.IsActive);
             PlayerManager.LoadSettings();
             Assert.Equal(LanguageCode.RU, PlayerManager.Settings.Locale);
             Assert.Equal(LanguageCode.RU, localization.Language.Code);
