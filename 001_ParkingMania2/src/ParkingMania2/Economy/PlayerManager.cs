@@ -347,6 +347,9 @@ namespace ParkingMania2.Economy
                 _player = new Player();
                 _player.SetId(PlayerID);
                 _player.CreationTime = DateTime.UtcNow;
+                // A new player starts with the config's new player reward.
+                foreach (var reward in configContainer.GlobalVariables.NewPlayerReward)
+                    _player.Inventory.Add(reward);
             }
             else
             {
