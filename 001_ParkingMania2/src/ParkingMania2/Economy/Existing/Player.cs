@@ -875,6 +875,21 @@ namespace ParkingMania2.Economy.Existing
             GameStore.UpdateTime(deltaTime);
             Campaign.UpdateTime(deltaTime);
             FortuneWheel.UpdateTime(deltaTime);
+
+            // Back after the long inactivity time: the inactive reward becomes the daily award,
+            // taking in a daily award not yet applied.
+            if (isSessionEnter && deltaTime >= City.GlobalVariables.LongInactivityTime)
+            {
+                var oldAward = Awards.OfType<ItemsAward>().FirstOrDefault(a => a.AwardType == AwardType.DailyAward);
+                var oldRewards = oldAward != null ? oldAward.Items.ToDictionary(i => i.ItemType) : new Dictionary<ItemType, ItemQuantity>();
+                var reward = City.GlobalVariables.GetInactiveReward(TimeSpan.FromSeconds(deltaTime), oldRewards);
+                if (reward != null)
+                {
+                    if (oldAward != null)
+                        RemoveAward(oldAward);
+                    AddAward(new ItemsAward(AwardType.DailyAward, null, new List<ItemQuantity>(oldRewards.Values) { reward }));
+                }
+            }
             
             // Raised after every part has updated, so listeners see the caught-up state.
             if (SessionEnterAfterTimeUpdate != null && isSessionEnter)
