@@ -71,8 +71,9 @@ namespace UnityEngine.Purchasing
 		}
 	}
 
-	// The store that answers in place of the platform's. It knows no prices and takes no payment:
-	// each purchase fails with PaymentDeclined, unless a test has called SetNextPurchasePaid.
+	// The store that answers in place of the platform's. Like the engine's fake store it prices each
+	// product at $0.01, and it takes no payment: each purchase fails with PaymentDeclined, unless a
+	// test has called SetNextPurchasePaid.
 	public static class FakeStore
 	{
 		public const string Name = "fake";
@@ -95,7 +96,7 @@ namespace UnityEngine.Purchasing
 		// Stores the modules registered are kept in the builder but not driven: FakeStore answers.
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
-			List<Product> products = builder.Products.ConvertAll(d => new Product(d, new ProductMetadata(string.Empty, string.Empty, string.Empty, string.Empty, 0m)));
+			List<Product> products = builder.Products.ConvertAll(d => new Product(d, new ProductMetadata("$0.01", "Fake title for " + d.id, "Fake description", "USD", 0.01m)));
 			StoreController controller = new StoreController(listener, new ProductCollection(products.ToArray()));
 			listener.OnInitialized(controller, controller);
 		}

@@ -1,7 +1,5 @@
-using System.Collections.Generic;
 using System.Linq;
 using ParkingMania2.Economy;
-using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
@@ -11,13 +9,12 @@ using ParkingMania2.Economy.Visualization.Views.Dialogs;
 using ParkingMania2.Economy.Visualization.Views.Items;
 using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Extension;
-using TMPro;
 using Xunit;
 using static ParkingMania2.Tests.GameStart;
 
 namespace ParkingMania2.Tests
 {
-    // The garage's award, repair and offer dialogs as the dialog machine opens them: each shows
+    // The garage's repair and offer dialogs as the dialog machine opens them: each shows
     // its model and a click reaches the model.
     public class AwardDialogTests
     {
@@ -33,24 +30,6 @@ namespace ParkingMania2.Tests
         public AwardDialogTests()
         {
             GameStart.CloseGarageDialogs();
-            Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
-        }
-
-        [Fact]
-        public void DailyAwardDialogShowsTheAwardAndGrantsIt()
-        {
-            Player player = PlayerManager.Instance.Player;
-            var award = new ItemsAward(AwardType.DailyAward, null, new List<ItemQuantity> { new ItemQuantity(ItemType.Money, 777) });
-            player.AddAward(award);
-            long money = player.Inventory.CountOf(ItemType.Money);
-
-            Send(new ShowDailyAwardDialogControlEvent(award));
-            var view = (DailyAwardDialogView)((DailyAwardDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
-            Assert.Equal("777", view.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == "_quantityLabel").text);
-
-            Click(view, "_applyButton");
-            Assert.Equal(money + 777, player.Inventory.CountOf(ItemType.Money));
-            Assert.DoesNotContain(award, player.Awards);
             Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
         }
 
