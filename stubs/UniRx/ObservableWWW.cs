@@ -51,8 +51,8 @@ namespace UniRx
         /// <summary>
         /// Sends a request with the given method when subscribed and emits the answer's headers once, from
         /// the thread that received them; a failure (refused, unknown host, an error status, a missing file)
-        /// is an OnError. Disposing the subscription cancels the request. file:// answers with the file's
-        /// length and time of last change.
+        /// is an OnError. Disposing the subscription cancels the request. A file (file:// or a link relative
+        /// to the Resources folder) answers with its length and time of last change.
         /// </summary>
         internal static IObservable<Response> Send(string url, string method) =>
             Rx.Create<Response>(async (observer, cancel) =>
@@ -63,7 +63,7 @@ namespace UniRx
 
         static async Task<Response> Receive(string url, string method, CancellationToken cancel)
         {
-            var uri = new Uri(url);
+            var uri = Resources.Link(url);
             var response = new Response();
             if (uri.IsFile)
             {

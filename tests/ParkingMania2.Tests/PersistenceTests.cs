@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
@@ -11,7 +12,7 @@ using Xunit;
 namespace ParkingMania2.Tests
 {
     // The player kept across starts: made from the shipped config when nothing is stored, saved,
-    // loaded back by the next start, and a stored save that cannot be read.
+    // loaded back by the next start.
     public class PersistenceTests
     {
         static PersistenceTests()
@@ -69,27 +70,37 @@ namespace ParkingMania2.Tests
             Assert.Equal(1, loaded.Campaign.Missions.Single(m => m.Id == "mission_1").CompleteCount);
             Assert.True(loaded.Garage.VehiclesSaleInfos.Single(v => v.Id == "sedan").IsPurchased);
         }
+    }
+
+    // A stored save that cannot be read (cut in half, or a player of a type that does not exist) shows the game's
+    // corrupted-save sheet at the start; closed, it gives a new player.
+    public class UnreadableSaveTests
+    {
+        static UnreadableSaveTests()
+        {
+            GameStart.NewDataFolder("unreadable");
+        }
 
         [Fact]
-        public void SaveThatCannotBeReadGivesANewPlayer()
+        public void UnreadableSaveShowsTheCorruptedSaveSheet()
         {
-            var first = StartGame(emptyStore: true);
-            first.SessionNumber = 5;
-            SaveGame();
+            var sheets = new List<string>();
+            Application.logMessageReceived += (message, stack, type) => { if (message.StartsWith("Bug report sheet")) sheets.Add(message); };
+            PlayerPrefs.SetString(PrefsPersistanceStorage.PrefsKey, "{\"GameSettings\":{},\"Player_json\":{\"$type\":");
+            GameStart.Boot();
+            for (int i = 0; i < 3000 && (PlayerManager.Instance.Player == null || GameStart.RunningCampaignMission() == null); i++)
+                PlayerLoop.RunFrame();
+            Assert.Contains("player local data is corrupted", Assert.Single(sheets));
+            Assert.NotNull(GameStart.RunningCampaignMission());
 
-            // The whole stored save is broken JSON.
-            PlayerPrefs.SetString(PrefsPersistanceStorage.PrefsKey, "{\"Player_json\": {\"$type\": ");
-            var fresh = StartGame(emptyStore: false);
-            Assert.NotNull(fresh);
-            Assert.Equal(0, fresh.SessionNumber);
-            Assert.NotEqual(first.UserId, fresh.UserId);
-
-            // The save parses, but its player entry is not a player.
-            PlayerPrefs.SetString(PrefsPersistanceStorage.PrefsKey, "{\"Player_json\": \"garbage\"}");
-            var other = StartGame(emptyStore: false);
-            Assert.NotNull(other);
-            Assert.Equal(0, other.SessionNumber);
-            Assert.NotEqual(first.UserId, other.UserId);
+            // The next start.
+            PlayerPrefs.SetString(PrefsPersistanceStorage.PrefsKey, "{\"Player_json\":{\"$type\":\"ParkingMania2.NoSuchPlayer\"}}");
+            PlayerManager.Destroy();
+            WorldContainer.LoadSettings();
+            Assert.Null(PlayerManager.Instance.Player);
+            PlayerLoop.RunFrames(2);
+            Assert.Equal(2, sheets.Count(s => s.Contains("player local data is corrupted")));
+            Assert.NotNull(PlayerManager.Instance.Player);
         }
     }
 }

@@ -414,7 +414,10 @@ namespace ParkingMania2.Economy
                 }
             }
 
-            // A false argument creates a fresh player; true attempts to load the save again.
+            // A false argument creates a fresh player; true attempts to load the save again. The
+            // instance is set again first, since Destroy after a failed config apply dropped it and
+            // ConfigHelper.Apply would otherwise make and init a second one.
+            _instance = this;
             Init(loadPlayerNextTime);
         }
     }

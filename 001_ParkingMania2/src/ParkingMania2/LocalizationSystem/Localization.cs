@@ -173,8 +173,9 @@ namespace ParkingMania2.LocalizationSystem
         /// <param name="language">The language</param>
         public void SetLanguage(Language language)
         {
-            // Reselecting the current language is a no-op, and components are not refreshed.
-            if (Language == language)
+            // Reselecting the current language is a no-op, and components are not refreshed. An
+            // unknown language goes on to the fallback below, also while none is set yet.
+            if (Language == language && language != null)
             {
                 return;
             }

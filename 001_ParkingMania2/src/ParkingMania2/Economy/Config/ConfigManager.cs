@@ -108,7 +108,9 @@ namespace ParkingMania2.Economy.Config
 						var defaultDeviceConfidLink = defaultDeviceConfigInfo.ConfigLink;
 
 						// Calculate config id
-						var deviceIdHashCode = deviceId.GetHashCode();
+						// The engine runtime's string hash (h*31 + c over the chars): the same id gives the same h on
+						// every start, where .NET's string.GetHashCode changes per process.
+						var deviceIdHashCode = deviceId.Aggregate(0, (h, c) => h * 31 + c);
 						// Binds h to the device id hash for the expression held in the default
 						// entry's ConfigLink.
 						_parserContext.AddConstant(DeviceIdHashCodeKey, deviceIdHashCode);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using FullSerializer;
 using ParkingMania2.Economy.Persistance.Serialization.Processor;
@@ -23,12 +24,16 @@ namespace ParkingMania2.Economy.Persistance
 		/// </summary>
 		public static readonly EntitySaver Saver = new EntitySaver();
 
+		/// <summary>
+		/// Text that is no JSON throws, as FullSerializer's fsJsonParser.Parse(string) does, so a
+		/// reader's fallback for unreadable data runs; a read that fails returns false.
+		/// </summary>
 		public static bool TryDeserialize<T>(string json, ref T result)
 		{
 			fsData data;
 			var parsed = fsJsonParser.Parse(json, out data);
 			if (parsed.Failed)
-				return Record<T>(parsed);
+				throw new FormatException(parsed.FormattedWarningMessages);
 			return TryDeserialize(data, ref result);
 		}
 

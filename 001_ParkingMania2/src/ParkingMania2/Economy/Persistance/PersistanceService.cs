@@ -69,8 +69,15 @@ namespace ParkingMania2.Economy.Persistance
 		public bool TryLoad<T>(string key, out T result)
 		{
 			result = default(T);
-			return PersistanceStorage.HasString(key)
-				&& JsonSerializer.TryDeserialize(PersistanceStorage.ReadFsData(key), ref result);
+			try
+			{
+				return PersistanceStorage.HasString(key)
+					&& JsonSerializer.TryDeserialize(PersistanceStorage.ReadFsData(key), ref result);
+			}
+			catch (System.FormatException)
+			{
+				return false;
+			}
 		}
 
 		public bool TryLoad(string entityId, out IEntity result)

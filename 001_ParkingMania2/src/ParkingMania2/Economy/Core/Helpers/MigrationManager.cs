@@ -12,10 +12,13 @@ namespace ParkingMania2.Economy.Core.Helpers
         public const int CurrentSaveVersion = 5;
 
         /// <summary>
-        /// Null stays null; a save newer than the game throws MigrationHigherSaveVersionException.
+        /// Null stays null when nothing is stored; stored data that gave no player throws, and a save
+        /// newer than the game throws MigrationHigherSaveVersionException.
         /// </summary>
         public static Player MigratePlayer(Player player, fsData playerData)
         {
+            if (player == null && !playerData.IsNull)
+                throw new System.FormatException("The stored player cannot be read");
             if (player != null && player.SaveVersion > CurrentSaveVersion)
                 throw new MigrationHigherSaveVersionException(player.SaveVersion, CurrentSaveVersion);
 

@@ -7,7 +7,7 @@ namespace ParkingMania2.Economy.Persistance.Prefs
 	/// <summary>
 	/// Keeps the save in PlayerPrefs as one JSON object holding every key. Writes stay in memory until
 	/// SaveAll; SaveRawFsData and DeleteAll reach PlayerPrefs at once. A stored save that cannot be
-	/// parsed reads as empty, and the next SaveAll replaces it.
+	/// parsed holds every key and throws when one is read, until SaveAll replaces it.
 	/// </summary>
 	public class PrefsPersistanceStorage : IPersistanceStorage
 	{
@@ -17,6 +17,7 @@ namespace ParkingMania2.Economy.Persistance.Prefs
 		public const string PrefsKey = "Save";
 
 		private Dictionary<string, fsData> _values;
+		private bool _unreadable;
 
 		private Dictionary<string, fsData> Values
 		{
@@ -26,7 +27,7 @@ namespace ParkingMania2.Economy.Persistance.Prefs
 				{
 					var data = fsData.Null;
 					if (PlayerPrefs.HasKey(PrefsKey))
-						TryGetRawSavedFsData(PlayerPrefs.GetString(PrefsKey), "local save", ref data);
+						_unreadable = !TryGetRawSavedFsData(PlayerPrefs.GetString(PrefsKey), "local save", ref data);
 					_values = data.IsDictionary ? data.AsDictionary : new Dictionary<string, fsData>();
 				}
 				return _values;
@@ -52,12 +53,14 @@ namespace ParkingMania2.Economy.Persistance.Prefs
 
 		public bool HasString(string key)
 		{
-			return Values.ContainsKey(key);
+			return Values.ContainsKey(key) || _unreadable;
 		}
 
 		public fsData ReadFsData(string key)
 		{
 			fsData value;
+			if (_unreadable)
+				throw new System.FormatException("The local save cannot be parsed");
 			return Values.TryGetValue(key, out value) ? value : fsData.Null;
 		}
 
@@ -86,6 +89,7 @@ namespace ParkingMania2.Economy.Persistance.Prefs
 		public void DeleteAll()
 		{
 			_values = new Dictionary<string, fsData>();
+			_unreadable = false;
 			PlayerPrefs.DeleteKey(PrefsKey);
 			PlayerPrefs.Save();
 		}
@@ -93,6 +97,7 @@ namespace ParkingMania2.Economy.Persistance.Prefs
 		public void SaveAll()
 		{
 			PlayerPrefs.SetString(PrefsKey, fsJsonPrinter.CompressedJson(new fsData(Values)));
+			_unreadable = false;
 			PlayerPrefs.Save();
 		}
 	}
