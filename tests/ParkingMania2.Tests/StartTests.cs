@@ -1,4 +1,9 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using ParkingMania2.Economy;
+using ParkingMania2.Economy.Config;
+using ParkingMania2.LocalizationSystem;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Visualization;
 using UnityEngine;
@@ -84,6 +89,71 @@ namespace ParkingMania2.Tests
             Assert.True(Host.Program.Click("_settingsButton"));
             PlayerLoop.RunFrames(30);
             Assert.Same(UGUIRoot.Instance.GetWindowByType(UGUIRoot.WindowType.SettingsMenu), UGUIRoot.Instance.CurrentShownWindow);
+        }
+    }
+
+    // Config files in the save folder at a new player's start: an unreadable config falls back to the shipped one,
+    // and the primary config's expression picks the same config for this device on every start (h, the id's hash
+    // as the engine's runtime gives it, is fixed for the id).
+    public class ConfigFileStartTests
+    {
+        static ConfigFileStartTests()
+        {
+            GameStart.NewDataFolder("config");
+        }
+
+        [Fact]
+        public void UnreadableConfigFallsBackAndTheConfigChoiceIsFixedForTheDevice()
+        {
+            // The expression "h" gives h as the parser holds it, a float.
+            var h = (int)(float)SystemInfo.deviceUniqueIdentifier.Aggregate(0, (hash, c) => hash * 31 + c);
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.json"), "{\"configurations\": [");
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "primary_config.json"), "{\"configurations\": [" +
+                "{\"config_name\": \"default\", \"config_id\": \"-1\", \"config_link\": \"h\"}, " +
+                "{\"config_name\": \"default\", \"config_id\": \"" + h + "\", \"config_link\": \"config_of_this_device.json\"}]}");
+            GameStart.IntoMission();
+            Assert.NotNull(GameStart.RunningCampaignMission());
+            Assert.Equal("config_of_this_device.json", ConfigManager.GetConfigLink());
+        }
+    }
+
+    // A config whose expression cannot be parsed fails to apply at the start: the game's sheet is shown once per retry.
+    public class BrokenConfigStartTests
+    {
+        static BrokenConfigStartTests()
+        {
+            GameStart.NewDataFolder("brokenconfig");
+        }
+
+        [Fact]
+        public void ConfigThatFailsToApplyShowsOneSheetPerRetry()
+        {
+            var config = UnityEngine.Resources.Load<TextAsset>("config").text;
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.json"), config.Replace("100+50*mission_pack_index", "100+*mission_pack_index"));
+            var sheets = 0;
+            Application.logMessageReceived += (message, stack, type) => { if (message.StartsWith("Bug report sheet")) sheets++; };
+            GameStart.Boot();
+            sheets = 0;
+            PlayerLoop.RunFrames(12);
+            Assert.InRange(sheets, 6, 13);
+        }
+    }
+
+    // A new player whose system language has no shipped translation (French) starts in the first shipped language.
+    public class UnshippedLanguageStartTests
+    {
+        static UnshippedLanguageStartTests()
+        {
+            GameStart.NewDataFolder("french");
+        }
+
+        [Fact]
+        public void UnshippedSystemLanguageFallsBackToTheFirstShippedOne()
+        {
+            CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
+            GameStart.IntoMission();
+            Assert.Equal(LanguageCode.FR, PlayerManager.Settings.Locale);
+            Assert.Equal(LanguageCode.EN, Localization.Instance.Language.Code);
         }
     }
 }
