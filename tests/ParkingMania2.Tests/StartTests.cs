@@ -53,7 +53,7 @@ namespace ParkingMania2.Tests
         }
     }
 
-    // A returning player's start (a class of its own: the game starts once per process) shows the garage; the host's
+    // A returning player's start (a class of its own: the game starts once per process) updates the config and shows the garage; the host's
     // click on its cars button opens the cars window, and back there, its store button the store.
     public class ReturningPlayerStartTests
     {
@@ -72,6 +72,8 @@ namespace ParkingMania2.Tests
             PlayerLoop.RunFrames(200);
             var fsm = FsmHelper.FsmInfo;
             Assert.True(fsm.GarageWindowState.IsActive);
+            // The start's update fetched the config from the shipped links (relative to the Resources folder).
+            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "config.json")));
 
             Assert.True(Host.Program.Click("_carsButton"));
             PlayerLoop.RunFrames(30);
