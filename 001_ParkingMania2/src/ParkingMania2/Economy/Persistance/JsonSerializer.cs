@@ -97,13 +97,16 @@ namespace ParkingMania2.Economy.Persistance
 
 		/// <summary>
 		/// Queue of entities to save: Current starts at the first one added, MoveNext steps to the
-		/// next and returns false past the last. IsFlushed turns false whenever one is added.
+		/// next and returns false past the last.
 		/// </summary>
 		public class EntitySaver
 		{
 			private readonly List<IEntity> _entities = new List<IEntity>();
 			private int _index;
 
+			/// <summary>
+			/// Set by EntityContainer.SaveAll when every queued entity is saved.
+			/// </summary>
 			public bool IsFlushed { get; set; }
 
 			public IEntity Current
@@ -116,7 +119,6 @@ namespace ParkingMania2.Economy.Persistance
 				if (_entities.Contains(entity))
 					return;
 				_entities.Add(entity);
-				IsFlushed = false;
 			}
 
 			public bool MoveNext()
@@ -131,7 +133,6 @@ namespace ParkingMania2.Economy.Persistance
 			{
 				_entities.Clear();
 				_index = 0;
-				IsFlushed = false;
 			}
 		}
 	}

@@ -200,7 +200,6 @@ namespace ParkingMania2.Economy.Visualization
             {
                 EntityContainer.Instance.SaveEntity(saver.Current);
             } while (saver.MoveNext());
-            saver.IsFlushed = true;
 
             service.Save(KeysHolder.PlayerMetaInfoKey, PlayerMetaInfo.BuildMetaInfo(player));
             service.PersistanceStorage.SaveAll();

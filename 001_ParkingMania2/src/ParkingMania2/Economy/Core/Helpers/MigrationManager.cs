@@ -4,13 +4,12 @@ using ParkingMania2.Economy.Existing;
 namespace ParkingMania2.Economy.Core.Helpers
 {
     /// <summary>
-    /// Checks a loaded player against the save version this game writes (the player processor
-    /// stamps it on every save). No migration (IMigration) is needed up to it.
+    /// Checks a loaded player against the save version this game writes
+    /// (AmazonMobileAnalytics.CurrentSaveVersion, stamped on every save). No migration (IMigration)
+    /// is needed up to it.
     /// </summary>
     public static class MigrationManager
     {
-        public const int CurrentSaveVersion = 5;
-
         /// <summary>
         /// Null stays null when nothing is stored; stored data that gave no player throws, and a save
         /// newer than the game throws MigrationHigherSaveVersionException.
@@ -19,8 +18,8 @@ namespace ParkingMania2.Economy.Core.Helpers
         {
             if (player == null && !playerData.IsNull)
                 throw new System.FormatException("The stored player cannot be read");
-            if (player != null && player.SaveVersion > CurrentSaveVersion)
-                throw new MigrationHigherSaveVersionException(player.SaveVersion, CurrentSaveVersion);
+            if (player != null && player.SaveVersion > AmazonMobileAnalytics.CurrentSaveVersion)
+                throw new MigrationHigherSaveVersionException(player.SaveVersion, AmazonMobileAnalytics.CurrentSaveVersion);
 
             return player;
         }
