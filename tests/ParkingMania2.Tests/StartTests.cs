@@ -53,8 +53,9 @@ namespace ParkingMania2.Tests
         }
     }
 
-    // A returning player's start (a class of its own: the game starts once per process) updates the config and shows the garage; the host's
-    // click on its cars button opens the cars window, and back there, its store button the store.
+    // A returning player's start (a class of its own: the game starts once per process) updates the config and shows the
+    // garage, whose ad button warns that no ad is ready; the host's click on its cars button opens the cars window, and
+    // back there, its store button the store.
     public class ReturningPlayerStartTests
     {
         static ReturningPlayerStartTests()
@@ -74,6 +75,12 @@ namespace ParkingMania2.Tests
             Assert.True(fsm.GarageWindowState.IsActive);
             // The start's update fetched the config from the shipped links (relative to the Resources folder).
             Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "config.json")));
+
+            // The top panel's ad button: no ad is ever ready, and the warning says so in words.
+            Assert.True(Host.Program.Click("_advertisementButton"));
+            PlayerLoop.RunFrames(30);
+            var warning = UnityEngine.Object.FindObjectOfType<ParkingMania2.Scripts.UGUI.Managers.MessageManager>().WarningMessageWidget;
+            Assert.Contains(warning.GetComponentsInChildren<TMPro.TMP_Text>(true), t => t.text == "No video is available right now");
 
             Assert.True(Host.Program.Click("_carsButton"));
             PlayerLoop.RunFrames(30);
