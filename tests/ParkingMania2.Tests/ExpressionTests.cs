@@ -74,7 +74,8 @@ namespace ParkingMania2.Tests
                 "{\"config_name\":\"default\",\"config_id\":\"3\",\"config_link\":\"file:///config-3\"}]}");
             try
             {
-                float h = SystemInfo.deviceUniqueIdentifier.GetHashCode();
+                // h is the id's hash as the engine's runtime gives it, the same on every start.
+                float h = SystemInfo.deviceUniqueIdentifier.Aggregate(0, (hash, c) => hash * 31 + c);
                 int expected = (int)(Math.Abs(h % 3f) + 1f);
                 Assert.Equal("file:///config-" + expected, ConfigManager.GetConfigLink());
             }

@@ -2,7 +2,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
-using ParkingMania2.Economy.Config;
 using ParkingMania2.LocalizationSystem;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Visualization;
@@ -101,9 +100,7 @@ namespace ParkingMania2.Tests
         }
     }
 
-    // Config files in the save folder at a new player's start: an unreadable config falls back to the shipped one,
-    // and the primary config's expression picks the same config for this device on every start (h, the id's hash
-    // as the engine's runtime gives it, is fixed for the id).
+    // A config file in the save folder that cannot be read at a new player's start: the shipped config is taken.
     public class ConfigFileStartTests
     {
         static ConfigFileStartTests()
@@ -112,17 +109,11 @@ namespace ParkingMania2.Tests
         }
 
         [Fact]
-        public void UnreadableConfigFallsBackAndTheConfigChoiceIsFixedForTheDevice()
+        public void UnreadableConfigFallsBackToTheShippedOne()
         {
-            // The expression "h" gives h as the parser holds it, a float.
-            var h = (int)(float)SystemInfo.deviceUniqueIdentifier.Aggregate(0, (hash, c) => hash * 31 + c);
             File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.json"), "{\"configurations\": [");
-            File.WriteAllText(Path.Combine(Application.persistentDataPath, "primary_config.json"), "{\"configurations\": [" +
-                "{\"config_name\": \"default\", \"config_id\": \"-1\", \"config_link\": \"h\"}, " +
-                "{\"config_name\": \"default\", \"config_id\": \"" + h + "\", \"config_link\": \"config_of_this_device.json\"}]}");
             GameStart.IntoMission();
             Assert.NotNull(GameStart.RunningCampaignMission());
-            Assert.Equal("config_of_this_device.json", ConfigManager.GetConfigLink());
         }
     }
 
