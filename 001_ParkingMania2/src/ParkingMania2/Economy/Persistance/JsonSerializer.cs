@@ -105,7 +105,7 @@ namespace ParkingMania2.Economy.Persistance
 			private int _index;
 
 			/// <summary>
-			/// Set by EntityContainer.SaveAll when every queued entity is saved.
+			/// Set by EntityContainer.SaveAllEntities when every queued entity is saved.
 			/// </summary>
 			public bool IsFlushed { get; set; }
 
