@@ -1,4 +1,8 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using ParkingMania2.Economy;
+using ParkingMania2.LocalizationSystem;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Visualization;
 using UnityEngine;
@@ -48,8 +52,9 @@ namespace ParkingMania2.Tests
         }
     }
 
-    // A returning player's start (a class of its own: the game starts once per process) shows the garage; the host's
-    // click on its cars button opens the cars window, and back there, its store button the store.
+    // A returning player's start (a class of its own: the game starts once per process) updates the config and shows the
+    // garage, whose ad button warns that no ad is ready; the host's click on its cars button opens the cars window, and
+    // back there, its store button the store.
     public class ReturningPlayerStartTests
     {
         static ReturningPlayerStartTests()
@@ -67,6 +72,14 @@ namespace ParkingMania2.Tests
             PlayerLoop.RunFrames(200);
             var fsm = FsmHelper.FsmInfo;
             Assert.True(fsm.GarageWindowState.IsActive);
+            // The start's update fetched the config from the shipped links (relative to the Resources folder).
+            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "config.json")));
+
+            // The top panel's ad button: no ad is ever ready, and the warning says so in words.
+            Assert.True(Host.Program.Click("_advertisementButton"));
+            PlayerLoop.RunFrames(30);
+            var warning = UnityEngine.Object.FindObjectOfType<ParkingMania2.Scripts.UGUI.Managers.MessageManager>().WarningMessageWidget;
+            Assert.Contains(warning.GetComponentsInChildren<TMPro.TMP_Text>(true), t => t.text == "No video is available right now");
 
             Assert.True(Host.Program.Click("_carsButton"));
             PlayerLoop.RunFrames(30);
@@ -84,6 +97,63 @@ namespace ParkingMania2.Tests
             Assert.True(Host.Program.Click("_settingsButton"));
             PlayerLoop.RunFrames(30);
             Assert.Same(UGUIRoot.Instance.GetWindowByType(UGUIRoot.WindowType.SettingsMenu), UGUIRoot.Instance.CurrentShownWindow);
+        }
+    }
+
+    // A config file in the save folder that cannot be read at a new player's start: the shipped config is taken.
+    public class ConfigFileStartTests
+    {
+        static ConfigFileStartTests()
+        {
+            GameStart.NewDataFolder("config");
+        }
+
+        [Fact]
+        public void UnreadableConfigFallsBackToTheShippedOne()
+        {
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.json"), "{\"configurations\": [");
+            GameStart.IntoMission();
+            Assert.NotNull(GameStart.RunningCampaignMission());
+        }
+    }
+
+    // A config whose expression cannot be parsed fails to apply at the start: the game's sheet is shown once per retry.
+    public class BrokenConfigStartTests
+    {
+        static BrokenConfigStartTests()
+        {
+            GameStart.NewDataFolder("brokenconfig");
+        }
+
+        [Fact]
+        public void ConfigThatFailsToApplyShowsOneSheetPerRetry()
+        {
+            var config = UnityEngine.Resources.Load<TextAsset>("config").text;
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.json"), config.Replace("100+50*mission_pack_index", "100+*mission_pack_index"));
+            var sheets = 0;
+            Application.logMessageReceived += (message, stack, type) => { if (message.StartsWith("Bug report sheet")) sheets++; };
+            GameStart.Boot();
+            sheets = 0;
+            PlayerLoop.RunFrames(12);
+            Assert.InRange(sheets, 6, 13);
+        }
+    }
+
+    // A new player whose system language has no shipped translation (French) starts in the first shipped language.
+    public class UnshippedLanguageStartTests
+    {
+        static UnshippedLanguageStartTests()
+        {
+            GameStart.NewDataFolder("french");
+        }
+
+        [Fact]
+        public void UnshippedSystemLanguageFallsBackToTheFirstShippedOne()
+        {
+            CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
+            GameStart.IntoMission();
+            Assert.Equal(LanguageCode.FR, PlayerManager.Settings.Locale);
+            Assert.Equal(LanguageCode.EN, Localization.Instance.Language.Code);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using FullSerializer;
 using ParkingMania2.Economy.Persistance.Serialization.Processor;
@@ -23,12 +24,16 @@ namespace ParkingMania2.Economy.Persistance
 		/// </summary>
 		public static readonly EntitySaver Saver = new EntitySaver();
 
+		/// <summary>
+		/// Text that is no JSON throws, as FullSerializer's fsJsonParser.Parse(string) does, so a
+		/// reader's fallback for unreadable data runs; a read that fails returns false.
+		/// </summary>
 		public static bool TryDeserialize<T>(string json, ref T result)
 		{
 			fsData data;
 			var parsed = fsJsonParser.Parse(json, out data);
 			if (parsed.Failed)
-				return Record<T>(parsed);
+				throw new FormatException(parsed.FormattedWarningMessages);
 			return TryDeserialize(data, ref result);
 		}
 
@@ -92,13 +97,16 @@ namespace ParkingMania2.Economy.Persistance
 
 		/// <summary>
 		/// Queue of entities to save: Current starts at the first one added, MoveNext steps to the
-		/// next and returns false past the last. IsFlushed turns false whenever one is added.
+		/// next and returns false past the last.
 		/// </summary>
 		public class EntitySaver
 		{
 			private readonly List<IEntity> _entities = new List<IEntity>();
 			private int _index;
 
+			/// <summary>
+			/// Set by EntityContainer.SaveAllEntities when every queued entity is saved.
+			/// </summary>
 			public bool IsFlushed { get; set; }
 
 			public IEntity Current
@@ -111,7 +119,6 @@ namespace ParkingMania2.Economy.Persistance
 				if (_entities.Contains(entity))
 					return;
 				_entities.Add(entity);
-				IsFlushed = false;
 			}
 
 			public bool MoveNext()
@@ -126,7 +133,6 @@ namespace ParkingMania2.Economy.Persistance
 			{
 				_entities.Clear();
 				_index = 0;
-				IsFlushed = false;
 			}
 		}
 	}
