@@ -30,16 +30,6 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
         }
 
 
-        /// <summary>
-        /// This dialog sits inside the comparison, so it is closed before the comparison is.
-        /// </summary>
-        protected override void OnConfirmButtonClicked()
-        {
-            CloseDialog();
-            ConfirmButtonClicked();
-        }
-
-
         protected override void ConfirmButtonClicked()
         {
             GameEventSystem.Instance.AddEvent(new CloseDialogControlEvent(DialogType.CompareSave));
