@@ -1,4 +1,6 @@
 using ParkingMania2.Economy.MVPFramework.View;
+using ParkingMania2.Economy.Visualization;
+using ParkingMania2.Economy.Visualization.Views.Dialogs;
 
 namespace ParkingMania2.Economy.Core.Fsm
 {
@@ -7,6 +9,11 @@ namespace ParkingMania2.Economy.Core.Fsm
         public OfferBuyMoneyDialogState(bool canProcessReturn, IFiniteStateMachine nestedFsm = null)
             : base(DialogType.OfferBuyMoney, canProcessReturn, nestedFsm)
         {
+        }
+
+        protected override IAbstractDialogView CreateView(IEntity model)
+        {
+            return ViewFactory.GetOrCreateView<IEntity, IAbstractOfferDialogView>(model);
         }
     }
 }
