@@ -1,0 +1,127 @@
+using System.Linq;
+using ParkingMania2.Economy;
+using ParkingMania2.Economy.Award;
+using ParkingMania2.Economy.Core.Fsm;
+using ParkingMania2.Economy.Existing;
+using ParkingMania2.Economy.Items;
+using ParkingMania2.Economy.MVPFramework.View;
+using ParkingMania2.Economy.Visualization;
+using ParkingMania2.Economy.Visualization.Views;
+using ParkingMania2.Economy.Visualization.Views.Dialogs;
+using ParkingMania2.Scripts.Economy.Visualization.Views.Dialogs;
+using UnityEngine;
+using Xunit;
+using static ParkingMania2.Tests.GameStart;
+using static ParkingMania2.Tests.DialogStates;
+
+namespace ParkingMania2.Tests
+{
+    internal static class DialogStates
+    {
+        // The one dialog on screen.
+        internal static IView Dialog()
+        {
+            return UnityEngine.Object.FindObjectsOfType<AbstractDialogView>().Single(v => v.Visible);
+        }
+    }
+
+    // Dialogs the garage and its settings window open by themselves or on a button: each shows its view, its confirm
+    // does what it asks and the dialog machine is left free.
+    public class DialogStateTests
+    {
+        static DialogStateTests()
+        {
+            GameStart.NewDataFolder("dialogstate");
+            GameStart.Boot();
+            GameStart.ToGarage();
+        }
+
+        // The Android back key in the garage (UGUIRoot passes it to the top panel) asks to quit; confirming quits.
+        [Fact]
+        public void BackInGarageAsksToQuitAndConfirmQuits()
+        {
+            UnityEngine.Object.FindObjectsOfType<PlayerTopPanelView>().Single(v => v.isActiveAndEnabled).OnAndroidBackButtonClick();
+            PlayerLoop.RunFrames(2);
+            Assert.IsType<ConfirmApplicationQuitDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
+
+            Click(Dialog(), "_confirmButton");
+            Assert.True(Application.IsQuitRequested);
+            Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
+        }
+
+        // Back in the garage with enough experience for the next level: the garage shows the level-up, which raises the level and gives the
+        // config's suitcase for it, offered once the dialog is closed.
+        [Fact]
+        public void LevelUpRaisesLevelAndGivesItsSuitcase()
+        {
+            Player player = PlayerManager.Instance.Player;
+            uint level = player.GetLevel();
+            player.Inventory.Add(ItemType.Experience, 100);
+            Assert.True(Host.Program.Click("_carsButton"));
+            PlayerLoop.RunFrames(30);
+            Assert.True(Host.Program.Click("_backButton"));
+            WaitForGarage();
+            Assert.IsType<PlayerLevelUpDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
+            Assert.Equal(level + 1, player.GetLevel());
+
+            Click(Dialog(), "_confirmButton", 30);
+            Assert.Contains(player.Awards, a => a.AwardType == AwardType.PlayerLevelUp);
+            Assert.IsType<ConfirmApplyAwardDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
+            CloseGarageDialogs();
+        }
+    }
+
+    // The settings window's reset dialogs (a class of its own: they reset the player). The window's reset buttons
+    // send the show events, but the stand-in hides that window's controls, so the test sends them as the buttons do.
+    public class ResetDialogStateTests
+    {
+        static ResetDialogStateTests()
+        {
+            GameStart.NewDataFolder("resetdialogstate");
+            GameStart.Boot();
+            GameStart.ToGarage();
+        }
+
+        [Fact]
+        public void ResetConfirmsResetTutorialsAndProgress()
+        {
+            Player player = PlayerManager.Instance.Player;
+            Assert.True(Host.Program.Click("_settingsButton"));
+            PlayerLoop.RunFrames(30);
+            Send(new ShowConfirmResetTutorialDialogControlEvent(player));
+            Click(Dialog(), "_confirmButton");
+            Assert.DoesNotContain(player.Tutorials.Values, t => t.IsCompleted);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<ConfirmDialogView>());
+
+            Send(new ShowConfirmResetProgressDialogControlEvent(player));
+            Click(Dialog(), "_confirmButton");
+            Assert.NotSame(player, PlayerManager.Instance.Player);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<ConfirmDialogView>());
+        }
+    }
+
+    // A returning player whose sign-in is refused gets the cloud tutorial in the garage, shown by the warning view;
+    // closing it completes the tutorial and frees the garage's dialogs.
+    public class CloudTutorialDialogStateTests
+    {
+        static CloudTutorialDialogStateTests()
+        {
+            GameStart.NewDataFolder("clouddialogstate");
+            GameStart.Boot();
+            PlayerManager.Instance.Player.SessionNumber = 1;
+            foreach (Tutorial tutorial in PlayerManager.Instance.Player.Tutorials.Values)
+                tutorial.IsCompleted = tutorial.TutorialType != TutorialType.CloudTutorial;
+            GameStart.WaitForGarage();
+        }
+
+        [Fact]
+        public void CloudTutorialShowsAndCloses()
+        {
+            Assert.IsType<CloudTutorialDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
+            Click(ViewFactory.GetView<IEntity, IWarningDialogView>(PlayerManager.Instance.Player), "_closeButton");
+
+            Assert.True(PlayerManager.Instance.Player.Tutorials[TutorialType.CloudTutorial].IsCompleted);
+            Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
+        }
+    }
+}
