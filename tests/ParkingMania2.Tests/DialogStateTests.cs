@@ -9,6 +9,7 @@ using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
 using ParkingMania2.Scripts.Economy.Visualization.Views.Dialogs;
+using ParkingMania2.Visualization.Views.Dialogs;
 using UnityEngine;
 using Xunit;
 using static ParkingMania2.Tests.GameStart;
@@ -49,8 +50,8 @@ namespace ParkingMania2.Tests
             Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
         }
 
-        // Back in the garage with enough experience for the next level: the garage shows the level-up, which raises the level and gives the
-        // config's suitcase for it, offered once the dialog is closed.
+        // Back in the garage with enough experience for the next level: the garage shows the level-up, which raises
+        // the level and gives the config's suitcase for it, offered once the dialog is closed.
         [Fact]
         public void LevelUpRaisesLevelAndGivesItsSuitcase()
         {
@@ -122,6 +123,43 @@ namespace ParkingMania2.Tests
 
             Assert.True(PlayerManager.Instance.Player.Tutorials[TutorialType.CloudTutorial].IsCompleted);
             Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
+        }
+    }
+
+    // The last campaign mission (mission_2 of the shipped config) finished: its result, then the game's finish
+    // dialog, whose button leads back to the map.
+    public class GameFinishDialogStateTests
+    {
+        static GameFinishDialogStateTests()
+        {
+            GameStart.NewDataFolder("gamefinishdialogstate");
+            GameStart.IntoMission();
+        }
+
+        private static void FinishRunningMission()
+        {
+            var mission = RunningCampaignMission();
+            mission.CanFinish().Execute(false);
+            PlayerLoop.RunFrames(30);
+            Click(ViewFactory.GetView<IEntity, IMissionCompleteDialogView>(mission), "_closeButton", 30);
+        }
+
+        [Fact]
+        public void LastMissionFinishLeadsToMap()
+        {
+            var first = RunningCampaignMission();
+            FinishRunningMission();
+            Click(ViewFactory.GetView<IEntity, IConfirmMissionNextDialogView>(first), "_confirmButton", 30);
+            for (int i = 0; i < 3000 && RunningCampaignMission() == null; i++)
+                PlayerLoop.RunFrame();
+            FinishRunningMission();
+            Assert.IsType<GameFinishDialogState>(FsmHelper.FsmInfo.GameDialogFsm.CurrentState);
+
+            Click(ViewFactory.GetView<IEntity, IAbstractConfirmDialogView>(PlayerManager.Instance.Player), "_confirmButton");
+            for (int i = 0; i < 600 && !FsmHelper.FsmInfo.GamePauseState.IsActive; i++)
+                PlayerLoop.RunFrame();
+            Assert.True(FsmHelper.FsmInfo.GamePauseState.IsActive);
+            Assert.Same(FsmHelper.FsmInfo.GameDialogEmptyState, FsmHelper.FsmInfo.GameDialogFsm.CurrentState);
         }
     }
 }
