@@ -67,8 +67,9 @@ namespace ParkingMania2.Tests
             Assert.Equal(level + 1, player.GetLevel());
 
             Click(Dialog(), "_confirmButton", 30);
-            Assert.Contains(player.Awards, a => a.AwardType == AwardType.PlayerLevelUp);
+            IAward award = player.Awards.Single(a => a.AwardType == AwardType.PlayerLevelUp);
             Assert.IsType<ConfirmApplyAwardDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
+            player.RemoveAward(award);
             CloseGarageDialogs();
         }
         // An upgrade with its cards but lacking money offers the conversion; lacking crystals for it, the offer to buy
