@@ -1,3 +1,4 @@
+using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
@@ -11,9 +12,14 @@ namespace ParkingMania2.Economy.Core.Fsm
         {
         }
 
+        /// <summary>
+        /// The player's level is raised as the dialog opens, which adds the level's award from the
+        /// config.
+        /// </summary>
         protected override IAbstractDialogView CreateView(IEntity model)
         {
-            return ViewFactory.GetOrCreateView<IEntity, PlayerLevelUpDialogView>(model);
+            ((Player)model).UpdateLevel();
+            return ViewFactory.GetOrCreateView<IEntity, IAbstractConfirmDialogView>(model);
         }
     }
 }

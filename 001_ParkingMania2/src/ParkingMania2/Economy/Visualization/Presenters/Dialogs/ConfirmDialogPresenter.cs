@@ -8,7 +8,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
     using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Confirming does what the dialog asks: quit the game, reset the progress or the tutorials,
-    /// leave the finished game.
+    /// leave the finished game; a new level's dialog only closes.
     /// </summary>
     public class ConfirmDialogPresenter : AbstractConfirmDialogPresenter<IEntity, IAbstractConfirmDialogView>
     {

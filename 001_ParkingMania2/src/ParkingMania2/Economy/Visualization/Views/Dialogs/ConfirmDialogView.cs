@@ -3,8 +3,8 @@ using ParkingMania2.Economy.Visualization.Presenters.Dialogs;
 
 namespace ParkingMania2.Economy.Visualization.Views.Dialogs {
 	/// <summary>
-	/// A question with a confirm and a close button: quitting the game, resetting progress or the
-	/// tutorials, the end of the game.
+	/// A question or news with a confirm and a close button: quitting the game, resetting progress
+	/// or the tutorials, a new level, the end of the game.
 	/// </summary>
 	public class ConfirmDialogView : AbstractConfirmDialogView {
 		#region AbstractDialogView overrides
