@@ -27,8 +27,8 @@ namespace ParkingMania2.Tests
         }
     }
 
-    // Dialogs the garage and its settings window open by themselves or on a button: each shows its view, its confirm
-    // does what it asks and the dialog machine is left free.
+    // Dialogs the garage opens by itself or on a button: each shows its view, its confirm does what it asks and the
+    // dialog machine is left free.
     public class DialogStateTests
     {
         static DialogStateTests()
@@ -72,6 +72,7 @@ namespace ParkingMania2.Tests
             player.RemoveAward(award);
             CloseGarageDialogs();
         }
+
         // An upgrade with its cards but lacking money offers the conversion; lacking crystals for it, the offer to buy
         // crystals opens the store.
         [Fact]
