@@ -37,11 +37,16 @@ namespace Host
 				new GameObject("EventSystem").AddComponent<EventSystem>();
 				var camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 				camera.gameObject.AddComponent<CameraEffects>();
+				camera.gameObject.AddComponent<CameraMovement>();
 				// UGUIRoot wakes first: the other managers subscribe to the screen FSM it builds. It is the canvas: a rect.
 				new GameObject("UGUIRoot", typeof(RectTransform)).AddComponent<UGUIRoot>();
 				new GameObject("DpiManager").AddComponent<DpiManager>();
 				new GameObject("GameEngine").AddComponent<GameEngine>();
 				new GameObject("WorldContainer").AddComponent<WorldContainer>();
+				// The navigation arrow, drawn in the city and on the map; its materials are assets the scene references.
+				var navigationVisualizer = new GameObject("NavigationVisualizer").AddComponent<NavigationVisualizer>();
+				foreach (var material in typeof(NavigationVisualizer).GetFields().Where(f => f.FieldType == typeof(Material)))
+					material.SetValue(navigationVisualizer, new Material(Shader.Find("Navigation")));
 				new GameObject("AmazonMobileAnalytics").AddComponent<AmazonMobileAnalytics>();
 				// The map render: the city's map seen from above, drawn into the texture of the map and the minimap. Its road
 				// materials are assets the scene references.

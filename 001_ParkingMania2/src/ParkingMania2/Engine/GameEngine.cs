@@ -3,8 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using ParkingMania2.City;
 using ParkingMania2.Crowd;
+using ParkingMania2.Economy;
+using ParkingMania2.Economy.Existing;
+using ParkingMania2.Economy.Missions;
 using ParkingMania2.Economy.Persistance;
 using ParkingMania2.MissionLogic;
+using ParkingMania2.MissionLogic.Campaign;
 using ParkingMania2.Navigation;
 using ParkingMania2.PrefabManagement;
 using ParkingMania2.Traffic;
@@ -150,11 +154,15 @@ namespace ParkingMania2.Engine
             _instance = this;
             DontDestroyOnLoad(gameObject);
             StaticsRoot.Loaded += OnStaticsRootLoaded;
+            PlayerManager.PlayerLoaded += OnPlayerLoaded;
+            PlayerManager.PlayerBeforeUnloaded += OnPlayerBeforeUnloaded;
         }
 
         private void OnDestroy()
         {
             StaticsRoot.Loaded -= OnStaticsRootLoaded;
+            PlayerManager.PlayerLoaded -= OnPlayerLoaded;
+            PlayerManager.PlayerBeforeUnloaded -= OnPlayerBeforeUnloaded;
             if (_instance == this)
             {
                 _instance = null;
@@ -167,6 +175,33 @@ namespace ParkingMania2.Engine
         private void OnStaticsRootLoaded(StaticsRoot staticsRoot)
         {
             _locationStaticRoot = staticsRoot;
+        }
+
+        /// <summary>
+        /// The level logic runs the city's campaign missions: it starts and ends their templates.
+        /// </summary>
+        private void OnPlayerLoaded(Player player, bool isNew)
+        {
+            player.City.MissionStarted += OnMissionStarted;
+            player.City.MissionFinished += OnMissionFinished;
+        }
+
+        private void OnPlayerBeforeUnloaded(Player player)
+        {
+            player.City.MissionStarted -= OnMissionStarted;
+            player.City.MissionFinished -= OnMissionFinished;
+        }
+
+        private void OnMissionStarted(IMission mission)
+        {
+            if (_levelLogic != null && mission is ICampaignMission)
+                _levelLogic.OnMissionStarted(mission, mission.StartTime);
+        }
+
+        private void OnMissionFinished(IMission mission, bool completed)
+        {
+            if (_levelLogic != null && mission is ICampaignMission)
+                _levelLogic.OnMissionFinished(mission, completed);
         }
 
         /// <summary>

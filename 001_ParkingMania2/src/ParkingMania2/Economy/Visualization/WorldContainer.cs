@@ -145,12 +145,16 @@ namespace ParkingMania2.Economy.Visualization
 
         #endregion
 
+        /// <summary>
+        /// The player drives the vehicle and the camera follows it; null leaves both without one.
+        /// </summary>
         public void SetPlayerVehicle(Vehicle vehicle)
         {
             var oldVehicle = _currentPlayerVehicle;
             if (oldVehicle == vehicle)
                 return;
             _currentPlayerVehicle = vehicle;
+            CameraMovement.Instance.SetTargetVehicleObjectGameView(vehicle);
             if (CurrentPlayerVehicleChanged != null)
             {
                 CurrentPlayerVehicleChanged(vehicle, oldVehicle);

@@ -1,13 +1,17 @@
 using System;
+using ParkingMania2.Economy;
+using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Visualization.Presenters;
 using ParkingMania2.MissionLogic.Campaign.Commands;
 using ParkingMania2.MissionLogic.Campaign.View;
 
 namespace ParkingMania2.MissionLogic.Campaign.Presenter
 {
+    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
     /// Shows a campaign mission in its debug window row: its name and required vehicle from its
-    /// mission info, whether it can start and whether it is finished.
+    /// mission info, whether it can start and whether it is finished. Clicking a row that can start
+    /// selects its mission and starts it with the selected vehicle.
     /// </summary>
     public class CampaignMissionMenuPresenter : AbstractPresenter<ICampaignMission, ICampaignMissionMenuView>
     {
@@ -30,12 +34,14 @@ namespace ParkingMania2.MissionLogic.Campaign.Presenter
             base.SubscribeEvents(model, view);
             model.Changed += OnChanged;
             model.CanStartChanged += OnCanStartChanged;
+            view.Clicked += OnClicked;
         }
 
         protected override void UnsubscribeEvents(ICampaignMission model, ICampaignMissionMenuView view)
         {
             model.Changed -= OnChanged;
             model.CanStartChanged -= OnCanStartChanged;
+            view.Clicked -= OnClicked;
             base.UnsubscribeEvents(model, view);
         }
 
@@ -47,6 +53,14 @@ namespace ParkingMania2.MissionLogic.Campaign.Presenter
         protected virtual void OnCanStartChanged(CommandResult commandResult)
         {
             SetViewField(() => _view.SetCanStart(commandResult.IsOk()));
+        }
+
+        protected virtual void OnClicked(ICampaignMissionMenuView view)
+        {
+            if (!_model.CanStart().IsOk())
+                return;
+            FsmHelper.FsmInfo.SelectedMissionState.Mission = _model;
+            GameEventSystem.Instance.AddEvent(new TeleportToMissionControlEvent(PlayerManager.Instance.Player.Garage.SelectedVehicleInfo, _model));
         }
     }
 }

@@ -9,8 +9,9 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
 {
     using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
-    /// Presenter for the pause dialog of a running mission. Restart and quit open their
-    /// confirmations for the mission being played; settings opens the in-game settings window.
+    /// Presenter for the pause dialog of a running mission, which the mission's clock waits for
+    /// while it is shown. Restart and quit open their confirmations for the mission being played;
+    /// settings opens the in-game settings window.
     /// </summary>
     public class InGamePauseDialogPresenter : AbstractPresenter<Player, IInGamePauseDialogView>
     {
@@ -37,6 +38,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
         protected override void Initialize(Player model, IInGamePauseDialogView view)
         {
             base.Initialize(model, view);
+            FsmHelper.FsmInfo.MissionState.Mission.IsPaused = true;
             _jobMissionElementProgressView = new ViewCache<DailyMissionElement, IAbstractDailyMissionElementProgressView>(() => _model.JobMoneyCounter, GetOrCreateJobMissionElementProgressView);
         }
 
@@ -45,6 +47,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
         {
             _jobMissionElementProgressView.DestroyView();
             _jobMissionElementProgressView = null;
+            FsmHelper.FsmInfo.MissionState.Mission.IsPaused = false;
             base.Uninitialize(model, view);
         }
 
