@@ -12,14 +12,27 @@ using Xunit;
 
 namespace ParkingMania2.Tests
 {
-    // A new player is sent into the first campaign mission: the HUD's city game view holds a view
-    // per mission of the city, and the in-game pause dialog shows the progress of the player's job.
+    // A new player is sent into the first campaign mission: the car stands at the mission's start with the camera on
+    // it, the HUD's city game view holds a view per mission of the city, and the in-game pause dialog stops the
+    // mission's clock while it is shown and shows the progress of the player's job.
     public class MissionViewTests
     {
         static MissionViewTests()
         {
             GameStart.NewDataFolder("missionview");
             GameStart.IntoMission();
+        }
+
+        [Fact]
+        public void CarStandsAtTheMissionStartWithTheCameraOnIt()
+        {
+            var mission = GameStart.RunningCampaignMission();
+            var car = WorldContainer.Instance.CurrentPlayerVehicle;
+
+            Assert.Equal(mission.StartPosition.ToVector3(), car.transform.position);
+            Assert.Equal(mission.StartRotation, car.transform.eulerAngles.y, 2);
+            PlayerLoop.RunFrames(30);
+            Assert.InRange(Vector3.Distance(CameraMovement.Instance.transform.position, car.transform.position), 1f, 30f);
         }
 
         [Fact]
@@ -35,22 +48,28 @@ namespace ParkingMania2.Tests
         }
 
         [Fact]
-        public void PauseDialogShowsTheJobsMoneyProgress()
+        public void PauseDialogStopsTheClockAndShowsTheJobsMoneyProgress()
         {
+            var mission = GameStart.RunningCampaignMission();
             var player = PlayerManager.Instance.Player;
             // The job target the map's earn button sets when money for the next vehicle is short.
             player.SetJobMoneyCounter(new DailyMissionItemCounter(VehicleKind.Universal, ItemType.Money, 500));
 
             Assert.True(Host.Program.Click("_settingsButton"));
             PlayerLoop.RunFrames(30);
+            float paused = mission.PassedTime;
             player.Inventory.Add(ItemType.Money, 120);
-            PlayerLoop.RunFrames(2);
+            PlayerLoop.RunFrames(300);
+            Assert.Equal(paused, mission.PassedTime);
 
-            var dialog = ViewFactory.GetView<IEntity, IInGamePauseDialogView>(player).ToAbstractView();
-            var progress = dialog.GetComponentsInChildren<DailyMissionItemCounterProgressView>(true).Single();
+            var dialog = ViewFactory.GetView<IEntity, IInGamePauseDialogView>(player);
+            var progress = dialog.ToAbstractView().GetComponentsInChildren<DailyMissionItemCounterProgressView>(true).Single();
             var labels = progress.GetComponentsInChildren<TextMeshProUGUI>(true);
             Assert.Equal("120", labels.Single(l => l.name == "_currentCountLabel").text);
             Assert.Equal("500", labels.Single(l => l.name == "_requiredCountLabel").text);
+
+            GameStart.Click(dialog, "_closeButton", 60);
+            Assert.True(mission.PassedTime > paused);
         }
     }
 }
