@@ -37,7 +37,6 @@ namespace Host
 				new GameObject("EventSystem").AddComponent<EventSystem>();
 				var camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 				camera.gameObject.AddComponent<CameraEffects>();
-				camera.gameObject.AddComponent<CameraMovement>();
 				// UGUIRoot wakes first: the other managers subscribe to the screen FSM it builds. It is the canvas: a rect.
 				new GameObject("UGUIRoot", typeof(RectTransform)).AddComponent<UGUIRoot>();
 				new GameObject("DpiManager").AddComponent<DpiManager>();
@@ -93,7 +92,9 @@ namespace Host
 				var navigation = new GameObject("NavigationSystem");
 				navigation.AddComponent<PathFinder>();
 				navigation.AddComponent<NavigationSystem>();
-				new GameObject("StaticsRoot").AddComponent<StaticsRoot>();
+				var statics = new GameObject("StaticsRoot").AddComponent<StaticsRoot>();
+				// The city's camera, which follows the player's car, goes with the location (it reads the settings on enable).
+				new GameObject("CameraMovement", typeof(Camera)).AddComponent<CameraMovement>().transform.SetParent(statics.transform, false);
 			});
 			// The location's map chunks (locations.json), each scene holding its chunk root.
 			var chunks = new[] { "BoxCity_0_0", "BoxCity_1_0" };

@@ -146,7 +146,8 @@ namespace ParkingMania2.Economy.Visualization
         #endregion
 
         /// <summary>
-        /// The player drives the vehicle and the camera follows it; null leaves both without one.
+        /// The player drives the vehicle and the location's camera, where one is loaded, follows it; null
+        /// leaves both without one.
         /// </summary>
         public void SetPlayerVehicle(Vehicle vehicle)
         {
@@ -154,7 +155,8 @@ namespace ParkingMania2.Economy.Visualization
             if (oldVehicle == vehicle)
                 return;
             _currentPlayerVehicle = vehicle;
-            CameraMovement.Instance.SetTargetVehicleObjectGameView(vehicle);
+            if (CameraMovement.Instance != null)
+                CameraMovement.Instance.SetTargetVehicleObjectGameView(vehicle);
             if (CurrentPlayerVehicleChanged != null)
             {
                 CurrentPlayerVehicleChanged(vehicle, oldVehicle);
