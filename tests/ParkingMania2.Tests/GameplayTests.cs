@@ -10,14 +10,15 @@ using Xunit;
 
 namespace ParkingMania2.Tests
 {
-    // A campaign mission runs its template from the level logic (Prefabs/LevelLogic, a blank placeholder here): the
-    // template of mission_1, authored as the level designer would, ends the mission through its MissionEnd action.
+    // A new player's first campaign mission runs its template from the level logic (Prefabs/LevelLogic, a blank
+    // placeholder here, so the test authors the template as content): its MissionEnd finishes the mission.
     public class GameplayTests
     {
         static GameplayTests()
         {
             GameStart.NewDataFolder("gameplay");
-            // The level logic's mission park: a prefab whose children are the mission templates, named by mission id.
+            // The level logic's mission park, authored as the level designer does: a prefab whose children are the mission
+            // templates, named by mission id. Its Content runs a MissionEnd, so mission_1 ends as soon as it has started.
             var park = Resources.Load<GameObject>("Prefabs/MissionPark");
             var template = new GameObject("mission_1");
             template.transform.SetParent(park.transform, false);
