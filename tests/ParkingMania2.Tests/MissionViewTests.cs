@@ -6,14 +6,17 @@ using ParkingMania2.Economy.Missions.Daily;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.MissionLogic.Campaign.View;
+using ParkingMania2.UGUI.Widgets.Control.Throttle;
+using ParkingMania2.UGUI.Widgets.Control.Wheel;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace ParkingMania2.Tests
 {
     // A new player is sent into the first campaign mission: the car stands at the mission's start with the camera on
-    // it, the HUD's city game view holds a view per mission of the city, and the in-game pause dialog stops the
+    // it, the HUD's controls drive it, the HUD's city game view holds a view per mission of the city, and the in-game pause dialog stops the
     // mission's clock while it is shown and shows the progress of the player's job.
     public class MissionViewTests
     {
@@ -33,6 +36,26 @@ namespace ParkingMania2.Tests
             Assert.Equal(mission.StartRotation, car.transform.eulerAngles.y, 2);
             PlayerLoop.RunFrames(30);
             Assert.InRange(Vector3.Distance(CameraMovement.Instance.transform.position, car.transform.position), 1f, 30f);
+        }
+
+        // The HUD's controls as the default settings choose them (wheel slider, automatic throttle) drive the car.
+        [Fact]
+        public void HudWheelAndThrottleDriveTheCar()
+        {
+            var hud = ViewFactory.GetView<IEntity, IHUDWindowView>(PlayerManager.Instance.Player).ToAbstractView();
+            var physics = WorldContainer.Instance.CurrentPlayerVehicle.VehiclePhysics;
+            var wheel = hud.GetComponentInChildren<WheelSliderWidget>().GetComponentInChildren<Slider>();
+            var throttle = hud.GetComponentInChildren<ThrottleAutoWidget>().GetComponentInChildren<Slider>();
+
+            wheel.value = 1f;
+            Assert.Equal(1f, physics.GetSteer());
+            wheel.value = 0f;
+            Assert.Equal(-1f, physics.GetSteer());
+            throttle.value = 1f;
+            Assert.Equal(1f, physics.GetAcceleration());
+            throttle.value = 0.33f;
+            Assert.Equal(0f, physics.GetAcceleration());
+            wheel.value = 0.5f;
         }
 
         [Fact]
