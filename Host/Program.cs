@@ -44,6 +44,10 @@ namespace Host
 				new GameObject("DpiManager").AddComponent<DpiManager>();
 				new GameObject("GameEngine").AddComponent<GameEngine>();
 				new GameObject("WorldContainer").AddComponent<WorldContainer>();
+				// The navigation arrow, drawn in the city and on the map; its materials are assets the scene references.
+				var navigationVisualizer = new GameObject("NavigationVisualizer").AddComponent<NavigationVisualizer>();
+				foreach (var material in typeof(NavigationVisualizer).GetFields().Where(f => f.FieldType == typeof(Material)))
+					material.SetValue(navigationVisualizer, new Material(Shader.Find("Navigation")));
 				new GameObject("AmazonMobileAnalytics").AddComponent<AmazonMobileAnalytics>();
 				// The map render: the city's map seen from above, drawn into the texture of the map and the minimap. Its road
 				// materials are assets the scene references.
@@ -92,7 +96,9 @@ namespace Host
 				var navigation = new GameObject("NavigationSystem");
 				navigation.AddComponent<PathFinder>();
 				navigation.AddComponent<NavigationSystem>();
-				new GameObject("StaticsRoot").AddComponent<StaticsRoot>();
+				var statics = new GameObject("StaticsRoot").AddComponent<StaticsRoot>();
+				// The city's camera, which follows the player's car, goes with the location (it reads the settings on enable).
+				new GameObject("CameraMovement", typeof(Camera)).AddComponent<CameraMovement>().transform.SetParent(statics.transform, false);
 			});
 			// The location's map chunks (locations.json), each scene holding its chunk root.
 			var chunks = new[] { "BoxCity_0_0", "BoxCity_1_0" };

@@ -145,12 +145,18 @@ namespace ParkingMania2.Economy.Visualization
 
         #endregion
 
+        /// <summary>
+        /// The player drives the vehicle and the location's camera, where one is loaded, follows it; null
+        /// leaves both without one.
+        /// </summary>
         public void SetPlayerVehicle(Vehicle vehicle)
         {
             var oldVehicle = _currentPlayerVehicle;
             if (oldVehicle == vehicle)
                 return;
             _currentPlayerVehicle = vehicle;
+            if (CameraMovement.Instance != null)
+                CameraMovement.Instance.SetTargetVehicleObjectGameView(vehicle);
             if (CurrentPlayerVehicleChanged != null)
             {
                 CurrentPlayerVehicleChanged(vehicle, oldVehicle);
