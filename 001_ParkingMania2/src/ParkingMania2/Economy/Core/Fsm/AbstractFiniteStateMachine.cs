@@ -128,7 +128,11 @@ namespace ParkingMania2.Economy.Core.Fsm
 
             _isActive = false;
             if (_currentState != null)
+            {
+                // The parent state is left: the current state is no longer active in the hierarchy.
+                _currentState.IsActiveInHierarchy = false;
                 _currentState.Deactivate();
+            }
         }
 
         private bool Process(IControlEvent controlEvent, bool isReturn)

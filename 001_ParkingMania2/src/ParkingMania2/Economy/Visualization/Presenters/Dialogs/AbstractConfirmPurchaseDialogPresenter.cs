@@ -10,9 +10,9 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
 {
     using GameEventSystem = ParkingMania2.Events.GameEventSystem;
     /// <summary>
-    /// Base of the dialogs that confirm a game purchase. Confirming buys when the purchase can run
-    /// and closes the dialog; lacking items opens the matching offer and keeps the dialog, any
-    /// other refusal shows its warning.
+    /// Base of the dialogs that confirm a game purchase. Confirming closes the dialog and then buys
+    /// when the purchase can run, so what the purchase queues comes after the close; lacking items
+    /// opens the matching offer and keeps the dialog, any other refusal shows its warning.
     /// </summary>
     public abstract class AbstractConfirmPurchaseDialogPresenter<TModel, TView> : AbstractConfirmDialogPresenter<TModel, TView>
         where TModel : GamePurchase
@@ -55,8 +55,8 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
 
             if (commandResult.IsOk())
             {
-                commandResult.Execute(true);
                 base.OnConfirmButtonClicked();
+                commandResult.Execute(true);
             }
             else if (commandData.CommandStatus == CommandStatus.NotEnoughItems)
             {

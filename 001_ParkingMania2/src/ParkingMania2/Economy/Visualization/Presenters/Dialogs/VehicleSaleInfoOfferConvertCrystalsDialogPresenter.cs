@@ -5,7 +5,7 @@ using ParkingMania2.MissionLogic.Campaign;
 namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
 {
     /// <summary>
-    /// Converts crystals for a vehicle's upgrade.
+    /// Converts crystals for a vehicle's upgrade, or for its purchase while it is not purchased.
     /// </summary>
     public class VehicleSaleInfoOfferConvertCrystalsDialogPresenter : AbstractOfferConvertCrystalsDialogPresenter<VehicleSaleInfo, IVehicleSaleInfoOfferConvertCrystalsDialogView>
     {
@@ -13,7 +13,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Dialogs
 
         protected override ICommand GetBuyCommand()
         {
-            return _model.GetUpgradeCommand();
+            return _model.IsPurchased ? _model.GetUpgradeCommand() : _model.CardPurchase.GetPurchaseCommand();
         }
 
         protected override void SetViewFields(VehicleSaleInfo model)

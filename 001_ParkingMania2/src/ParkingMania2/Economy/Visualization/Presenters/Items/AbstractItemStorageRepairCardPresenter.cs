@@ -67,6 +67,8 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Items
 
 			foreach (IAbstractRepairItemsCardView card in _itemViewCacheList.ViewList)
 			{
+				// UpdateViewCache has already subscribed the cards it built.
+				card.Selected -= OnCardViewSelected;
 				card.Selected += OnCardViewSelected;
 			}
 			// The manager is a singleton. Without the matching removal on unsubscribe, it keeps
@@ -98,8 +100,8 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Items
 		
 		/// <summary>
 		/// Returns VehicleIsAlreadyRepair if the selected vehicle is not broken. Otherwise the
-		/// status depends only on quantity. needMore is clamped at zero: quantity 0 gives 1,
-		/// quantity 3 gives 0.
+		/// status depends only on quantity: none held is NotEnoughRepairCards, a held card is
+		/// RequiredOk. needMore is clamped at zero: quantity 0 gives 1, quantity 3 gives 0.
 		/// </summary>
 		protected ICommandData CanUseRepair(ItemQuantity repairCard)
 		{
@@ -113,7 +115,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Items
 			long needMore = Math.Max(0, neededItemQuantity - repairCard.Quantity);
 
 			return new ItemQuantityCommandData(
-				repairCard.Quantity <= 0 ? CommandStatus.NotEnoughRepairCards : CommandStatus.NotEnoughItems,
+				repairCard.Quantity <= 0 ? CommandStatus.NotEnoughRepairCards : CommandStatus.RequiredOk,
 				repairCard.ItemType,
 				needMore,
 				neededItemQuantity);
