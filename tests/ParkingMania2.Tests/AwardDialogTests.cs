@@ -9,6 +9,10 @@ using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
 using ParkingMania2.Economy.Visualization.Views.Items;
+using ParkingMania2.Economy.Visualization.Views.Cards;
+using ParkingMania2.Economy.Visualization.Views.Suitcases;
+using ParkingMania2.Economy.Visualization.Views.Windows;
+using ParkingMania2.MissionLogic.Campaign.View;
 using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Extension;
 using TMPro;
@@ -62,19 +66,41 @@ namespace ParkingMania2.Tests
             vehicle.SetHealth(0.2f);
             player.Inventory.Add(ItemType.RepairLarge, 1);
 
-            Send(new ShowSpeedUpRepairDialogControlEvent());
+            Click(ViewFactory.GetView<IEntity, IGarageWindowView>(player).ToAbstractView().GetComponentInChildren<VehicleSaleInfoGarageView>(), "_speedUpRepairButton");
             var speedUp = (SpeedUpRepairDialogView)((SpeedUpRepairDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
-            Assert.NotNull(speedUp.GetComponentInChildren<ItemStorageRepairCardView>(true));
 
-            // The card storage raises this when a card is picked.
+            // The held card is picked by its button in the dialog's card storage; the use dialog confirms it.
             ItemQuantity card = player.Inventory.GetItems().First(i => i.ItemType == ItemType.RepairLarge);
-            Send(new SelectRepairCardControlEvent(card));
+            Click(speedUp.GetComponentsInChildren<RepairItemsCardView>().Single(v => v.Id == card.Id), "_selectButton");
             var useRepair = ViewFactory.GetView<IEntity, IUseRepairDialogView>(card).ToAbstractView();
             Click(useRepair, "_confirmButton");
 
             // One card is spent and it repairs the car fully (a large card restores the car's 100 durability points).
             Assert.Equal(0, player.Inventory.CountOf(ItemType.RepairLarge));
             Assert.Equal(1f, vehicle.Health, 3);
+        }
+
+        // The store's suitcase, bought by its buttons: its free card is opened by the card's button, and the
+        // close button then takes the suitcase away and closes its dialog.
+        [Fact]
+        public void StoreSuitcaseGivesItsCardAndCloses()
+        {
+            Player player = PlayerManager.Instance.Player;
+            player.Inventory.Add(ItemType.Crystal, 100000);
+            Click(ViewFactory.GetView<IEntity, IGarageWindowView>(player), "_storeButton");
+            Assert.True(Host.Program.Click("_purchaseButton"));
+            UnityEngine.PlayerLoop.RunFrames(2);
+            Click(UnityEngine.Object.FindObjectsOfType<SuitcasePurchaseDialogView>().Single(), "_confirmButton");
+            Suitcase suitcase = player.Suitcases.Single();
+            var dialog = UnityEngine.Object.FindObjectsOfType<StoreSuitcaseDialogView>().Single();
+
+            Click(dialog.transform.Find("_cardsRoot").GetComponentInChildren<AbstractCardView>(), "_selectButton");
+            Assert.Single(suitcase.AppliedCards);
+            Click(dialog, "_closeButton");
+            Assert.Empty(player.Suitcases);
+            Assert.True(dialog.IsViewDestroyed);
+            Assert.True(Host.Program.Click("_backButton"));
+            GameStart.WaitForGarage();
         }
 
         [Fact]
