@@ -11,6 +11,7 @@ using ParkingMania2.LocalizationSystem;
 using ParkingMania2.LocalizationSystem.Components;
 using ParkingMania2.MissionLogic.Campaign.View;
 using ParkingMania2.UGUI.Extension;
+using ParkingMania2.UGUI.Widgets;
 using ParkingMania2.UGUI.Widgets.Cars;
 using TMPro;
 using UnityEngine;
@@ -49,21 +50,30 @@ namespace ParkingMania2.Tests
                 Assert.Equal(string.Format("{0}/{1}", vehicle.VehicleStarCount, vehicle.VehicleStarMaxCount), Child<Text>(entry, "_levelLabel").text);
             }
 
-            // A locked car's click opens the purchase confirmation; buying it selects it and returns to the garage.
+            // A locked car's click opens the purchase confirmation. Lacking money, confirming offers to pay it with
+            // crystals; once converted, confirming buys the car: the dialogs close and the cars list shows it selected.
             var locked = garage.VehiclesSaleInfos.First(v => v.IsLocked);
             Click(entries.Single(e => e.Id == locked.Id), "_selectButton");
             Assert.True(FsmHelper.FsmInfo.CarsConfirmVehiclePurchaseDialogState.IsActive);
-            var price = locked.CardPurchase.SpeindingItemCount();
-            player.Inventory.Add(ItemType.Money, price);
-            var money = player.Inventory.CountOf(ItemType.Money);
+            player.Inventory.Remove(ItemType.Money, player.Inventory.CountOf(ItemType.Money));
+            player.Inventory.Add(ItemType.Crystal, 100000);
             var dialog = ViewFactory.GetView<IEntity, IConfirmVehiclePurchaseDialogView>(locked.CardPurchase).ToAbstractView();
             Click(dialog, "_confirmButton");
+            var offer = ViewFactory.GetView<IEntity, IVehicleSaleInfoOfferConvertCrystalsDialogView>(locked).ToAbstractView();
+            Click(offer, "_confirmButton");
+            Assert.Equal(locked.CardPurchase.SpeindingItemCount(), player.Inventory.CountOf(ItemType.Money));
+            Click(dialog, "_confirmButton");
             Assert.True(locked.IsPurchased && locked.IsSelected);
-            Assert.Equal(money - price, player.Inventory.CountOf(ItemType.Money));
+            Assert.Equal(0, player.Inventory.CountOf(ItemType.Money));
+            Assert.True(dialog.IsViewDestroyed && offer.IsViewDestroyed);
+            Assert.True(FsmHelper.FsmInfo.GarageWindowState.IsActive);
+            entries = OpenCarsWindow(player);
+            Assert.False(FsmHelper.FsmInfo.CarsConfirmVehiclePurchaseDialogState.IsActive);
+            Assert.Equal(new[] { locked.Id }, entries.Where(e => e.GetComponentsInChildren<AnimatorStateSaver>(true).Any(a => a.GetBool("IsSelected"))).Select(e => e.Id));
 
             // A purchased car's click selects it.
             var other = garage.VehiclesSaleInfos.First(v => v.IsPurchased && !v.IsSelected);
-            Click(OpenCarsWindow(player).Single(e => e.Id == other.Id), "_selectButton");
+            Click(entries.Single(e => e.Id == other.Id), "_selectButton");
             Assert.True(other.IsSelected);
             Assert.True(FsmHelper.FsmInfo.GarageWindowState.IsActive);
         }
