@@ -47,9 +47,12 @@ namespace ParkingMania2.Tests
             Assert.IsType<ConfirmCategoryUpgradeDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
             Assert.True(dialog.IsInitialized);
 
+            // The offer is the one made for the category's cards; its earn button closes it.
             Click(dialog, "_confirmButton");
-            Assert.IsType<OfferBuyCardsDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
-            Send(new CloseDialogControlEvent(((IDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogType));
+            var offer = ViewFactory.GetView<IEntity, IAbstractOfferBuyCardsDialogView>(component);
+            Assert.True(offer.IsInitialized);
+            Click(offer, "_earnButton");
+            Assert.IsType<ConfirmCategoryUpgradeDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
             Send(new CloseDialogControlEvent(dialog.DialogType));
         }
 

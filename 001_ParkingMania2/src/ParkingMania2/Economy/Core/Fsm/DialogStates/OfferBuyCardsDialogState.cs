@@ -6,7 +6,8 @@ using ParkingMania2.Economy.Visualization.Views.Dialogs;
 namespace ParkingMania2.Economy.Core.Fsm
 {
     /// <summary>
-    /// Offer to buy the cards that are lacking; lacking repair cards get the repair offer.
+    /// Offer to buy the cards that are lacking; lacking repair cards get the repair offer, a
+    /// vehicle's or an upgrade category's cards the plain cards offer.
     /// </summary>
     public class OfferBuyCardsDialogState : DialogState
     {
