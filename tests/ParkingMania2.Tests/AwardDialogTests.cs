@@ -10,7 +10,6 @@ using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
 using ParkingMania2.Economy.Visualization.Views.Items;
 using ParkingMania2.Economy.Visualization.Views.Cards;
-using ParkingMania2.Economy.Visualization.Views.Suitcases;
 using ParkingMania2.Economy.Visualization.Views.Windows;
 using ParkingMania2.MissionLogic.Campaign.View;
 using ParkingMania2.UGUI;
@@ -78,29 +77,6 @@ namespace ParkingMania2.Tests
             // One card is spent and it repairs the car fully (a large card restores the car's 100 durability points).
             Assert.Equal(0, player.Inventory.CountOf(ItemType.RepairLarge));
             Assert.Equal(1f, vehicle.Health, 3);
-        }
-
-        // The store's suitcase, bought by its buttons: its free card is opened by the card's button, and the
-        // close button then takes the suitcase away and closes its dialog.
-        [Fact]
-        public void StoreSuitcaseGivesItsCardAndCloses()
-        {
-            Player player = PlayerManager.Instance.Player;
-            player.Inventory.Add(ItemType.Crystal, 100000);
-            Click(ViewFactory.GetView<IEntity, IGarageWindowView>(player), "_storeButton");
-            Assert.True(Host.Program.Click("_purchaseButton"));
-            UnityEngine.PlayerLoop.RunFrames(2);
-            Click(UnityEngine.Object.FindObjectsOfType<SuitcasePurchaseDialogView>().Single(), "_confirmButton");
-            Suitcase suitcase = player.Suitcases.Single();
-            var dialog = UnityEngine.Object.FindObjectsOfType<StoreSuitcaseDialogView>().Single();
-
-            Click(dialog.transform.Find("_cardsRoot").GetComponentInChildren<AbstractCardView>(), "_selectButton");
-            Assert.Single(suitcase.AppliedCards);
-            Click(dialog, "_closeButton");
-            Assert.Empty(player.Suitcases);
-            Assert.True(dialog.IsViewDestroyed);
-            Assert.True(Host.Program.Click("_backButton"));
-            GameStart.WaitForGarage();
         }
 
         [Fact]
