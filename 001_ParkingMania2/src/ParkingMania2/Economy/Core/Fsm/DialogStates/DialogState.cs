@@ -10,8 +10,8 @@ namespace ParkingMania2.Economy.Core.Fsm
     /// (the player when the show event carried none) unless the view is still there from before;
     /// the view is removed when a hide event leaves the state, or when the state's machine is
     /// deactivated with its parent state (entered again, the state builds it anew). Showing and
-    /// hiding are announced with a ShowedHidedDialogControlEvent. A state whose dialog has no view in the game shows
-    /// nothing but still takes its place in the machine.
+    /// hiding are announced with a ShowedHidedDialogControlEvent. A state whose dialog has no view
+    /// in the game shows nothing but still takes its place in the machine.
     /// </summary>
     public abstract class DialogState : State, IDialogState
     {
