@@ -7,6 +7,9 @@ using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
 using ParkingMania2.Economy.Visualization.Views.Items;
+using ParkingMania2.Economy.Visualization.Views.Cards;
+using ParkingMania2.Economy.Visualization.Views.Windows;
+using ParkingMania2.MissionLogic.Campaign.View;
 using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Extension;
 using Xunit;
@@ -41,13 +44,12 @@ namespace ParkingMania2.Tests
             vehicle.SetHealth(0.2f);
             player.Inventory.Add(ItemType.RepairLarge, 1);
 
-            Send(new ShowSpeedUpRepairDialogControlEvent());
+            Click(ViewFactory.GetView<IEntity, IGarageWindowView>(player).ToAbstractView().GetComponentInChildren<VehicleSaleInfoGarageView>(), "_speedUpRepairButton");
             var speedUp = (SpeedUpRepairDialogView)((SpeedUpRepairDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
-            Assert.NotNull(speedUp.GetComponentInChildren<ItemStorageRepairCardView>(true));
 
-            // The card storage raises this when a card is picked.
+            // The held card is picked by its button in the dialog's card storage; the use dialog confirms it.
             ItemQuantity card = player.Inventory.GetItems().First(i => i.ItemType == ItemType.RepairLarge);
-            Send(new SelectRepairCardControlEvent(card));
+            Click(speedUp.GetComponentsInChildren<RepairItemsCardView>().Single(v => v.Id == card.Id), "_selectButton");
             var useRepair = ViewFactory.GetView<IEntity, IUseRepairDialogView>(card).ToAbstractView();
             Click(useRepair, "_confirmButton");
 
