@@ -13,23 +13,10 @@ using UnityEngine;
 
 namespace ParkingMania2.Economy.Visualization.Views.Dialogs {
 	/// <summary>
-	/// Offer of a lacking repair card: the card, a description keyed by the card type, the shop and
-	/// earn buttons, and an ad button for a free card.
+	/// Offer of a lacking repair card: the cards offer with an ad button for a free card.
 	/// </summary>
-	public class RepairOfferBuyCardsDialogView : AbstractConfirmDialogView, IRepairOfferBuyCardsDialogView {
+	public class RepairOfferBuyCardsDialogView : OfferBuyCardsDialogView, IRepairOfferBuyCardsDialogView {
 		#region Fields
-
-		[SerializeField]
-		private LocalizedText _descriptionText;
-
-		[SerializeField]
-		private Transform _cardViewRoot;
-
-		[SerializeField]
-		private SimpleButton _goToShopButton;
-
-		[SerializeField]
-		private SimpleButton _earnButton;
 
 		[SerializeField]
 		private SimpleButton _advertisementsButton;
@@ -37,14 +24,6 @@ namespace ParkingMania2.Economy.Visualization.Views.Dialogs {
 		#endregion
 
 		public event Action AdvertisementsButtonClicked;
-
-		public IViewButton GoToShopButton {
-			get { return _goToShopButton; }
-		}
-
-		public IViewButton EarnButton {
-			get { return _earnButton; }
-		}
 
 		#region AbstractDialogView overrides
 
@@ -65,19 +44,6 @@ namespace ParkingMania2.Economy.Visualization.Views.Dialogs {
 		#endregion
 
 		#region IRepairOfferBuyCardsDialogView implementation
-
-		public void SetCanBuy(ICommandData commandData) {
-			_confirmButton.IsPrepare = commandData.IsOk();
-			_confirmButton.IsValid = commandData.IsOk();
-		}
-
-		public void SetCardType(CardType cardType) {
-			_descriptionText.SourceString = DialogsKeyBuilder.BuildOfferBuyCardsDescriptionKey(cardType);
-		}
-
-		public void SetCardView(IAbstractCardView view) {
-			_cardViewRoot.AddChild(view.ToAbstractView().transform, false);
-		}
 
 		public void SetAdvertisementsButtonActive(bool active) {
 			_advertisementsButton.gameObject.SetActive(active);
