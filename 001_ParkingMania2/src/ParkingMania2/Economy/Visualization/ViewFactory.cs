@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization.Views;
+using ParkingMania2.UGUI;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -80,6 +82,11 @@ namespace ParkingMania2.Economy.Visualization
             var view = prefab != null
                 ? Object.Instantiate(prefab)
                 : (AbstractView)new GameObject(viewType.Name).AddComponent(viewType);
+            // A dialog is drawn on the canvas, where Android's back key finds it.
+            if (view is AbstractDialogView)
+            {
+                view.transform.SetParent(UGUIRoot.Instance.transform, false);
+            }
             view.FullInterfaceTypeName = typeof(U).FullName;
             view.SetId(model.Id, true);
             return (U)(IView)view;
