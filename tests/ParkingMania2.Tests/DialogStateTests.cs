@@ -25,6 +25,13 @@ namespace ParkingMania2.Tests
         {
             return UnityEngine.Object.FindObjectsOfType<AbstractDialogView>().Single(v => v.Visible);
         }
+
+        // A key pressed for one frame, as the host's `key NAME` does.
+        internal static void PressKey(KeyCode key)
+        {
+            Input.PressKey(key);
+            PlayerLoop.RunFrames(2);
+        }
     }
 
     // Dialogs the garage opens by itself or on a button: each shows its view, its confirm does what it asks and the
@@ -38,14 +45,17 @@ namespace ParkingMania2.Tests
             GameStart.ToGarage();
         }
 
-        // The Android back key in the garage (UGUIRoot passes it to the top panel) asks to quit; confirming quits.
+        // The Android back key in the garage (UGUIRoot passes it to the top panel) asks to quit; the next one goes to
+        // the open dialog, which closes; confirming quits.
         [Fact]
         public void BackInGarageAsksToQuitAndConfirmQuits()
         {
-            UnityEngine.Object.FindObjectsOfType<PlayerTopPanelView>().Single(v => v.isActiveAndEnabled).OnAndroidBackButtonClick();
-            PlayerLoop.RunFrames(2);
+            PressKey(KeyCode.Escape);
             Assert.IsType<ConfirmApplicationQuitDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
+            PressKey(KeyCode.Escape);
+            Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
 
+            PressKey(KeyCode.Escape);
             Click(Dialog(), "_confirmButton");
             Assert.True(Application.IsQuitRequested);
             Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
@@ -98,8 +108,7 @@ namespace ParkingMania2.Tests
         }
     }
 
-    // The settings window's reset dialogs (a class of its own: they reset the player). The window's reset buttons
-    // send the show events, but the stand-in hides that window's controls, so the test sends them as the buttons do.
+    // The settings window's reset buttons and their confirm dialogs (a class of its own: they reset the player).
     public class ResetDialogStateTests
     {
         static ResetDialogStateTests()
@@ -115,12 +124,14 @@ namespace ParkingMania2.Tests
             Player player = PlayerManager.Instance.Player;
             Assert.True(Host.Program.Click("_settingsButton"));
             PlayerLoop.RunFrames(30);
-            Send(new ShowConfirmResetTutorialDialogControlEvent(player));
+            Assert.True(Host.Program.Click("_resetTutorialButton"));
+            PlayerLoop.RunFrames(2);
             Click(Dialog(), "_confirmButton");
             Assert.DoesNotContain(player.Tutorials.Values, t => t.IsCompleted);
             Assert.Empty(UnityEngine.Object.FindObjectsOfType<ConfirmDialogView>());
 
-            Send(new ShowConfirmResetProgressDialogControlEvent(player));
+            Assert.True(Host.Program.Click("_resetProgressButton"));
+            PlayerLoop.RunFrames(2);
             Click(Dialog(), "_confirmButton");
             Assert.NotSame(player, PlayerManager.Instance.Player);
             Assert.Empty(UnityEngine.Object.FindObjectsOfType<ConfirmDialogView>());
