@@ -5,6 +5,7 @@ using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
+using ParkingMania2.Economy.Visualization.Views.Windows;
 using ParkingMania2.LocalizationSystem;
 using ParkingMania2.LocalizationSystem.Components;
 using ParkingMania2.MissionLogic.Campaign;
@@ -100,6 +101,7 @@ namespace ParkingMania2.Tests
         public void PauseQuitConfirmClosesTheDialogsAndLeavesTheGame()
         {
             var mission = RunningCampaignMission();
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<GarageWindowView>());
 
             Assert.True(Host.Program.Click("_settingsButton"));
             PlayerLoop.RunFrames(30);
@@ -112,6 +114,12 @@ namespace ParkingMania2.Tests
             // The game is left for the menu (its windows load, the store's suitcase offer among them).
             PlayerLoop.RunFrames(300);
             Assert.True(FsmHelper.FsmInfo.MenuState.IsActive);
+
+            // The map's start button starts the next mission.
+            Assert.True(Host.Program.Click("_startButton"));
+            for (int i = 0; i < 3000 && RunningCampaignMission() == null; i++)
+                PlayerLoop.RunFrame();
+            Assert.NotNull(RunningCampaignMission());
         }
     }
 }

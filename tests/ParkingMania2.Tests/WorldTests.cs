@@ -186,21 +186,23 @@ namespace ParkingMania2.Tests
             listeners.SetValue(null, null);
             Action<GameStatus, GameStatus> onChanged = (status, previous) => changes.Add(Tuple.Create(status, previous));
             GameInfo.GameStatusChanged += onChanged;
+            // A transition's change: the machine leaves its state and the next is entered.
+            void Enter(IFiniteStateMachine fsm, IState state) { fsm.SetCurrentState(state); state.Activate(); }
             try
             {
                 Assert.Equal(GameStatus.None, GameInfo.CurrentState.GameStatus);
-                main.SetCurrentState(menu);
+                Enter(main, menu);
                 Assert.True(GameInfo.IsMainMenu);
-                main.SetCurrentState(loading);
+                Enter(main, loading);
                 Assert.True(GameInfo.IsMainMenu);
-                main.SetCurrentState(game);
+                Enter(main, game);
                 Assert.True(GameInfo.IsPlaying && GameInfo.IsInGame);
-                dialogs.SetCurrentState(pause);
+                Enter(dialogs, pause);
                 Assert.True(GameInfo.IsGamePaused && GameInfo.IsInGame && !GameInfo.IsPlaying);
-                dialogs.SetCurrentState(noDialog);
+                Enter(dialogs, noDialog);
                 Assert.Equal(GameStatus.GamePause, GameInfo.PreviousState.GameStatus);
-                main.SetCurrentState(loading);
-                main.SetCurrentState(menu);
+                Enter(main, loading);
+                Enter(main, menu);
                 Assert.False(GameInfo.InCampaign);
             }
             finally

@@ -71,21 +71,19 @@ namespace ParkingMania2.Economy.Core.Fsm
             transition.InitialState.AddTransition(transition);
         }
 
+        /// <summary>
+        /// Makes the state current without entering it: a running machine leaves its old state, and the new one is
+        /// entered by the machine's activation or left by its next transition. So UGUIRoot.StartGame sends a new player
+        /// from the logo on into the game without showing the menu, whose garage is not loaded.
+        /// </summary>
         public bool SetCurrentState(IState state)
         {
             if (!_states.Contains(state) || state == _currentState)
                 return false;
 
-            if (_currentState == null)
-            {
-                _currentState = state;
-                if (_isActive)
-                    state.Activate();
-            }
-            else
-            {
-                ChangeState(state);
-            }
+            if (_isActive && _currentState != null)
+                _currentState.Deactivate();
+            _currentState = state;
             return true;
         }
 
