@@ -93,10 +93,12 @@ namespace Host
 			});
 			SceneManager.RegisterSceneBuilder("BoxCity", () =>
 			{
+				var statics = new GameObject("StaticsRoot").AddComponent<StaticsRoot>();
+				// The location's systems go with its root when the location is unloaded.
 				var navigation = new GameObject("NavigationSystem");
+				navigation.transform.SetParent(statics.transform, false);
 				navigation.AddComponent<PathFinder>();
 				navigation.AddComponent<NavigationSystem>();
-				var statics = new GameObject("StaticsRoot").AddComponent<StaticsRoot>();
 				// The city's camera, which follows the player's car, goes with the location (it reads the settings on enable).
 				new GameObject("CameraMovement", typeof(Camera)).AddComponent<CameraMovement>().transform.SetParent(statics.transform, false);
 			});
