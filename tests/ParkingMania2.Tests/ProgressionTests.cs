@@ -24,7 +24,7 @@ using static ParkingMania2.Tests.GameStart;
 
 namespace ParkingMania2.Tests
 {
-    // A new player starts with the config's new player reward, and its first garage's money bar shows it.
+    // A new player starts with the config's new player reward, and the money bar of its first mission's HUD shows it.
     public class NewPlayerRewardTests
     {
         static NewPlayerRewardTests()
@@ -33,17 +33,15 @@ namespace ParkingMania2.Tests
         }
 
         [Fact]
-        public void FirstGarageShowsTheNewPlayerReward()
+        public void FirstMissionShowsTheNewPlayerReward()
         {
-            GameStart.Boot();
-            for (int i = 0; i < 300 && !FsmHelper.FsmInfo.GarageWindowState.IsActive; i++)
-                PlayerLoop.RunFrame();
+            GameStart.IntoMission();
 
             Player player = PlayerManager.Instance.Player;
             var reward = ConfigHelper.LastSuccessConfig.GlobalVariables.NewPlayerReward.ToList();
             Assert.Contains(reward, item => item.ItemType == ItemType.Money && item.Quantity > 0);
             Assert.All(reward, item => Assert.Equal(item.Quantity, player.Inventory.CountOf(item.ItemType)));
-            var moneyBar = Object.FindObjectsOfType<PlayerMoneyBarView>().Single();
+            var moneyBar = Object.FindObjectsOfType<PlayerHudMoneyBarView>().Single();
             Assert.Equal(player.Inventory.CountOf(ItemType.Money).ToString(), Label(moneyBar, "_currentValueLabel"));
         }
 

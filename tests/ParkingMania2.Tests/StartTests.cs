@@ -12,7 +12,7 @@ using Xunit;
 
 namespace ParkingMania2.Tests
 {
-    // The host's start: boot scene, UI_Manager, a new player from the shipped config shown the garage; the next start loads it.
+    // The host's start: boot scene, UI_Manager, a new player from the shipped config sent into a mission; the next start loads it.
     public class StartTests
     {
         static StartTests()
@@ -21,23 +21,24 @@ namespace ParkingMania2.Tests
         }
 
         [Fact]
-        public void HostStartReachesTheGarageAndTheNextStartLoadsTheSavedPlayer()
+        public void HostStartSendsTheNewPlayerIntoAMissionAndTheNextStartLoadsTheSavedPlayer()
         {
             PlayerManager.Destroy();
             PlayerPrefs.DeleteAll();
             Host.Program.RegisterScenes();
             SceneManager.LoadScene(Host.Program.BootScene);
 
-            bool garageShown = false;
-            for (int frame = 0; frame < 300 && !garageShown; frame++)
+            bool missionStarted = false;
+            for (int frame = 0; frame < 3000 && !missionStarted; frame++)
             {
                 PlayerLoop.RunFrame();
-                garageShown = FsmHelper.FsmInfo.GarageWindowState != null && FsmHelper.FsmInfo.GarageWindowState.IsActive;
+                missionStarted = FsmHelper.FsmInfo.MissionState != null && FsmHelper.FsmInfo.MissionState.IsActive;
             }
 
-            Assert.True(garageShown);
+            Assert.True(missionStarted);
             var player = PlayerManager.Instance.Player;
-            Assert.Equal(0, player.SessionNumber);
+            // Its first session, entered with the game.
+            Assert.Equal(1, player.SessionNumber);
             Assert.True(player.Garage.VehiclesSaleInfos.Count > 0);
 
             // The host takes no input (no quit) before its first 60 frames have run; quitting here would cut StartGame's loading mid-frame.
