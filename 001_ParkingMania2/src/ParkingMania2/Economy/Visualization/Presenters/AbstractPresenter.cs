@@ -6,8 +6,9 @@ namespace ParkingMania2.Economy.Visualization.Presenters
 {
     /// <summary>
     /// Binds the model registered under an id to a view. Initalize runs Initialize, UpdateViewCache,
-    /// SetViewFields and SubscribeEvents; Uninitalize undoes them. View fields set while the view
-    /// is inactive are kept and applied once it becomes active.
+    /// SetViewFields and SubscribeEvents, and OnIsActiveChanged(true) for a view that is already
+    /// active; Uninitalize undoes them. View fields set while the view is inactive are kept
+    /// and applied once it becomes active.
     /// </summary>
     public abstract class AbstractPresenter<TModel, TView> : IEntityPresenter
         where TModel : IEntity
@@ -52,6 +53,8 @@ namespace ParkingMania2.Economy.Visualization.Presenters
             SubscribeEvents(_model, _view);
 
             _view.IsActiveChanged += OnIsActiveChanged;
+            if (_view.IsViewActive)
+                OnIsActiveChanged(true);
         }
 
         public void Uninitalize()

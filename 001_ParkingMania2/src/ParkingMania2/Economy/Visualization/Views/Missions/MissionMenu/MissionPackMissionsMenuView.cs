@@ -20,7 +20,6 @@ namespace ParkingMania2.Economy.Visualization.Views.Missions.MissionMenu
 	{
 		#region Fields
 
-		[SerializeField] private Transform _missionsMenuButtonViewsRoot;
 		[SerializeField] private ResetScrollRectWidget _scrollRectWidget;
 		[SerializeField] private ScrollSnap _scrollSnap;
 		[SerializeField] private SimpleButton _earnButton;
@@ -58,7 +57,7 @@ namespace ParkingMania2.Economy.Visualization.Views.Missions.MissionMenu
 
 		public void SetMissionsMenuButtonViews(IEnumerable<IAbstractMissionsMenuButtonView> views)
 		{
-			_missionsMenuButtonViewsRoot.AddChilds(views.Cast<AbstractView>().Select(x => x.transform));
+			_scrollSnap.ChildsTransform.AddChilds(views.Cast<AbstractView>().Select(x => x.transform));
 		}
 
 		public void SetSelectedMissionsMenuButtonView(IAbstractMissionsMenuButtonView view)
