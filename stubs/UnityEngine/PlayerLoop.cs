@@ -153,7 +153,8 @@ namespace UnityEngine
 
 		// A prefab made for a game component carries the game components that component looks up on its own object:
 		// a get-only property backed by a private, unserialized cache of the same type (e.g. a widget's AnimatorStateSaver,
-		// found by GetComponent). Their own RequireComponent (the saver's Animator) comes with them.
+		// found by GetComponent; not one found in a parent, as a cargo platform's vehicle). Their own RequireComponent (the
+		// saver's Animator) comes with them.
 		// The stand-in UI components on it are as the editor's default controls make them ("AuthorAsBlank": a scroll
 		// view's viewport and content, a control's animator).
 		internal static void AddAuthoredCompanions(GameObject go, Type type)
@@ -165,10 +166,22 @@ namespace UnityEngine
 					var pt = p.PropertyType;
 					if (!p.CanRead || p.CanWrite || pt.IsAbstract || !typeof(Component).IsAssignableFrom(pt) || IsStandIn(pt) || pt.IsAssignableFrom(type)) continue;
 					bool cached = t.GetFields(Declared).Any(f => f.FieldType == pt && f.IsPrivate && !f.IsDefined(typeof(SerializeField)));
-					if (cached && go.GetComponent(pt) == null) go.AddComponent(pt);
+					if (cached && go.GetComponent(pt) == null && !CallsInParent(p.GetMethod)) go.AddComponent(pt);
 				}
 			foreach (var c in go._components.OfType<MonoBehaviour>().Where(c => IsStandIn(c.GetType())).ToArray())
 				Messages.Send(c, "AuthorAsBlank", null, false);
+		}
+
+		static bool CallsInParent(MethodInfo getter)
+		{
+			var il = getter.GetMethodBody()?.GetILAsByteArray() ?? new byte[0];
+			for (int i = 0; i + 4 < il.Length; i++)
+			{
+				int token = BitConverter.ToInt32(il, i + 1);
+				if ((il[i] == 0x28 || il[i] == 0x6F) && ((token >> 24) == 0x0A || (token >> 24) == 0x2B))
+					try { if (getter.Module.ResolveMethod(token).Name == "GetComponentInParent") return true; } catch (ArgumentException) { }
+			}
+			return false;
 		}
 
 		static int _prefabNesting;

@@ -5,7 +5,7 @@ namespace ParkingMania2.Economy.Core.Fsm
 
     /// <summary>
     /// Asks the dialog machines to hide a dialog of the given type. BeforeHide runs as the dialog
-    /// is left and AfterHide once the machine has moved on; an immediate hide skips the hiding
+    /// is left, then AfterHide, both before the machine moves on; an immediate hide skips the hiding
     /// animation.
     /// </summary>
     public class HideDialogControlEvent : AbstractShowHideDialogControlEvent

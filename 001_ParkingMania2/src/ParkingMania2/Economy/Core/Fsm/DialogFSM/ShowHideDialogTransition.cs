@@ -4,7 +4,8 @@ namespace ParkingMania2.Economy.Core.Fsm.DialogFSM
     /// Opens and closes dialogs. A show event of the target dialog's type opens it over the state
     /// left (a dialog left this way keeps its view and is shown again on return); shown again while
     /// open, the dialog is rebuilt for the new model. A hide event of the left dialog's type
-    /// removes that dialog once its close callback has run.
+    /// runs its close callbacks before the machine moves on (what the state entered looks at, e.g.
+    /// the suitcases left to show, is then as the callback left it) and removes the dialog after.
     /// </summary>
     public class ShowHideDialogTransition<T> : AbstractTypedTransition<T> where T : AbstractShowHideDialogControlEvent
     {
@@ -25,6 +26,8 @@ namespace ParkingMania2.Economy.Core.Fsm.DialogFSM
             {
                 if (hideEvent != null && hideEvent.BeforeHide != null)
                     hideEvent.BeforeHide();
+                if (hideEvent != null && hideEvent.AfterHide != null)
+                    hideEvent.AfterHide();
                 return;
             }
 
@@ -41,8 +44,6 @@ namespace ParkingMania2.Economy.Core.Fsm.DialogFSM
         public override void FinishTypedEvent(T controlEvent)
         {
             HideDialogControlEvent hideEvent = controlEvent as HideDialogControlEvent;
-            if (hideEvent != null && hideEvent.AfterHide != null)
-                hideEvent.AfterHide();
             if (!controlEvent.Show)
                 ((IDialogState)InitialState).DestroyDialogView(hideEvent != null && hideEvent.Immediate);
         }
