@@ -117,7 +117,9 @@ namespace Host
 				Console.WriteLine("no active button named " + name + (number > 1 ? " number " + number : ""));
 				return false;
 			}
-			button.OnPointerClick(new PointerEventData(EventSystem.current));
+			// As Unity's event system sends a click: an exception of the click's handlers is logged.
+			try { button.OnPointerClick(new PointerEventData(EventSystem.current)); }
+			catch (Exception e) { Debug.LogException(e); }
 			return true;
 		}
 
