@@ -47,14 +47,15 @@ namespace ParkingMania2.Tests
             FinishRunningMission();
             Click(ViewFactory.GetView<IEntity, IAbstractConfirmDialogView>(player), "_confirmButton", 60);
 
-            Assert.Equal(2, player.Suitcases.Count());
-            while (player.Suitcases.Any())
+            // One suitcase per mission, shown one after the other.
+            for (int i = 0; i < 2; i++)
             {
                 var suitcase = Object.FindObjectsOfType<ShuffleSuitcaseDialogView>().Single(v => v.Visible);
                 foreach (var card in suitcase.GetComponentsInChildren<AbstractCardView>())
                     Click(card, "_selectButton");
                 Click(suitcase, "_closeButton", 30);
             }
+            Assert.Empty(player.Suitcases);
             Assert.True(Host.Program.Click("_confirmButton"));
             PlayerLoop.RunFrames(30);
             Assert.True(pack.IsComplete);
