@@ -17,7 +17,7 @@ using static ParkingMania2.Tests.GameStart;
 
 namespace ParkingMania2.Tests
 {
-    // The garage's repair and offer dialogs as the dialog machine opens them: each shows
+    // The garage's repair dialogs as the dialog machine opens them: each shows
     // its model and a click reaches the model.
     public class AwardDialogTests
     {
@@ -56,28 +56,6 @@ namespace ParkingMania2.Tests
             // One card is spent and it repairs the car fully (a large card restores the car's 100 durability points).
             Assert.Equal(0, player.Inventory.CountOf(ItemType.RepairLarge));
             Assert.Equal(1f, vehicle.Health, 3);
-        }
-
-        [Fact]
-        public void ConvertCrystalsOfferPaysTheLackingMoney()
-        {
-            Player player = PlayerManager.Instance.Player;
-            VehicleComponent component = player.Garage.SelectedVehicleInfo.Components.First(c => !c.IsLocked && !c.Upgradable.IsMaxLevel);
-            component.Upgradable.AddCards(component.Upgradable.RemainToNextLevel);
-            player.Inventory.Remove(ItemType.Money, player.Inventory.CountOf(ItemType.Money));
-            player.Inventory.Add(ItemType.Crystal, 1000000);
-            long price = component.Upgradable.NextLevel.Requirements.ItemsForConversion.First(i => i.ItemType == ItemType.Money).Quantity;
-            long crystals = player.Inventory.CountOf(ItemType.Crystal);
-
-            // The category upgrade dialog opens this offer when money is lacking.
-            Send(new ShowConfirmCategoryUpgradeDialogControlEvent(component));
-            Send(new ShowOfferConvertCrystalsDialogControlEvent(component));
-            var offer = (VehicleUpgradeCategoryConvertCrystalsDialogView)((OfferConvertCrystalsDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
-            Click(offer, "_confirmButton");
-
-            long rate = player.City.GlobalVariables.GemToCoinConversion;
-            Assert.Equal(price, player.Inventory.CountOf(ItemType.Money));
-            Assert.Equal(crystals - (price + rate - 1) / rate, player.Inventory.CountOf(ItemType.Crystal));
         }
     }
 }

@@ -82,30 +82,6 @@ namespace ParkingMania2.Tests
             player.RemoveAward(award);
             CloseGarageDialogs();
         }
-
-        // An upgrade with its cards but lacking money offers the conversion; lacking crystals for it, the offer to buy
-        // crystals opens the store.
-        [Fact]
-        public void LackingCrystalsOfferOpensStore()
-        {
-            Player player = PlayerManager.Instance.Player;
-            VehicleComponent component = player.Garage.SelectedVehicleInfo.Components.First(c => !c.IsLocked);
-            component.Upgradable.AddCards(component.Upgradable.RemainToNextLevel);
-            player.Inventory.Remove(ItemType.Money, player.Inventory.CountOf(ItemType.Money));
-            player.Inventory.Remove(ItemType.Crystal, player.Inventory.CountOf(ItemType.Crystal));
-
-            Send(new ShowConfirmCategoryUpgradeDialogControlEvent(component));
-            Click(ViewFactory.GetView<IEntity, IConfirmCategoryUpgradeDialogView>(component), "_confirmButton");
-            Assert.IsType<OfferConvertCrystalsDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
-            Click(ViewFactory.GetView<IEntity, IVehicleUpgradeCategoryConvertCrystalsDialogView>(component), "_confirmButton");
-            Assert.IsType<OfferBuyCrystalsDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
-
-            Click(ViewFactory.GetView<IEntity, IAbstractOfferDialogView>(component), "_confirmButton", 30);
-            Assert.True(FsmHelper.FsmInfo.StoreWindowState.IsActive);
-            Assert.True(Host.Program.Click("_backButton"));
-            WaitForGarage();
-            CloseGarageDialogs();
-        }
     }
 
     // The settings window's reset buttons and their confirm dialogs (a class of its own: they reset the player).

@@ -5,9 +5,13 @@ using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Missions;
 using ParkingMania2.Economy.Persistance.Prefs;
+using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
+using ParkingMania2.Economy.Visualization.Views.Cards;
+using ParkingMania2.Economy.Visualization.Views.Suitcases;
+using ParkingMania2.Economy.Visualization.Views.Windows;
 using ParkingMania2.Events;
 using ParkingMania2.UGUI.Extension;
 using ParkingMania2.UGUI.Widgets;
@@ -30,30 +34,52 @@ namespace ParkingMania2.Tests
         }
 
         // Each test starts in the garage and leads back to it.
-        private static void ReturnToGarage(IGameEvent gameEvent)
+        private static void ReturnToGarage(string buttonName)
         {
-            Send(gameEvent);
-            for (int i = 0; i < 300 && !FsmHelper.FsmInfo.GarageWindowState.IsActive; i++)
-                PlayerLoop.RunFrame();
+            Assert.True(Host.Program.Click(buttonName));
+            WaitForGarage();
         }
 
+        // The garage's upgrade menu: a category's upgrade button opens its confirm, whose confirm offers what is
+        // lacking. Without the cards, the cards (the offer's earn button closes it); with the cards but lacking money,
+        // the conversion of crystals, which lacking crystals too offers to buy them in the store; back with crystals,
+        // the conversion pays the lacking money.
         [Fact]
-        public void UpgradeConfirmWithoutCardsOffersCards()
+        public void UpgradeConfirmOffersWhatIsLacking()
         {
-            VehicleComponent component = PlayerManager.Instance.Player.Garage.SelectedVehicleInfo.Components.First(c => !c.IsLocked);
-
-            Send(new ShowConfirmCategoryUpgradeDialogControlEvent(component));
+            Player player = PlayerManager.Instance.Player;
+            Assert.True(Host.Program.Click("_upgradeButton"));
+            PlayerLoop.RunFrames(30);
+            Assert.True(Host.Program.Click("_selectButton"));
+            PlayerLoop.RunFrames(2);
+            Assert.True(Host.Program.Click("_upgradeSelectedComponentButton"));
+            PlayerLoop.RunFrames(2);
+            VehicleComponent component = player.Garage.SelectedVehicleInfo.SelectedComponent;
             var dialog = ViewFactory.GetView<IEntity, IConfirmCategoryUpgradeDialogView>(component);
             Assert.IsType<ConfirmCategoryUpgradeDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
-            Assert.True(dialog.IsInitialized);
 
-            // The offer is the one made for the category's cards; its earn button closes it.
             Click(dialog, "_confirmButton");
-            var offer = ViewFactory.GetView<IEntity, IAbstractOfferBuyCardsDialogView>(component);
-            Assert.True(offer.IsInitialized);
-            Click(offer, "_earnButton");
+            Click(ViewFactory.GetView<IEntity, IAbstractOfferBuyCardsDialogView>(component), "_earnButton");
             Assert.IsType<ConfirmCategoryUpgradeDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
-            Send(new CloseDialogControlEvent(dialog.DialogType));
+
+            component.Upgradable.AddCards(component.Upgradable.RemainToNextLevel);
+            player.Inventory.Remove(ItemType.Money, player.Inventory.CountOf(ItemType.Money));
+            player.Inventory.Remove(ItemType.Crystal, player.Inventory.CountOf(ItemType.Crystal));
+            Click(dialog, "_confirmButton");
+            Click(ViewFactory.GetView<IEntity, IVehicleUpgradeCategoryConvertCrystalsDialogView>(component), "_confirmButton");
+            Click(ViewFactory.GetView<IEntity, IAbstractOfferDialogView>(component), "_confirmButton", 30);
+            Assert.True(FsmHelper.FsmInfo.StoreWindowState.IsActive);
+            ReturnToGarage("_backButton");
+
+            player.Inventory.Add(ItemType.Crystal, 1000000);
+            long price = component.Upgradable.NextLevel.Requirements.ItemsForConversion.First(i => i.ItemType == ItemType.Money).Quantity;
+            long rate = player.City.GlobalVariables.GemToCoinConversion;
+            Click(ViewFactory.GetView<IEntity, IConfirmCategoryUpgradeDialogView>(component), "_confirmButton");
+            Click(ViewFactory.GetView<IEntity, IVehicleUpgradeCategoryConvertCrystalsDialogView>(component), "_confirmButton");
+            Assert.Equal(price, player.Inventory.CountOf(ItemType.Money));
+            Assert.Equal(1000000 - (price + rate - 1) / rate, player.Inventory.CountOf(ItemType.Crystal));
+            Click(ViewFactory.GetView<IEntity, IConfirmCategoryUpgradeDialogView>(component), "_closeButton");
+            ReturnToGarage("_backButton");
         }
 
         [Fact]
@@ -68,13 +94,15 @@ namespace ParkingMania2.Tests
             Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
         }
 
-        // The map offers the dialog of a pack whose missions are all done; answering completes it.
+        // The garage's start button takes a player who has played a mission to the map, which offers the dialog of a
+        // pack whose missions are all done; answering completes it.
         [Fact]
         public void MapCompletesFinishedPack()
         {
             IMissionPack pack = PlayerManager.Instance.Player.City.GetMissionPacks().First();
+            pack.Missions.First().AttemptCount = 1;
             pack.CanComplete = true;
-            Send(new PauseButtonClickEvent());
+            Assert.True(Host.Program.Click("_startButton"));
             for (int i = 0; i < 300 && !FsmHelper.FsmInfo.GamePauseState.IsActive; i++)
                 PlayerLoop.RunFrame();
             PlayerLoop.RunFrames(10);
@@ -85,7 +113,7 @@ namespace ParkingMania2.Tests
             Click(dialog, "_confirmButton");
             Assert.True(pack.IsComplete);
             Assert.True(FsmHelper.FsmInfo.GamePauseDialogEmptyState.IsActive);
-            ReturnToGarage(new GarageButtonClickEvent());
+            ReturnToGarage("_garageButton");
         }
 
         // The comparison the settings window opens once the cloud answers: choosing the cloud save
@@ -99,7 +127,10 @@ namespace ParkingMania2.Tests
             string cloudSave = PlayerPrefs.GetString(PrefsPersistanceStorage.PrefsKey);
             player.Inventory.Add(ItemType.Money, 500);
 
-            Send(new SettingsButtonClickEvent());
+            Assert.True(Host.Program.Click("_settingsButton"));
+            PlayerLoop.RunFrames(30);
+            // The program asks for the comparison once the cloud answers (AmazonMobileAnalytics.AuthenticateAndLoad);
+            // sign-in is refused here, so the cloud's answer is what the test gives.
             var entity = new CompareSaveEntity();
             entity.Register(EntityContainer.Instance);
             entity.Initialize();
@@ -123,7 +154,7 @@ namespace ParkingMania2.Tests
             Assert.NotSame(player, PlayerManager.Instance.Player);
             Assert.Equal(cloudMoney, PlayerManager.Instance.Player.Inventory.CountOf(ItemType.Money));
             Assert.True(compare.IsViewDestroyed);
-            ReturnToGarage(new BackButtonClickEvent());
+            ReturnToGarage("_backButton");
         }
     }
 }
