@@ -18,6 +18,7 @@ using ParkingMania2.UGUI.Widgets;
 using UnityEngine;
 using Xunit;
 using static ParkingMania2.Tests.GameStart;
+using static ParkingMania2.Tests.DialogStates;
 
 namespace ParkingMania2.Tests
 {
@@ -82,15 +83,28 @@ namespace ParkingMania2.Tests
             ReturnToGarage("_backButton");
         }
 
+        // Closing the last suitcase in the garage (here the level-up's) asks to rate the game while the rate condition
+        // holds; confirming stops asking. The shipped config's condition is "false", so the player's is one that holds
+        // until the player answers.
         [Fact]
         public void RateConfirmStopsAsking()
         {
-            Send(new ShowRateGameDialogControlEvent());
-            var dialog = ViewFactory.GetView<IEntity, IRateGameDialogView>(PlayerManager.Instance.Player);
-            Assert.True(dialog.IsInitialized);
+            Player player = PlayerManager.Instance.Player;
+            player.PlayerDataInfo.RateMeExpression = "not(ignored)";
+            player.Inventory.Add(ItemType.Experience, 100);
+            ReturnToGarage("_carsButton");
+            ReturnToGarage("_backButton");
+            Click(Dialog(), "_confirmButton", 30);
+            Click(Dialog(), "_confirmButton", 30);
+            var suitcase = (ShuffleSuitcaseDialogView)Dialog();
+            foreach (var card in suitcase.GetComponentsInChildren<AbstractCardView>())
+                Click(card, "_selectButton");
+            Click(suitcase, "_closeButton", 30);
 
+            var dialog = ViewFactory.GetView<IEntity, IRateGameDialogView>(player);
+            Assert.True(dialog.IsInitialized);
             Click(dialog, "_confirmButton");
-            Assert.True(PlayerManager.Instance.Player.PlayerDataInfo.IsIgnoreRateGameDialog);
+            Assert.False(player.PlayerDataInfo.CanShowRateMeDialog().IsOk());
             Assert.True(FsmHelper.FsmInfo.GarageDialogEmptyState.IsActive);
         }
 
