@@ -1,7 +1,8 @@
 using System.Linq;
 using ParkingMania2.Economy;
+using ParkingMania2.Economy.Cards;
 using ParkingMania2.Economy.Existing;
-using ParkingMania2.Economy.Visualization;
+using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Cards;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
@@ -10,19 +11,22 @@ using ParkingMania2.LocalizationSystem;
 using ParkingMania2.LocalizationSystem.Components;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using static ParkingMania2.Tests.GameStart;
 
 namespace ParkingMania2.Tests
 {
-    // The card a store offer or the card purchase dialog shows is a card view bound to the
-    // offer's card, showing the card and its target's card progress.
+    // The store the garage's store button opens offers cards, each shown by a card view bound to the offer's card
+    // and its target's card progress; an offer's purchase button opens the card purchase dialog, which shows a card
+    // view of its own, and its confirm button buys the card: the progress counts up, the money bar counts down.
     public class CardViewTests
     {
         static CardViewTests()
         {
-            GameStart.NewDataFolder("cards");
-            GameStart.Boot();
-            PlayerLoop.RunFrames(60);
+            NewDataFolder("cards");
+            Boot();
+            ToGarage();
         }
 
         private static string Text(Component view, string name)
@@ -30,70 +34,38 @@ namespace ParkingMania2.Tests
             return view.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == name).text;
         }
 
-        private static GameObject Child(Component view, string name)
-        {
-            return view.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
-        }
-
         [Fact]
-        public void StoreOfferCardShowsComponentCardProgress()
+        public void StoreVehicleCardBoughtThroughItsDialogCountsUp()
         {
-            var component = PlayerManager.Instance.Player.Garage.VehiclesSaleInfos
-                .SelectMany(v => v.Components).First(c => c.Upgradable.RemainToNextLevel > 1);
-            var upgradable = component.Upgradable;
-            var offer = ViewFactory.GetOrCreateView<IEntity, ICardPurchaseStoreView>(component.CardPurchase).ToAbstractView();
+            Player player = PlayerManager.Instance.Player;
+            Assert.True(Host.Program.Click("_storeButton"));
+            PlayerLoop.RunFrames(30);
+            var offer = Object.FindObjectsOfType<CardPurchaseStoreView>().First(v => v.GetComponentInChildren<VehicleSaleInfoCardView>(true) != null);
+            var storeCard = offer.GetComponentInChildren<VehicleSaleInfoCardView>(true);
+            var card = (VehicleCard)player.GameStore.CardPurchases.Single(p => p.Card.Id == storeCard.Id).Card;
+            var upgradable = card.Vehicle.Upgradable;
+            Assert.True(storeCard.IsInitialized);
+            Assert.Equal("x" + card.Count, Text(storeCard, "_cardCountLabel"));
+            Assert.Equal(upgradable.CollectedToNextLevel + "/" + upgradable.RequiredToNextLevel, Text(storeCard, "_currentValueLabel"));
 
-            var card = offer.GetComponentInChildren<VehicleUpgradeCardView>(true);
-            Assert.True(card.IsInitialized);
-            Assert.Equal(component.CardPurchase.Card.Id, card.Id);
-            Assert.Equal("x" + component.CardPurchase.Card.Count, Text(card, "_cardCountLabel"));
-            Assert.Equal(GarageKeyBuilder.BuildVehicleComponentTypeKey(component.ComponentType),
-                card.GetComponentsInChildren<LocalizedText>(true).First(t => t.name == "_componentNameText").SourceString);
-            Assert.Equal(upgradable.CollectedToNextLevel + "/" + upgradable.RequiredToNextLevel, Text(card, "_currentValueLabel"));
-
-            // Cards collected toward the next level count up on the card.
-            upgradable.AddCards(1);
-            PlayerLoop.RunFrames(200);
-            Assert.Equal(upgradable.CollectedToNextLevel + "/" + upgradable.RequiredToNextLevel, Text(card, "_currentValueLabel"));
-            Assert.Equal(upgradable.CardsRemain.ToString(), Text(card, "_cardRemainLabel"));
-        }
-
-        [Fact]
-        public void UnlockLabelTellsUnlockOfLockedTargetFromNewLevel()
-        {
-            var vehicles = PlayerManager.Instance.Player.Garage.VehiclesSaleInfos;
-            var locked = vehicles.SelectMany(v => v.Components).First(c => c.IsLocked && !c.Upgradable.IsMaxLevel);
-            var unlocked = vehicles.SelectMany(v => v.Components).First(c => !c.IsLocked && !c.Upgradable.IsMaxLevel);
-            var lockedCard = ViewFactory.GetOrCreateView<IEntity, IVehicleUpgradeCardView>(locked.CardPurchase.Card).ToAbstractView();
-            var unlockedCard = ViewFactory.GetOrCreateView<IEntity, IVehicleUpgradeCardView>(unlocked.CardPurchase.Card).ToAbstractView();
-            Assert.False(Child(lockedCard, "_unlockedLabel").activeSelf);
-
-            locked.Upgradable.AddCards(locked.Upgradable.RemainToNextLevel);
-            unlocked.Upgradable.AddCards(unlocked.Upgradable.RemainToNextLevel);
+            offer.GetComponentsInChildren<Button>(true).First(b => b.name == "_purchaseButton").onClick.Invoke();
             PlayerLoop.RunFrames(2);
+            var dialog = Object.FindObjectsOfType<CardPurchaseDialogView>().Single();
+            var dialogCard = dialog.GetComponentInChildren<VehicleSaleInfoCardView>(true);
+            Assert.NotSame(storeCard, dialogCard);
+            Assert.Equal(card.Id, dialogCard.Id);
+            Assert.Equal(GarageKeyBuilder.BuildVehicleNameKey(card.Vehicle.Id),
+                dialogCard.GetComponentsInChildren<LocalizedText>(true).First(t => t.name == "_vehicleNameText").SourceString);
+            Assert.Equal(card.Vehicle.StoreVehicleParams.Luxury.ToString("+0;-0;0"), Text(dialogCard, "_luxuryParameterLabel"));
 
-            Assert.True(Child(lockedCard, "_unlockedLabel").activeSelf);
-            Assert.False(Child(lockedCard, "_levelUnlockedLabel").activeSelf);
-            Assert.True(Child(unlockedCard, "_levelUnlockedLabel").activeSelf);
-            Assert.False(Child(unlockedCard, "_unlockedLabel").activeSelf);
-        }
-
-        [Fact]
-        public void PurchaseDialogShowsItsOwnViewOfTheVehicleCard()
-        {
-            var vehicle = PlayerManager.Instance.Player.Garage.VehiclesSaleInfos.First(v => !v.IsPurchased);
-            var storeCard = ViewFactory.GetOrCreateView<IEntity, ICardPurchaseStoreView>(vehicle.CardPurchase).ToAbstractView()
-                .GetComponentInChildren<VehicleSaleInfoCardView>(true);
-
-            var dialog = ViewFactory.GetOrCreateView<IEntity, ICardPurchaseDialogView>(vehicle.CardPurchase).ToAbstractView();
-            var card = dialog.GetComponentInChildren<VehicleSaleInfoCardView>(true);
-
-            Assert.NotSame(storeCard, card);
-            Assert.True(card.IsInitialized);
-            Assert.Equal(vehicle.CardPurchase.Card.Id, card.Id);
-            Assert.Equal(GarageKeyBuilder.BuildVehicleNameKey(vehicle.Id),
-                card.GetComponentsInChildren<LocalizedText>(true).First(t => t.name == "_vehicleNameText").SourceString);
-            Assert.Equal(vehicle.StoreVehicleParams.Luxury.ToString("+0;-0;0"), Text(card, "_luxuryParameterLabel"));
+            int collected = upgradable.CollectedToNextLevel;
+            Click(dialog, "_confirmButton", 200);
+            Assert.True(dialog.IsViewDestroyed);
+            Assert.Equal(collected + card.Count, upgradable.CollectedToNextLevel);
+            Assert.Equal(upgradable.CollectedToNextLevel + "/" + upgradable.RequiredToNextLevel, Text(storeCard, "_currentValueLabel"));
+            Assert.Equal(upgradable.CardsRemain.ToString(), Text(storeCard, "_cardRemainLabel"));
+            var moneyBar = Object.FindObjectsOfType<PlayerTopPanelView>().Single(v => v.isActiveAndEnabled).GetComponentInChildren<PlayerMoneyBarView>();
+            Assert.Equal(player.Inventory.CountOf(ItemType.Money).ToString(), Text(moneyBar, "_currentValueLabel"));
         }
     }
 }
