@@ -19,7 +19,8 @@ namespace ParkingMania2.Tests
 {
     // The store the garage's store button opens offers cards, each shown by a card view bound to the offer's card
     // and its target's card progress; an offer's purchase button opens the card purchase dialog, which shows a card
-    // view of its own, and its confirm button buys the card: the progress counts up, the money bar counts down.
+    // view of its own, and its confirm button buys the card: the progress counts up, the top panel's money down, and
+    // once the next level's cards are collected the card tells of the new level.
     public class CardViewTests
     {
         static CardViewTests()
@@ -32,6 +33,19 @@ namespace ParkingMania2.Tests
         private static string Text(Component view, string name)
         {
             return view.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == name).text;
+        }
+
+        private static GameObject Child(Component view, string name)
+        {
+            return view.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+        }
+
+        // The offer's purchase button (a plain button) opens the card purchase dialog.
+        private static CardPurchaseDialogView OpenPurchaseDialog(Component offer)
+        {
+            offer.GetComponentsInChildren<Button>(true).First(b => b.name == "_purchaseButton").onClick.Invoke();
+            PlayerLoop.RunFrames(2);
+            return Object.FindObjectsOfType<CardPurchaseDialogView>().Single(v => !v.IsViewDestroyed);
         }
 
         [Fact]
@@ -48,9 +62,8 @@ namespace ParkingMania2.Tests
             Assert.Equal("x" + card.Count, Text(storeCard, "_cardCountLabel"));
             Assert.Equal(upgradable.CollectedToNextLevel + "/" + upgradable.RequiredToNextLevel, Text(storeCard, "_currentValueLabel"));
 
-            offer.GetComponentsInChildren<Button>(true).First(b => b.name == "_purchaseButton").onClick.Invoke();
-            PlayerLoop.RunFrames(2);
-            var dialog = Object.FindObjectsOfType<CardPurchaseDialogView>().Single();
+            Assert.False(Child(storeCard, "_levelUnlockedLabel").activeSelf);
+            var dialog = OpenPurchaseDialog(offer);
             var dialogCard = dialog.GetComponentInChildren<VehicleSaleInfoCardView>(true);
             Assert.NotSame(storeCard, dialogCard);
             Assert.Equal(card.Id, dialogCard.Id);
@@ -66,6 +79,12 @@ namespace ParkingMania2.Tests
             Assert.Equal(upgradable.CardsRemain.ToString(), Text(storeCard, "_cardRemainLabel"));
             var moneyBar = Object.FindObjectsOfType<PlayerTopPanelView>().Single(v => v.isActiveAndEnabled).GetComponentInChildren<PlayerMoneyBarView>();
             Assert.Equal(player.Inventory.CountOf(ItemType.Money).ToString(), Text(moneyBar, "_currentValueLabel"));
+
+            // Bought until the next level's cards are collected, the card tells of the vehicle's new level.
+            while (upgradable.RemainToNextLevel > 0)
+                Click(OpenPurchaseDialog(offer), "_confirmButton", 30);
+            Assert.True(Child(storeCard, "_levelUnlockedLabel").activeSelf);
+            Assert.False(Child(storeCard, "_unlockedLabel").activeSelf);
         }
     }
 }
