@@ -1,22 +1,16 @@
 using System.Linq;
 using ParkingMania2.Economy;
-using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
 using ParkingMania2.Economy.Visualization.Views.Dialogs.TutorialDialog;
-using ParkingMania2.Events;
 using ParkingMania2.LocalizationSystem.Components;
-using ParkingMania2.UGUI.Extension;
-using UnityEngine;
 using Xunit;
 using static ParkingMania2.Tests.GameStart;
 
 namespace ParkingMania2.Tests
 {
-    using GameEventSystem = ParkingMania2.Events.GameEventSystem;
-
     // A player new to the tutorials reaches the garage (as in FsmTests, but with the tutorials on): the tutorial
     // dialogs the FSM shows are views bound to their presenters, and their buttons drive the tutorial.
     public class TutorialDialogTests
@@ -24,7 +18,6 @@ namespace ParkingMania2.Tests
         static TutorialDialogTests()
         {
             GameStart.NewDataFolder("tutorial");
-            WorldContainer.LoadSettings();
             GameStart.Boot();
             GameStart.ToGarage(tutorialsDone: false);
         }
@@ -44,16 +37,13 @@ namespace ParkingMania2.Tests
             Assert.Same(cloud, player.ActiveTutorial);
             SkipTutorialDialogView skipView = ShownView<SkipTutorialDialogView>();
             Assert.True(skipView.IsInitialized);
+
+            // With the selected car broken, skipping ends the cloud tutorial, and the garage starts the repair tutorial
+            // with its first message; Next on its only page closes it, which moves the tutorial on to its next step.
+            player.Garage.SelectedVehicleInfo.SetHealth(0f);
             Click(skipView, "_completeTutorialButton", 3);
             Assert.True(cloud.IsCompleted);
-            Assert.Null(player.ActiveTutorial);
             Assert.True(skipView.IsViewDestroyed);
-
-            // A broken vehicle starts the repair tutorial with its first message; Next on its only page closes
-            // it, which moves the tutorial on to its next step.
-            player.Garage.SelectedVehicleInfo.SetHealth(0f);
-            GameEventSystem.Instance.AddEvent(new InTutorialControlEvent(new StartTutorialControlEvent(TutorialType.RepairTutorial)));
-            PlayerLoop.RunFrames(3);
             Tutorial repair = player.Tutorials[TutorialType.RepairTutorial];
             Assert.Same(repair, player.ActiveTutorial);
             MessageTutorialDialogView messageView = ShownView<MessageTutorialDialogView>();
