@@ -54,9 +54,11 @@ namespace ParkingMania2.Tests
             Player player = PlayerManager.Instance.Player;
             Assert.True(Host.Program.Click("_storeButton"));
             PlayerLoop.RunFrames(30);
-            var offer = Object.FindObjectsOfType<CardPurchaseStoreView>().First(v => v.GetComponentInChildren<VehicleSaleInfoCardView>(true) != null);
+            var offer = Object.FindObjectsOfType<CardPurchaseStoreView>()
+                .First(v => v.GetComponentInChildren<VehicleSaleInfoCardView>(true) != null);
             var storeCard = offer.GetComponentInChildren<VehicleSaleInfoCardView>(true);
-            var card = (VehicleCard)player.GameStore.CardPurchases.Single(p => p.Card.Id == storeCard.Id).Card;
+            var purchase = player.GameStore.CardPurchases.Single(p => p.Card.Id == storeCard.Id);
+            var card = (VehicleCard)purchase.Card;
             var upgradable = card.Vehicle.Upgradable;
             Assert.True(storeCard.IsInitialized);
             Assert.Equal("x" + card.Count, Text(storeCard, "_cardCountLabel"));
@@ -72,13 +74,14 @@ namespace ParkingMania2.Tests
             Assert.Equal(card.Vehicle.StoreVehicleParams.Luxury.ToString("+0;-0;0"), Text(dialogCard, "_luxuryParameterLabel"));
 
             int collected = upgradable.CollectedToNextLevel;
+            long money = player.Inventory.CountOf(ItemType.Money) - purchase.SpeindingItemCount();
             Click(dialog, "_confirmButton", 200);
             Assert.True(dialog.IsViewDestroyed);
             Assert.Equal(collected + card.Count, upgradable.CollectedToNextLevel);
             Assert.Equal(upgradable.CollectedToNextLevel + "/" + upgradable.RequiredToNextLevel, Text(storeCard, "_currentValueLabel"));
             Assert.Equal(upgradable.CardsRemain.ToString(), Text(storeCard, "_cardRemainLabel"));
-            var moneyBar = Object.FindObjectsOfType<PlayerTopPanelView>().Single(v => v.isActiveAndEnabled).GetComponentInChildren<PlayerMoneyBarView>();
-            Assert.Equal(player.Inventory.CountOf(ItemType.Money).ToString(), Text(moneyBar, "_currentValueLabel"));
+            var topPanel = Object.FindObjectsOfType<PlayerTopPanelView>().Single(v => v.isActiveAndEnabled);
+            Assert.Equal(money.ToString(), Text(topPanel.GetComponentInChildren<PlayerMoneyBarView>(), "_currentValueLabel"));
 
             // Bought until the next level's cards are collected, the card tells of the vehicle's new level.
             while (upgradable.RemainToNextLevel > 0)

@@ -6,8 +6,9 @@ using static ParkingMania2.Tests.GameStart;
 
 namespace ParkingMania2.Tests
 {
-    // The screen machine UGUIRoot builds: the game's own start leads a returning player from the splash to the garage;
-    // the back key goes back from the cars window, and in the garage it asks to quit (the dialog's close button closes it).
+    // The screen machine UGUIRoot builds: the game's own start leads a returning player from the splash to the
+    // garage; the back key goes back from the cars window, and in the garage it asks to quit (the dialog's close
+    // button closes it).
     public class FsmTests
     {
         static FsmTests()
