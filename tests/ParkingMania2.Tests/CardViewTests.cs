@@ -54,10 +54,11 @@ namespace ParkingMania2.Tests
             Player player = PlayerManager.Instance.Player;
             Assert.True(Host.Program.Click("_storeButton"));
             PlayerLoop.RunFrames(30);
+            // The card of the player's own car (the store always offers it; another car's card may be offered too).
+            var purchase = player.GameStore.CardPurchases.Single(p => p.Card is VehicleCard && ((VehicleCard)p.Card).Vehicle.IsPurchased);
             var offer = Object.FindObjectsOfType<CardPurchaseStoreView>()
-                .First(v => v.GetComponentInChildren<VehicleSaleInfoCardView>(true) != null);
+                .First(v => v.GetComponentInChildren<VehicleSaleInfoCardView>(true)?.Id == purchase.Card.Id);
             var storeCard = offer.GetComponentInChildren<VehicleSaleInfoCardView>(true);
-            var purchase = player.GameStore.CardPurchases.Single(p => p.Card.Id == storeCard.Id);
             var card = (VehicleCard)purchase.Card;
             var upgradable = card.Vehicle.Upgradable;
             Assert.True(storeCard.IsInitialized);
