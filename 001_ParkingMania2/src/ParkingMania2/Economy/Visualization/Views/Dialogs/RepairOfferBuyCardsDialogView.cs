@@ -1,11 +1,7 @@
 using System;
-using ParkingMania2.Economy.Cards;
-using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization.Presenters;
 using ParkingMania2.Economy.Visualization.Presenters.Dialogs;
-using ParkingMania2.Economy.Visualization.Views.Cards;
 using ParkingMania2.LocalizationSystem;
-using ParkingMania2.LocalizationSystem.Components;
 using ParkingMania2.MissionLogic.Campaign.Commands;
 using ParkingMania2.UGUI.Extension;
 
