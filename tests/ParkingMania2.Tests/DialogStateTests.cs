@@ -45,11 +45,17 @@ namespace ParkingMania2.Tests
             GameStart.ToGarage();
         }
 
-        // The Android back key in the garage (UGUIRoot passes it to the top panel) asks to quit; the next one goes to
-        // the open dialog, which closes; confirming quits.
+        // The Android back key goes back from the cars window; in the garage (UGUIRoot passes it to the top panel) it
+        // asks to quit; the next one goes to the open dialog, which closes; confirming quits.
         [Fact]
         public void BackInGarageAsksToQuitAndConfirmQuits()
         {
+            Assert.True(Host.Program.Click("_carsButton"));
+            PlayerLoop.RunFrames(30);
+            PressKey(KeyCode.Escape);
+            PlayerLoop.RunFrames(30);
+            Assert.True(FsmHelper.FsmInfo.GarageWindowState.IsActive);
+
             PressKey(KeyCode.Escape);
             Assert.IsType<ConfirmApplicationQuitDialogState>(FsmHelper.FsmInfo.GarageDialogFsm.CurrentState);
             PressKey(KeyCode.Escape);

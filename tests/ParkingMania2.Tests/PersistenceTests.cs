@@ -11,15 +11,9 @@ using Xunit;
 
 namespace ParkingMania2.Tests
 {
-    // The player kept across starts: made from the shipped config when nothing is stored, saved,
-    // loaded back by the next start.
-    public class PersistenceTests
+    // What a start and a quit do to the stored player, for the service tests that work on the player's storage.
+    internal static class PersistenceTests
     {
-        static PersistenceTests()
-        {
-            GameStart.NewDataFolder("save");
-        }
-
         // What a start of the program does before the logo: the screen machine, the player's storage
         // and settings, then the player itself. The previous run's player is gone, as when the
         // program ends.
@@ -41,34 +35,6 @@ namespace ParkingMania2.Tests
         {
             var world = WorldContainer.Instance != null ? WorldContainer.Instance : new GameObject("WorldContainer").AddComponent<WorldContainer>();
             world.SavePlayerState(saveToCloud);
-        }
-
-        [Fact]
-        public void NewPlayerFromTheConfigIsSavedAndTheNextStartLoadsIt()
-        {
-            var player = StartGame(emptyStore: true);
-
-            Assert.Equal(0, player.SessionNumber);
-            Assert.Equal(new[] { "sedan", "pickup" }, player.Garage.VehiclesSaleInfos.Select(v => v.Id));
-            Assert.True(player.Garage.VehiclesSaleInfos.Single(v => v.Id == "sedan").IsPurchased);
-            Assert.False(player.Garage.VehiclesSaleInfos.Single(v => v.Id == "pickup").IsPurchased);
-            Assert.Equal(new[] { "mission_1", "mission_2" }, player.Campaign.Missions.Select(m => m.Id));
-
-            player.Inventory.Add(ItemType.Money, 1234);
-            player.SessionNumber = 3;
-            player.Campaign.Missions[0].CompleteCount = 1;
-            var money = player.Inventory.CountOf(ItemType.Money);
-            SaveGame();
-            Assert.True(PlayerPrefs.HasKey(PrefsPersistanceStorage.PrefsKey));
-
-            var loaded = StartGame(emptyStore: false);
-
-            Assert.NotSame(player, loaded);
-            Assert.Equal(player.UserId, loaded.UserId);
-            Assert.Equal(money, loaded.Inventory.CountOf(ItemType.Money));
-            Assert.Equal(3, loaded.SessionNumber);
-            Assert.Equal(1, loaded.Campaign.Missions.Single(m => m.Id == "mission_1").CompleteCount);
-            Assert.True(loaded.Garage.VehiclesSaleInfos.Single(v => v.Id == "sedan").IsPurchased);
         }
     }
 

@@ -2,6 +2,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
+using ParkingMania2.Economy.Items;
 using ParkingMania2.LocalizationSystem;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Visualization;
@@ -44,12 +45,20 @@ namespace ParkingMania2.Tests
             // The host takes no input (no quit) before its first 60 frames have run; quitting here would cut StartGame's loading mid-frame.
             PlayerLoop.RunFrames(60);
 
-            // What quitting does: the world container saves the player.
+            // What quitting does: the world container saves the player, and the next start loads it with its progress.
+            player.Inventory.Add(ItemType.Money, 1234);
+            player.Campaign.Missions[0].CompleteCount = 1;
+            var money = player.Inventory.CountOf(ItemType.Money);
             WorldContainer.Instance.SavePlayerState(false);
             PlayerManager.Destroy();
             WorldContainer.LoadSettings();
 
-            Assert.Equal(player.UserId, PlayerManager.Instance.Player.UserId);
+            var loaded = PlayerManager.Instance.Player;
+            Assert.NotSame(player, loaded);
+            Assert.Equal(player.UserId, loaded.UserId);
+            Assert.Equal(money, loaded.Inventory.CountOf(ItemType.Money));
+            Assert.Equal(1, loaded.Campaign.Missions.Single(m => m.Id == "mission_1").CompleteCount);
+            Assert.True(loaded.Garage.VehiclesSaleInfos.Single(v => v.Id == "sedan").IsPurchased);
         }
     }
 
