@@ -127,5 +127,10 @@ namespace ParkingMania2.LocalizationSystem
         {
             return HelperKeyBuilder.BuildCommandDataKey("prefabs.dialogs.vehicleUpgradeCategoryConvertCrystalsDialog.title", commandData);
         }
+
+        public static string BuildCardPurchaseConvertCrystalsTitleKey(ICommandData commandData)
+        {
+            return HelperKeyBuilder.BuildCommandDataKey("prefabs.dialogs.cardPurchaseConvertCrystalsDialog.title", commandData);
+        }
     }
 }

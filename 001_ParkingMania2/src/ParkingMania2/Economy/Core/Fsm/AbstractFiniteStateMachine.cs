@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using ParkingMania2.Events;
 
 namespace ParkingMania2.Economy.Core.Fsm
@@ -208,7 +209,12 @@ namespace ParkingMania2.Economy.Core.Fsm
 
             int index = _history.LastIndexOf(state);
             if (index >= 0)
+            {
+                // Dialogs left open on the way and gone back past are closed.
+                foreach (IDialogState dialogState in _history.Skip(index + 1).OfType<IDialogState>())
+                    dialogState.DestroyDialogView(true);
                 _history.RemoveRange(index, _history.Count - index);
+            }
             else
                 _history.Add(oldState);
 

@@ -996,6 +996,7 @@ namespace ParkingMania2.Economy.Core.Fsm
         /// No tutorial dialog machine is nested in the store: the suitcase and purchase
         /// sub-machines get null. The offers open straight from the empty state and close back to
         /// it.
+        /// They also open over the purchase confirmation, which then closes with them.
         /// </summary>
         public static IFiniteStateMachine CreateStoreDialogFsm()
         {
@@ -1024,6 +1025,10 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(suitcaseDialogState, emptyStoreStateState));
             fsm.AddTransition(new ShowHideDialogTransition(confirmPurchaseDialogState, emptyStoreStateState));
             fsm.AddTransition(new ShowHideDialogTransition(confirmPurchaseDialogState, confirmPurchaseDialogState));
+            fsm.AddTransition(new ShowHideDialogTransition(confirmPurchaseDialogState, offerBuyMoneyDialogState));
+            fsm.AddTransition(new ShowHideDialogTransition(confirmPurchaseDialogState, offerBuyCrystalsDialogState));
+            fsm.AddTransition(new ShowHideDialogTransition(confirmPurchaseDialogState, offerBuyCardsDialogState));
+            fsm.AddTransition(new ShowHideDialogTransition(confirmPurchaseDialogState, offerConvertStarsDialogState));
             fsm.AddTransition(new ShowHideDialogTransition(offerBuyMoneyDialogState, emptyStoreStateState));
             fsm.AddTransition(new ShowHideDialogTransition(offerBuyCrystalsDialogState, emptyStoreStateState));
             fsm.AddTransition(new ShowHideDialogTransition(offerBuyCardsDialogState, emptyStoreStateState));

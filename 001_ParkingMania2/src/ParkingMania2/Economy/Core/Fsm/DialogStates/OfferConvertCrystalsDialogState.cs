@@ -8,8 +8,8 @@ using ParkingMania2.Economy.Visualization.Views.Dialogs;
 namespace ParkingMania2.Economy.Core.Fsm
 {
     /// <summary>
-    /// Offer to pay the lacking money with crystals, for a vehicle or for an upgrade. A vehicle's
-    /// card purchase gets the vehicle's offer.
+    /// Offer to pay the lacking money with crystals, for a vehicle, for an upgrade or for a store
+    /// card purchase. A vehicle's own card purchase (buying it) gets the vehicle's offer.
     /// </summary>
     public class OfferConvertCrystalsDialogState : DialogState
     {
@@ -21,8 +21,11 @@ namespace ParkingMania2.Economy.Core.Fsm
         protected override IAbstractDialogView CreateView(IEntity model)
         {
             CardPurchase cardPurchase = model as CardPurchase;
-            if (cardPurchase != null && cardPurchase.Card is VehicleCard)
-                model = ((VehicleCard)cardPurchase.Card).Vehicle;
+            VehicleCard vehicleCard = cardPurchase != null ? cardPurchase.Card as VehicleCard : null;
+            if (vehicleCard != null && vehicleCard.Vehicle.CardPurchase == cardPurchase)
+                model = vehicleCard.Vehicle;
+            else if (cardPurchase != null)
+                return ViewFactory.GetOrCreateView<IEntity, IAbstractOfferConvertCrystalsDialogView>(model);
             if (model is VehicleSaleInfo)
                 return ViewFactory.GetOrCreateView<IEntity, IVehicleSaleInfoOfferConvertCrystalsDialogView>(model);
             return ViewFactory.GetOrCreateView<IEntity, IVehicleUpgradeCategoryConvertCrystalsDialogView>(model);
