@@ -1,5 +1,6 @@
-// Stand-in for Google Play Games: Activate installs it as Unity's social platform. No Play
-// Games service runs on this machine, so sign-in is refused and the user stays anonymous.
+// Stand-in for Google Play Games: Activate installs it as Unity's social platform. Sign-in signs in the
+// device's account named by PLAY_GAMES_ACCOUNT (its name is the user's name and id); with no account
+// named, sign-in is refused and the user stays anonymous.
 using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -28,26 +29,29 @@ namespace GooglePlayGames
 
         private sealed class PlayGamesLocalUser : ILocalUser
         {
+            private string _account = string.Empty;
+
             public string userName
             {
-                get { return string.Empty; }
+                get { return _account; }
             }
 
             public string id
             {
-                get { return string.Empty; }
+                get { return _account; }
             }
 
             public bool authenticated
             {
-                get { return false; }
+                get { return _account.Length > 0; }
             }
 
             public void Authenticate(Action<bool> callback)
             {
-                Debug.Log("Play Games sign-in: no Play Games service on this machine");
+                _account = Environment.GetEnvironmentVariable("PLAY_GAMES_ACCOUNT") ?? string.Empty;
+                Debug.Log(authenticated ? "Play Games sign-in: " + _account : "Play Games sign-in: no account on this device (PLAY_GAMES_ACCOUNT)");
                 if (callback != null)
-                    callback(false);
+                    callback(authenticated);
             }
         }
     }

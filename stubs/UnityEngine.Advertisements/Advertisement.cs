@@ -1,4 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine.Advertisements): an ad service that never has an ad ready; a show ends Failed at once.
+// Stand-in for the Unity engine (UnityEngine.Advertisements): an ad service that plays a blank ad. It is initialized and
+// ready, and a show ends Finished at once through its callback. Only a test's own call (SetReady) makes it not ready;
+// a show then ends Failed.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -12,17 +14,21 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static bool isInitialized { get { return false; } }
+		private static bool _ready = true;
+
+		public static bool isInitialized { get { return true; } }
 
 		public static bool isShowing { get { return false; } }
 
-		public static bool IsReady() { return false; }
+		public static bool IsReady() { return _ready; }
+
+		public static void SetReady(bool ready) { _ready = ready; }
 
 		public static void Show(string placementId, ShowOptions showOptions)
 		{
-			Debug.LogWarning("Advertisement.Show: placement " + placementId + " is not ready");
+			Debug.Log("Advertisement.Show: " + (_ready ? "a blank ad played" : "no ad ready") + " for placement " + placementId);
 			if (showOptions != null && showOptions.resultCallback != null)
-				showOptions.resultCallback(ShowResult.Failed);
+				showOptions.resultCallback(_ready ? ShowResult.Finished : ShowResult.Failed);
 		}
 	}
 }

@@ -1,34 +1,26 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using ParkingMania2.Economy;
+using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
+using ParkingMania2.Economy.Visualization.Views;
+using ParkingMania2.Economy.Visualization.Views.Cards;
 using ParkingMania2.Engine.IAP;
 using ParkingMania2.GameAnalytics;
 using UniRx;
 using UniRx.Diagnostics;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using Xunit;
 
 namespace ParkingMania2.Tests
 {
-    // The outside services as the game uses them: an in-app purchase through the billing stand-in,
-    // analytics events fitted to the platform's limits, and a cloud save written, read back and
-    // compared with the local one.
+    // The outside services as the game uses them: an in-app purchase through the billing stand-in and
+    // analytics events fitted to the platform's limits.
     public class ServicesTests
     {
-        // A signed-in player, as a platform that has signed someone in gives it.
-        private sealed class SignedInPlatform : ISocialPlatform, ILocalUser
-        {
-            public ILocalUser localUser => this;
-            public string userName => "Tester";
-            public string id => "tester:1";
-            public bool authenticated => true;
-            public void Authenticate(Action<bool> callback) => callback(true);
-        }
-
         private static AmazonMobileAnalytics Aws()
         {
             var aws = AmazonMobileAnalytics.Instance != null ? AmazonMobileAnalytics.Instance : new GameObject("AmazonMobileAnalytics").AddComponent<AmazonMobileAnalytics>();
@@ -87,61 +79,50 @@ namespace ParkingMania2.Tests
                 }
             }
         }
+    }
+
+    // The cloud save with the device's account signed in by the start (PLAY_GAMES_ACCOUNT; a class of its own: the
+    // start signs it in): a repair card used on the car uploads the returning player's save to the S3 folder, and after
+    // play not yet uploaded, the settings window's cloud button offers it in the compare dialog, whose choice,
+    // confirmed, loads it in place of the local player.
+    public class CloudSaveTests
+    {
+        static CloudSaveTests()
+        {
+            GameStart.NewDataFolder("cloud");
+            Environment.SetEnvironmentVariable("PLAY_GAMES_ACCOUNT", "tester");
+            GameStart.Boot();
+            GameStart.ToGarage();
+        }
 
         [Fact]
-        public void CloudSaveIsWrittenReadBackAndComparedWithTheLocalOne()
+        public void CloudSaveIsUploadedAndLoadedThroughTheCompareDialog()
         {
-            var player = PersistenceTests.StartGame(emptyStore: true);
-            var aws = Aws();
-            var platform = Social.Active;
-            Social.Active = new SignedInPlatform();
-            try
-            {
-                AmazonMobileAnalytics.AuthenticatedSocialLocalUserId = Social.localUser.id;
-                aws.HasInternetConnection = true;
-                aws.SaveToCloud = true;
-                player.Inventory.Add(ItemType.Money, 777);
-                player.SessionNumber = 2;
+            Player player = PlayerManager.Instance.Player;
+            player.Garage.SelectedVehicleInfo.SetHealth(0.2f);
+            Assert.True(Host.Program.Click("_speedUpRepairButton"));
+            PlayerLoop.RunFrames(30);
+            var speedUp = (SpeedUpRepairDialogView)((SpeedUpRepairDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
+            ItemQuantity card = player.Inventory.GetItems().First(i => i.ItemType == ItemType.RepairSmall);
+            GameStart.Click(speedUp.GetComponentsInChildren<RepairItemsCardView>().Single(v => v.Id == card.Id), "_selectButton");
+            Assert.True(Host.Program.Click("_confirmButton"));
+            PlayerLoop.RunFrames(30);
+            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "s3", AmazonMobileAnalytics.BucketName, AmazonMobileAnalytics.Instance.SavePath)));
+            Assert.True(Host.Program.Click("_closeButton"));
+            long money = player.Inventory.CountOf(ItemType.Money);
+            player.Inventory.Add(ItemType.Money, 777);
 
-                PersistenceTests.SaveGame(saveToCloud: true);
-                PlayerLoop.RunFrames(2);
-
-                QueryResult<RemotePlayerSave> cloud = null;
-                aws.LoadPlayer().Where(r => r != null).Subscribe(r => cloud = r);
-                PlayerLoop.RunFrames(2);
-
-                Assert.NotNull(cloud);
-                Assert.Equal(CloudLoadResult.Success, cloud.LoadResult);
-                var compare = new CompareSaveEntity();
-                compare.Register(EntityContainer.Instance);
-                compare.Initialize();
-                compare.LocalPlayerMetaInfo = PlayerMetaInfo.BuildMetaInfo(player);
-                compare.RemotePlayerInfo = cloud;
-                var remote = compare.RemotePlayerInfo.Data.MetaInfo;
-                Assert.Equal(PlayerMetaInfoType.Cloud, remote.MetaInfoType);
-                Assert.Equal(compare.LocalPlayerMetaInfo.PlayerUniqueId, remote.PlayerUniqueId);
-                Assert.Equal(compare.LocalPlayerMetaInfo.Money, remote.Money);
-                Assert.Equal(compare.LocalPlayerMetaInfo.SessionNumber, remote.SessionNumber);
-                Assert.Equal(compare.LocalPlayerMetaInfo.DeviceId, remote.DeviceId);
-                compare.Unregister(EntityContainer.Instance);
-
-                // A cloud save that cannot be read is refused and the local player stays.
-                Assert.Equal(CloudLoadResult.SaveCorrupted, aws.ApplySave("{\"Player"));
-                Assert.Same(player, PlayerManager.Instance.Player);
-
-                // Applying the good one replaces the local player with the cloud's.
-                player.Inventory.Add(ItemType.Money, 1);
-                Assert.Equal(CloudLoadResult.Success, aws.ApplySave(cloud.Data.RawSaveData));
-                var applied = PlayerManager.Instance.Player;
-                Assert.NotSame(player, applied);
-                Assert.Equal(remote.Money, applied.Inventory.CountOf(ItemType.Money));
-                Assert.Equal(2, applied.SessionNumber);
-            }
-            finally
-            {
-                Social.Active = platform;
-                aws.SaveToCloud = false;
-            }
+            Assert.True(Host.Program.Click("_settingsButton"));
+            PlayerLoop.RunFrames(30);
+            Assert.True(Host.Program.Click("_loadSaveFromCloudButton"));
+            PlayerLoop.RunFrames(30);
+            Assert.True(Host.Program.Click("_selfButton", 2));
+            PlayerLoop.RunFrames(2);
+            Assert.True(Host.Program.Click("_confirmButton"));
+            PlayerLoop.RunFrames(2);
+            Assert.NotSame(player, PlayerManager.Instance.Player);
+            Assert.Equal(player.UserId, PlayerManager.Instance.Player.UserId);
+            Assert.Equal(money, PlayerManager.Instance.Player.Inventory.CountOf(ItemType.Money));
         }
     }
 }

@@ -63,7 +63,7 @@ namespace ParkingMania2.Tests
     }
 
     // A returning player's start (a class of its own: the game starts once per process) updates the config and shows the
-    // garage, whose ad button warns that no ad is ready; the host's click on its cars button opens the cars window, and
+    // garage, whose ad button warns when no ad is ready; the host's click on its cars button opens the cars window, and
     // back there, its store button the store.
     public class ReturningPlayerStartTests
     {
@@ -85,7 +85,9 @@ namespace ParkingMania2.Tests
             // The start's update fetched the config from the shipped links (relative to the Resources folder).
             Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "config.json")));
 
-            // The top panel's ad button: no ad is ever ready, and the warning says so in words.
+            // The top panel's ad button with no ad ready: the warning says so in words.
+            UnityEngine.Advertisements.Advertisement.SetReady(false);
+            PlayerLoop.RunFrame();
             Assert.True(Host.Program.Click("_advertisementButton"));
             PlayerLoop.RunFrames(30);
             var warning = UnityEngine.Object.FindObjectOfType<ParkingMania2.Scripts.UGUI.Managers.MessageManager>().WarningMessageWidget;

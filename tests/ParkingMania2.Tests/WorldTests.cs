@@ -127,7 +127,6 @@ namespace ParkingMania2.Tests
         [Fact]
         public void LoadingChainSendsStartProgressEnd()
         {
-            Assert.False(AdvertisementsManager.Instance.IsReady);
             Assert.False(AdvertisementsManager.Instance.IsShowing());
 
             var events = new List<IGameEvent>();
