@@ -7,7 +7,7 @@ namespace ParkingMania2.Engine
     /// <summary>
     /// Video ads through the ad service: whether an ad is ready (checked every frame, with an event
     /// when that changes), showing one, and when one was last shown. A show ends with the result the
-    /// service reports (Failed: no reward, for every caller).
+    /// service reports.
     /// </summary>
     public class AdvertisementsManager
     {
