@@ -1,7 +1,8 @@
 // The host: does Unity's part for the game and no more. It registers what each scene holds, starts the
 // boot scene and runs the player loop frame by frame. Standard input does what Unity's input does:
-// "click NAME" clicks the active button of that name ("click NAME N" the Nth of several, in the order they were made),
-// "key NAME" presses a key (KeyCode name, e.g. Escape: Android's back) for one frame, "frames N" runs N frames, "quit" ends.
+// "click NAME" clicks the active button (or toggle) of that name ("click NAME N" the Nth of several, in the order they were made),
+// "key NAME [NAME...]" presses keys together (KeyCode names, e.g. Escape: Android's back, or LeftAlt E) for one frame,
+// "hold NAME SECONDS" holds a press on the middle of the named object, "frames N" runs N frames, "quit" ends.
 // The game's log is printed by the engine stand-in's Debug.
 using System;
 using System.Linq;
@@ -113,14 +114,35 @@ namespace Host
 
 		public static bool Click(string name, int number = 1)
 		{
-			var button = UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.name == name && b.isActiveAndEnabled).ElementAtOrDefault(number - 1);
+			var button = UnityEngine.Object.FindObjectsOfType<Selectable>().Where(b => b is IPointerClickHandler && b.name == name && b.isActiveAndEnabled).ElementAtOrDefault(number - 1);
 			if (button == null)
 			{
 				Console.WriteLine("no active button named " + name + (number > 1 ? " number " + number : ""));
 				return false;
 			}
 			// As Unity's event system sends a click: an exception of the click's handlers is logged.
-			try { button.OnPointerClick(new PointerEventData(EventSystem.current)); }
+			try { ((IPointerClickHandler)button).OnPointerClick(new PointerEventData(EventSystem.current)); }
+			catch (Exception e) { Debug.LogException(e); }
+			return true;
+		}
+
+		// As Unity's input module sends a press held in place: pointer down on the middle of the active object of that
+		// name that takes a press, pointer up after the given seconds.
+		public static bool Hold(string name, float seconds)
+		{
+			var target = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(b => b is IPointerDownHandler && b.name == name && b.isActiveAndEnabled);
+			if (target == null)
+			{
+				Console.WriteLine("no active object named " + name + " to press");
+				return false;
+			}
+			var rect = (RectTransform)target.transform;
+			Vector2 middle = rect.TransformPoint(rect.rect.center);
+			var press = new PointerEventData(EventSystem.current) { position = middle, pressPosition = middle, clickTime = Time.unscaledTime };
+			try { ((IPointerDownHandler)target).OnPointerDown(press); }
+			catch (Exception e) { Debug.LogException(e); }
+			PlayerLoop.RunFrames(Mathf.CeilToInt(seconds / PlayerLoop.FrameTime));
+			try { (target as IPointerUpHandler)?.OnPointerUp(press); }
 			catch (Exception e) { Debug.LogException(e); }
 			return true;
 		}
@@ -142,13 +164,19 @@ namespace Host
 							PlayerLoop.RunFrames(30);
 						break;
 					case "key":
-						if (parts.Length > 1 && Enum.TryParse(parts[1].Trim(), out KeyCode key))
+						var keys = parts.Length > 1 ? parts[1].Trim().Split(' ') : new string[0];
+						if (keys.Length > 0 && keys.All(k => Enum.TryParse(k, out KeyCode _)))
 						{
-							Input.PressKey(key);
+							Input.PressKey(keys.Select(Enum.Parse<KeyCode>).ToArray());
 							PlayerLoop.RunFrames(30);
 						}
 						else
 							Console.WriteLine("no key named " + (parts.Length > 1 ? parts[1] : ""));
+						break;
+					case "hold":
+						var hold = parts.Length > 1 ? parts[1].Trim().Split(' ') : new string[0];
+						if (hold.Length > 1 && Hold(hold[0], float.Parse(hold[1], System.Globalization.CultureInfo.InvariantCulture)))
+							PlayerLoop.RunFrames(30);
 						break;
 					case "frames":
 						PlayerLoop.RunFrames(parts.Length > 1 ? int.Parse(parts[1]) : 1);
@@ -159,7 +187,7 @@ namespace Host
 					case "":
 						break;
 					default:
-						Console.WriteLine("commands: click NAME [N], key NAME, frames N, quit");
+						Console.WriteLine("commands: click NAME [N], key NAME [NAME...], hold NAME SECONDS, frames N, quit");
 						break;
 				}
 			}

@@ -11,7 +11,8 @@ namespace UnityEngine
 
 	public sealed class Debug
 	{
-		public static bool isDebugBuild => false;
+		// Unity's Development Build option: set by UNITY_DEVELOPMENT_BUILD=1, else a release build.
+		public static bool isDebugBuild => Environment.GetEnvironmentVariable("UNITY_DEVELOPMENT_BUILD") == "1";
 		static void Write(LogType type, string message, string stackTrace = "")
 		{
 			Console.WriteLine(type == LogType.Log ? message : $"{type}: {message}");

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Input with no devices attached (no button or touch is down; axes and sensors read zero);
-// the host may press a key (PressKey): it is down, and just pressed, for the next frame only.
+// the host may press keys together (PressKey): they are down, and just pressed, for the next frame only.
 namespace UnityEngine
 {
 	public enum KeyCode
@@ -29,13 +29,13 @@ namespace UnityEngine
 		public static Vector3 mousePosition => Vector3.zero;
 		public static Touch[] touches => new Touch[0];
 		public static float GetAxis(string axisName) => 0f;
-		static KeyCode _pressed;
+		static KeyCode[] _pressed = new KeyCode[0];
 		static int _pressedFrame = -1;
 
-		public static void PressKey(KeyCode key) { _pressed = key; _pressedFrame = Time.frameCount + 1; }
+		public static void PressKey(params KeyCode[] keys) { _pressed = keys; _pressedFrame = Time.frameCount + 1; }
 		public static bool GetKey(KeyCode key) => GetKeyDown(key);
-		public static bool GetKeyDown(KeyCode key) => key == _pressed && Time.frameCount == _pressedFrame;
-		public static bool GetKeyUp(KeyCode key) => key == _pressed && Time.frameCount == _pressedFrame + 1;
+		public static bool GetKeyDown(KeyCode key) => System.Array.IndexOf(_pressed, key) >= 0 && Time.frameCount == _pressedFrame;
+		public static bool GetKeyUp(KeyCode key) => System.Array.IndexOf(_pressed, key) >= 0 && Time.frameCount == _pressedFrame + 1;
 		public static bool GetMouseButton(int button) => false;
 		public static bool GetMouseButtonDown(int button) => false;
 		public static bool GetMouseButtonUp(int button) => false;
