@@ -48,6 +48,16 @@ namespace Host
 				var navigationVisualizer = new GameObject("NavigationVisualizer").AddComponent<NavigationVisualizer>();
 				foreach (var material in typeof(NavigationVisualizer).GetFields().Where(f => f.FieldType == typeof(Material)))
 					material.SetValue(navigationVisualizer, new Material(Shader.Find("Navigation")));
+				// The parking indicator, shown over the bay the player's car stands in: its canvas, the canvas's child it places on
+				// screen and the filler it fills (whose sprite is art, blank here).
+				var indicator = new GameObject("UI_ParkingIndicator").AddComponent<UI_ParkingIndicator>();
+				indicator.Canvas = new GameObject("Canvas", typeof(RectTransform)).AddComponent<Canvas>();
+				indicator.CanvasChild = (RectTransform)new GameObject("CanvasChild", typeof(RectTransform)).transform;
+				indicator.Filler = new GameObject("Filler", typeof(RectTransform)).AddComponent<Image>();
+				indicator.Filler.sprite = new Sprite();
+				indicator.Canvas.transform.SetParent(indicator.transform, false);
+				indicator.CanvasChild.SetParent(indicator.Canvas.transform, false);
+				indicator.Filler.transform.SetParent(indicator.CanvasChild, false);
 				new GameObject("AmazonMobileAnalytics").AddComponent<AmazonMobileAnalytics>();
 				// The map render: the city's map seen from above, drawn into the texture of the map and the minimap. Its road
 				// materials are assets the scene references.

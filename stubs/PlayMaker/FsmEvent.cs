@@ -11,6 +11,9 @@ namespace HutongGames.PlayMaker
 
         public string Name;
 
+        // As the editor's serializer makes one: Instantiate copies an action's events by value.
+        public FsmEvent() { }
+
         public FsmEvent(string name)
         {
             Name = name;

@@ -218,7 +218,8 @@ namespace UnityEngine
 			for (var t = type; t != null && t != typeof(object) && !IsStandIn(t); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+					// A field hidden from the inspector is left as the code sets it: no designer wires it.
+					if (f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(HideInInspector)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
 					var v = f.GetValue(target);
 					var ft = f.FieldType;
 					if (v is Object o ? !Object.IsNull(o) : v != null)

@@ -4,11 +4,16 @@ using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Existing;
+using ParkingMania2.Economy.Missions;
+using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
+using ParkingMania2.Economy.Visualization.Views.Dialogs;
+using ParkingMania2.Economy.Visualization.Views.Suitcases;
 using ParkingMania2.Events;
 using ParkingMania2.MissionLogic.Campaign;
 using ParkingMania2.UGUI;
 using ParkingMania2.UGUI.Extension;
+using ParkingMania2.Visualization.Views.Dialogs;
 using UnityEngine;
 
 namespace ParkingMania2.Tests
@@ -80,6 +85,41 @@ namespace ParkingMania2.Tests
             for (int i = 0; i < 3000 && RunningCampaignMission() == null; i++)
                 PlayerLoop.RunFrame();
             PlayerLoop.RunFrames(10);
+        }
+
+        // As GameFinishDialogStateTests finishes a mission: its result's close button.
+        internal static void FinishRunningMission()
+        {
+            for (int i = 0; i < 3000 && RunningCampaignMission() == null; i++)
+                PlayerLoop.RunFrame();
+            var mission = RunningCampaignMission();
+            mission.CanFinish().Execute(false);
+            PlayerLoop.RunFrames(30);
+            Click(ViewFactory.GetView<IEntity, IMissionCompleteDialogView>(mission), "_closeButton", 30);
+        }
+
+        // From the garage, the player plays the sedan's pack to its end from the start button (both campaign missions,
+        // then the game's finish dialog to the map); the map opens the missions' suitcases one after the other, then
+        // completes the pack.
+        internal static IMissionPack CompletePack()
+        {
+            var player = PlayerManager.Instance.Player;
+            var pack = player.City.GetMissionPacks().Single();
+            Host.Program.Click("_startButton");
+            FinishRunningMission();
+            Click(ViewFactory.GetView<IEntity, IConfirmMissionNextDialogView>(pack.Missions.First()), "_confirmButton", 30);
+            FinishRunningMission();
+            Click(ViewFactory.GetView<IEntity, IAbstractConfirmDialogView>(player), "_confirmButton", 60);
+            for (int i = 0; i < 2; i++)
+            {
+                var suitcase = UnityEngine.Object.FindObjectsOfType<ShuffleSuitcaseDialogView>().Single(v => v.Visible);
+                foreach (var card in suitcase.GetComponentsInChildren<AbstractCardView>())
+                    Click(card, "_selectButton");
+                Click(suitcase, "_closeButton", 30);
+            }
+            Host.Program.Click("_confirmButton");
+            PlayerLoop.RunFrames(30);
+            return pack;
         }
 
         internal static BaseCampaignMission RunningCampaignMission()

@@ -1,12 +1,11 @@
 using System.Linq;
 using ParkingMania2.Economy;
-using ParkingMania2.Economy.Core.Fsm;
+using ParkingMania2.Economy.Award;
 using ParkingMania2.Economy.Missions;
 using ParkingMania2.Economy.Visualization;
-using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
-using ParkingMania2.Economy.Visualization.Views.Suitcases;
-using ParkingMania2.Visualization.Views.Dialogs;
+using ParkingMania2.Economy.Visualization.Views.Windows;
+using ParkingMania2.MissionLogic.Campaign.View;
 using UnityEngine;
 using Xunit;
 using static ParkingMania2.Tests.GameStart;
@@ -25,39 +24,12 @@ namespace ParkingMania2.Tests
             GameStart.ToGarage();
         }
 
-        // As GameFinishDialogStateTests finishes a mission: its result's close button.
-        private static void FinishRunningMission()
-        {
-            for (int i = 0; i < 3000 && RunningCampaignMission() == null; i++)
-                PlayerLoop.RunFrame();
-            var mission = RunningCampaignMission();
-            mission.CanFinish().Execute(false);
-            PlayerLoop.RunFrames(30);
-            Click(ViewFactory.GetView<IEntity, IMissionCompleteDialogView>(mission), "_closeButton", 30);
-        }
-
         [Fact]
         public void CompletedPacksEarnButtonStartsTheTaxiJob()
         {
             var player = PlayerManager.Instance.Player;
-            var pack = player.City.GetMissionPacks().Single();
-            Assert.True(Host.Program.Click("_startButton"));
-            FinishRunningMission();
-            Click(ViewFactory.GetView<IEntity, IConfirmMissionNextDialogView>(pack.Missions.First()), "_confirmButton", 30);
-            FinishRunningMission();
-            Click(ViewFactory.GetView<IEntity, IAbstractConfirmDialogView>(player), "_confirmButton", 60);
-
-            // One suitcase per mission, shown one after the other.
-            for (int i = 0; i < 2; i++)
-            {
-                var suitcase = Object.FindObjectsOfType<ShuffleSuitcaseDialogView>().Single(v => v.Visible);
-                foreach (var card in suitcase.GetComponentsInChildren<AbstractCardView>())
-                    Click(card, "_selectButton");
-                Click(suitcase, "_closeButton", 30);
-            }
+            var pack = GameStart.CompletePack();
             Assert.Empty(player.Suitcases);
-            Assert.True(Host.Program.Click("_confirmButton"));
-            PlayerLoop.RunFrames(30);
             Assert.True(pack.IsComplete);
 
             Assert.True(Host.Program.Click("_earnButton"));
@@ -65,6 +37,52 @@ namespace ParkingMania2.Tests
             var job = player.City.JobMissionContainer.Mission;
             Assert.IsType<TaxiMission>(job);
             Assert.True(job.IsActive);
+        }
+    }
+
+    // With the pack complete, the player buys the pickup in the cars window (paying the rest with crystals) and selects
+    // it; the pack's earn button then starts a pickup job, whose two items are loaded at its start place. Parked at the
+    // destination, the car delivers both, and the job finishes with its award.
+    public class PickupJobTests
+    {
+        static PickupJobTests()
+        {
+            GameStart.NewDataFolder("pickupjob");
+            GameStart.Boot();
+            GameStart.ToGarage();
+        }
+
+        [Fact]
+        public void PickupJobDeliversItsTwoItemsForItsAward()
+        {
+            var player = PlayerManager.Instance.Player;
+            GameStart.CompletePack();
+            Assert.True(Host.Program.Click("_garageButton"));
+            PlayerLoop.RunFrames(60);
+            GameStart.CloseGarageDialogs();
+            var pickup = player.Garage.VehiclesSaleInfos.Single(v => v.Id == "pickup");
+            Click(ViewFactory.GetView<IEntity, IGarageWindowView>(player), "_carsButton", 30);
+            Click(Object.FindObjectsOfType<VehicleSaleInfoGarageMenuView>().Single(e => e.Id == pickup.Id), "_selectButton", 30);
+            var purchase = ViewFactory.GetView<IEntity, IConfirmVehiclePurchaseDialogView>(pickup.CardPurchase);
+            Click(purchase, "_confirmButton", 30);
+            Click(ViewFactory.GetView<IEntity, IVehicleSaleInfoOfferConvertCrystalsDialogView>(pickup), "_confirmButton", 30);
+            Click(purchase, "_confirmButton", 30);
+            Assert.True(pickup.IsSelected);
+            Assert.True(Host.Program.Click("_startButton"));
+            PlayerLoop.RunFrames(60);
+            Assert.True(Host.Program.Click("_earnButton"));
+            PlayerLoop.RunFrames(300);
+
+            var job = Assert.IsType<PickupMission>(player.City.JobMissionContainer.Mission);
+            Assert.Equal(2, job.Items.Count(i => i.Owner == pickup));
+            // The player drives to the destination and stops there.
+            WorldContainer.Instance.CurrentPlayerVehicle.transform.SetPositionAndRotation(job.Destination.Position.ToVector3(), Quaternion.Euler(0, job.Destination.Angle, 0));
+            PlayerLoop.RunFrames(300);
+            Assert.Equal(2, job.DeliveredItemCount);
+            Assert.Equal(MissionState.Finished, job.MissionState);
+            // The delivery pays the money and experience for the items (an award each); the finish gives the rest of the award.
+            Assert.Equal(2, player.Awards.Count(a => a.AwardType == AwardType.Battle));
+            Assert.Contains(player.Awards, a => a.AwardType == AwardType.MissionAward);
         }
     }
 }
