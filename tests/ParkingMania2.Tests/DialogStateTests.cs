@@ -155,22 +155,12 @@ namespace ParkingMania2.Tests
             GameStart.IntoMission();
         }
 
-        private static void FinishRunningMission()
-        {
-            var mission = RunningCampaignMission();
-            mission.CanFinish().Execute(false);
-            PlayerLoop.RunFrames(30);
-            Click(ViewFactory.GetView<IEntity, IMissionCompleteDialogView>(mission), "_closeButton", 30);
-        }
-
         [Fact]
         public void LastMissionFinishLeadsToMap()
         {
             var first = RunningCampaignMission();
             FinishRunningMission();
             Click(ViewFactory.GetView<IEntity, IConfirmMissionNextDialogView>(first), "_confirmButton", 30);
-            for (int i = 0; i < 3000 && RunningCampaignMission() == null; i++)
-                PlayerLoop.RunFrame();
             FinishRunningMission();
             Assert.IsType<GameFinishDialogState>(FsmHelper.FsmInfo.GameDialogFsm.CurrentState);
 

@@ -87,7 +87,7 @@ namespace ParkingMania2.Tests
             PlayerLoop.RunFrames(10);
         }
 
-        // As GameFinishDialogStateTests finishes a mission: its result's close button.
+        // The running campaign mission (waited for) finishes, and its result is closed by its close button.
         internal static void FinishRunningMission()
         {
             for (int i = 0; i < 3000 && RunningCampaignMission() == null; i++)
