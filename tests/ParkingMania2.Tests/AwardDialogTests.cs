@@ -3,6 +3,7 @@ using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
+using ParkingMania2.Economy.MVPFramework.View;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
@@ -56,6 +57,26 @@ namespace ParkingMania2.Tests
             // One card is spent and it repairs the car fully (a large card restores the car's 100 durability points).
             Assert.Equal(0, player.Inventory.CountOf(ItemType.RepairLarge));
             Assert.Equal(1f, vehicle.Health, 3);
+        }
+
+        // A middle repair card not held offers it: the offer's confirm button opens the store on its cards page and
+        // leaves no dialog over it.
+        [Fact]
+        public void LackingRepairCardOffersItInTheStore()
+        {
+            Player player = PlayerManager.Instance.Player;
+            player.Garage.SelectedVehicleInfo.SetHealth(0.2f);
+            Assert.Equal(0, player.Inventory.CountOf(ItemType.RepairMiddle));
+
+            Click(ViewFactory.GetView<IEntity, IGarageWindowView>(player).ToAbstractView().GetComponentInChildren<VehicleSaleInfoGarageView>(), "_speedUpRepairButton");
+            var speedUp = (SpeedUpRepairDialogView)((SpeedUpRepairDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
+            ItemQuantity card = player.Inventory.GetItems().First(i => i.ItemType == ItemType.RepairMiddle);
+            Click(speedUp.GetComponentsInChildren<RepairItemsCardView>().Single(v => v.Id == card.Id), "_selectButton");
+            Click(ViewFactory.GetView<IEntity, IRepairOfferBuyCardsDialogView>(card), "_confirmButton", 30);
+
+            Assert.True(FsmHelper.FsmInfo.StoreWindowState.IsActive);
+            Assert.Equal(StoreViewState.Cards, ((StoreWindowState)FsmHelper.FsmInfo.StoreWindowState).StoreViewState);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<AbstractDialogView>().Where(v => !v.IsViewDestroyed));
         }
     }
 }

@@ -169,8 +169,10 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Items
 				{
 					case CommandStatus.NotEnoughItems
 					:
+					case CommandStatus.NotEnoughRepairCards
+					:
 						{
-							// CanUseRepair builds NotEnoughItems only as ItemQuantityCommandData,
+							// CanUseRepair builds a lacking card's status as ItemQuantityCommandData,
 							// so this cast is not null here.
 							ItemQuantityCommandData itemQuantityCommandData = commandData as ItemQuantityCommandData;
 							// Item types not listed raise no event.
