@@ -71,9 +71,7 @@ namespace ParkingMania2.Tests
             PlayerLoop.RunFrames(30);
             Assert.True(Host.Program.Click("_speedUpRepairButton"));
             PlayerLoop.RunFrames(30);
-            var speedUp = (SpeedUpRepairDialogView)((SpeedUpRepairDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
-            ItemQuantity card = player.Inventory.GetItems().First(i => i.ItemType == ItemType.RepairSmall);
-            Click(speedUp.GetComponentsInChildren<RepairItemsCardView>().Single(v => v.Id == card.Id), "_selectButton");
+            ChooseRepairCard(ItemType.RepairSmall);
             Assert.True(Host.Program.Click("_confirmButton"));
             PlayerLoop.RunFrames(30);
             Assert.Equal(0, player.Inventory.CountOf(ItemType.RepairSmall));

@@ -46,11 +46,8 @@ namespace ParkingMania2.Tests
             player.Inventory.Add(ItemType.RepairLarge, 1);
 
             Click(ViewFactory.GetView<IEntity, IGarageWindowView>(player).ToAbstractView().GetComponentInChildren<VehicleSaleInfoGarageView>(), "_speedUpRepairButton");
-            var speedUp = (SpeedUpRepairDialogView)((SpeedUpRepairDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
-
             // The held card is picked by its button in the dialog's card storage; the use dialog confirms it.
-            ItemQuantity card = player.Inventory.GetItems().First(i => i.ItemType == ItemType.RepairLarge);
-            Click(speedUp.GetComponentsInChildren<RepairItemsCardView>().Single(v => v.Id == card.Id), "_selectButton");
+            ItemQuantity card = ChooseRepairCard(ItemType.RepairLarge);
             var useRepair = ViewFactory.GetView<IEntity, IUseRepairDialogView>(card).ToAbstractView();
             Click(useRepair, "_confirmButton");
 
@@ -69,9 +66,7 @@ namespace ParkingMania2.Tests
             Assert.Equal(0, player.Inventory.CountOf(ItemType.RepairMiddle));
 
             Click(ViewFactory.GetView<IEntity, IGarageWindowView>(player).ToAbstractView().GetComponentInChildren<VehicleSaleInfoGarageView>(), "_speedUpRepairButton");
-            var speedUp = (SpeedUpRepairDialogView)((SpeedUpRepairDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
-            ItemQuantity card = player.Inventory.GetItems().First(i => i.ItemType == ItemType.RepairMiddle);
-            Click(speedUp.GetComponentsInChildren<RepairItemsCardView>().Single(v => v.Id == card.Id), "_selectButton");
+            ItemQuantity card = ChooseRepairCard(ItemType.RepairMiddle);
             Click(ViewFactory.GetView<IEntity, IRepairOfferBuyCardsDialogView>(card), "_confirmButton", 30);
 
             Assert.True(FsmHelper.FsmInfo.StoreWindowState.IsActive);

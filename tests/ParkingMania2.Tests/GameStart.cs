@@ -4,9 +4,11 @@ using System.Linq;
 using ParkingMania2.Economy;
 using ParkingMania2.Economy.Core.Fsm;
 using ParkingMania2.Economy.Existing;
+using ParkingMania2.Economy.Items;
 using ParkingMania2.Economy.Missions;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
+using ParkingMania2.Economy.Visualization.Views.Cards;
 using ParkingMania2.Economy.Visualization.Views.Dialogs;
 using ParkingMania2.Economy.Visualization.Views.Suitcases;
 using ParkingMania2.Events;
@@ -120,6 +122,15 @@ namespace ParkingMania2.Tests
             Host.Program.Click("_confirmButton");
             PlayerLoop.RunFrames(30);
             return pack;
+        }
+
+        // In the open speed-up repair dialog, the button of the player's repair card of that type is clicked.
+        internal static ItemQuantity ChooseRepairCard(ItemType type)
+        {
+            var speedUp = (SpeedUpRepairDialogView)((SpeedUpRepairDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
+            ItemQuantity card = PlayerManager.Instance.Player.Inventory.GetItems().First(i => i.ItemType == type);
+            Click(speedUp.GetComponentsInChildren<RepairItemsCardView>().Single(v => v.Id == card.Id), "_selectButton");
+            return card;
         }
 
         internal static BaseCampaignMission RunningCampaignMission()

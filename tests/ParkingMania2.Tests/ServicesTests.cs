@@ -102,9 +102,7 @@ namespace ParkingMania2.Tests
             player.Garage.SelectedVehicleInfo.SetHealth(0.2f);
             Assert.True(Host.Program.Click("_speedUpRepairButton"));
             PlayerLoop.RunFrames(30);
-            var speedUp = (SpeedUpRepairDialogView)((SpeedUpRepairDialogState)FsmHelper.FsmInfo.GarageDialogFsm.CurrentState).DialogView;
-            ItemQuantity card = player.Inventory.GetItems().First(i => i.ItemType == ItemType.RepairSmall);
-            GameStart.Click(speedUp.GetComponentsInChildren<RepairItemsCardView>().Single(v => v.Id == card.Id), "_selectButton");
+            GameStart.ChooseRepairCard(ItemType.RepairSmall);
             Assert.True(Host.Program.Click("_confirmButton"));
             PlayerLoop.RunFrames(30);
             Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "s3", AmazonMobileAnalytics.BucketName, AmazonMobileAnalytics.Instance.SavePath)));
