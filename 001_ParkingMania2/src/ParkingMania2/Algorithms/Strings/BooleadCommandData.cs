@@ -28,13 +28,15 @@ namespace ParkingMania2.Algorithms.Strings
 
         public bool IsOk()
         {
-            // Only AND and OR can report OK; every other operation reports not OK.
+            // Only AND, OR and XOR can report OK; every other operation reports not OK.
             switch (_operation)
             {
                 case BooleanOperation.AND:
                     return First.IsOk() && Second.IsOk();
                 case BooleanOperation.OR:
                     return First.IsOk() || Second.IsOk();
+                case BooleanOperation.XOR:
+                    return First.IsOk() ^ Second.IsOk();
                 default:
                     return false;
             }
