@@ -226,6 +226,7 @@ namespace ParkingMania2
             DontDestroyOnLoad(_instance);
 
             this._freeHeightCamera = this._heightDefault;
+            this._freeRadius = this._backOffsetDefault;
         }
 
         private void OnEnable()
