@@ -118,11 +118,11 @@ namespace ParkingMania2.Economy
             {
                 // Non-garbage items never block a spawn. With no garbage present, All over the
                 // remaining items passes.
-                if (city.ItemQuantityObjects.All(
+                if (Geometry.Primitives.Vector3g.Distance(playerPosition, garbageInfos[i].Position) > 15.0f &&
+                    city.ItemQuantityObjects.All(
                     item => item.ItemQuantity.ItemType != ItemType.Garbage ||
                     (item.Id != garbageInfos[i].Id &&
-                    Geometry.Primitives.Vector3g.Distance(item.Position, garbageInfos[i].Position) > 5.0f &&
-                    Geometry.Primitives.Vector3g.Distance(playerPosition, garbageInfos[i].Position) > 15.0f)))
+                    Geometry.Primitives.Vector3g.Distance(item.Position, garbageInfos[i].Position) > 5.0f)))
                 {
                     city.AddItemQuantityWorldObject(
                         new ItemQuantityWorldObject(
