@@ -174,7 +174,6 @@ namespace ParkingMania2.Economy
                 missionPack.MissionStarted += OnMissionPackMissionStarted;
                 missionPack.MissionFinished += OnMissionPackMissionFinished;
                 missionPack.Changed += OnMissionPackChanged;
-                missionPack.Completed += OnSelectedMissionPackCompleted;
 
                 if (MissionPackAdded != null)
                 {
