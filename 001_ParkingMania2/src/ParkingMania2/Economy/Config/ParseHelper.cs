@@ -84,7 +84,7 @@ namespace ParkingMania2.Economy.Config
 			float value;
 			// The default is divided too: bad input with a default of 50 gives 0.5, and "25" gives
 			// 0.25.
-			return (float.TryParse(s, out value) ? value : defaultValue) / 100;
+			return (float.TryParse(s, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out value) ? value : defaultValue) / 100;
 		}
 
 		public static bool ParseBool(string s)
