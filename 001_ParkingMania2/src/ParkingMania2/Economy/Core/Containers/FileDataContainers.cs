@@ -85,9 +85,11 @@ namespace ParkingMania2.Economy.Core.Containers
         {
             T data = default(T);
             var jsonData = Encoding.UTF8.GetString(bytes);
-            // The return value is not checked. The result is whatever TryDeserialize leaves in
-            // data, starting from default(T).
-            JsonSerializer.TryDeserialize(jsonData, ref data);
+            // A failed read throws, so GetData falls back to the default container's data and
+            // drops the unreadable bytes, as it does for text that is no JSON.
+            if (!JsonSerializer.TryDeserialize(jsonData, ref data)) {
+                throw new FormatException("Unable to deserialize " + typeof(T).Name);
+            }
             return data;
         }
 
