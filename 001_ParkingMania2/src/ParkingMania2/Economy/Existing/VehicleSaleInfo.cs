@@ -1622,14 +1622,14 @@ namespace ParkingMania2.Economy.Existing
 			{
 				PlayerManager.Instance.Player.AfterCrystalChanged += new Action<long, long>(this.OnAfterCrystalsChanged);
 				this._vehicleSaleInfo.Unlocked += new EventHandler(this.OnUnlocked);
-				this._vehicleSaleInfo.VehicleBrokenChange += new EventHandler<EventArgs>(this.OnVehicleBrokenChanged);
+				this._vehicleSaleInfo.VehicleBrokenForGuiChange += new EventHandler<EventArgs>(this.OnVehicleBrokenChanged);
 				this._vehicleSaleInfo.HealthChanged += new Action<VehicleSaleInfo, float, float>(this.OnVehicleSaleInfoHealthChanged);
 			}
 
 			protected override void UnsubscribeEvents()
 			{
 				this._vehicleSaleInfo.Unlocked -= new EventHandler(this.OnUnlocked);
-				this._vehicleSaleInfo.VehicleBrokenChange -= new EventHandler<EventArgs>(this.OnVehicleBrokenChanged);
+				this._vehicleSaleInfo.VehicleBrokenForGuiChange -= new EventHandler<EventArgs>(this.OnVehicleBrokenChanged);
 				this._vehicleSaleInfo.HealthChanged -= new Action<VehicleSaleInfo, float, float>(this.OnVehicleSaleInfoHealthChanged);
 				PlayerManager.Instance.Player.AfterCrystalChanged -= new Action<long, long>(this.OnAfterCrystalsChanged);
 			}
@@ -1646,7 +1646,7 @@ namespace ParkingMania2.Economy.Existing
 				{
 					return CommandData.GetData(CommandStatus.VehicleNotPurchased);
 				}
-				if (this._vehicleSaleInfo.IsBroken == false)
+				if (this._vehicleSaleInfo.IsBrokenForGui == false)
 				{
 					return CommandData.GetData(CommandStatus.VehicleIsAlreadyRepair);
 				}
