@@ -82,9 +82,10 @@ namespace ParkingMania2.Economy.Existing
                         if (!color.IsLocked)
                             color.IsShowed = value;
                     }
-                    
-                    base.IsShowed = value;
                 }
+
+                if (base.IsShowed != value)
+                    base.IsShowed = value;
             }
         }
         
