@@ -212,8 +212,9 @@ namespace ParkingMania2.Economy.Existing
 
         public float GetScaledParameter(VehicleParameterType parameterType)
         {
-            float scaleFactor = 1;
-            ScaleVehicleParams.TryGetValue(parameterType, out scaleFactor);
+            float scaleFactor;
+            if (!ScaleVehicleParams.TryGetValue(parameterType, out scaleFactor))
+                scaleFactor = 1;
 
             float offset = 0;
             OffsetVehicleParams.TryGetValue(parameterType, out offset);
