@@ -834,7 +834,7 @@ namespace ParkingMania2.Economy.Missions.Generation
                 }
             }
 
-            return possible.Where((ICard card, int i) => card.Count > 0).Take(maxDistinct).ToList();
+            return possible.Take(maxDistinct).Where((ICard card, int i) => card.Count > 0).ToList();
         }
 
         private static bool FindConfiguration(int cardCount, int maxDistinct, int possibleCount, SuitcaseInfo info, List<KeyValuePair<VehicleCard, float>> vehicleProbabilities, long[,,] d, out ConfigurationInfo configuration)
