@@ -552,10 +552,11 @@ namespace ParkingMania2.Economy.Missions
                     Change();
                 }
 
-                // Keeps the state machine's selected mission in step. It becomes null if no
-                // replacement was generated.
+                // Keeps the pack's and the state machine's selected mission in step. It becomes
+                // null if no replacement was generated.
                 if (wasSelected)
                 {
+                    SelectedMission = newMission;
                     FsmHelper.FsmInfo.SelectedMissionState.Mission = newMission;
                 }
 
