@@ -373,6 +373,8 @@ namespace ParkingMania2.Economy
                 ConfigHelper.LastSuccessConfig = null; 
                 // Destroy resets _showReport to false, so the flag must be set after this call.
                 Destroy();
+                _instance = this;
+                _player = null;
 
                 var resultLoadPlayerNextTime = true;
                 var message = "config apply failed, please make clean installation";
@@ -418,8 +420,8 @@ namespace ParkingMania2.Economy
             }
 
             // A false argument creates a fresh player; true attempts to load the save again. The
-            // instance is set again first, since Destroy after a failed config apply dropped it and
-            // ConfigHelper.Apply would otherwise make and init a second one.
+            // reload always runs on this manager, which stayed the instance while the sheet was
+            // shown.
             _instance = this;
             Init(loadPlayerNextTime);
         }
