@@ -97,8 +97,8 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Garage
 
         protected virtual void OnVehicleParamsChanged(object sender, SingleEventArgs<VehicleParameters> oldVehicleParams)
         {
-            // Shows the params carried by the event rather than rereading _model.VehicleParams.
-            SetViewField(() => _view.SetVehicleParams(oldVehicleParams.Data));
+            // Rereads _model.VehicleParams, since the event carries the previous params.
+            SetViewField(() => _view.SetVehicleParams(_model.VehicleParams));
         }
 
         protected virtual void OnSelectionChanged(object sender, EventArgs eventArgs)
