@@ -174,7 +174,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Missions.MissionMenu
 					var hasSuitcase = mission.MissionAward.GetAwards<SuitcaseAward>().Any(a => a.AwardType == AwardType.MissionPackAward);
 					// Scales a mission's total award weight between the pack's extremes: the
 					// lowest total maps to 0 and the highest to 1.
-					missionMenuButtonView.SetNormalizedAwardWeight((weight - minProgress) / (maxProgress - minProgress), hasSuitcase);
+					missionMenuButtonView.SetNormalizedAwardWeight(maxProgress > minProgress ? (weight - minProgress) / (maxProgress - minProgress) : 0, hasSuitcase);
 				}
 			}
 
