@@ -239,7 +239,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Windows
         /// </summary>
         private void OnUpgradeButtonClicked()
         {
-            MissionLogic.Campaign.Commands.ICommandData commandData = CanCustomize();
+            MissionLogic.Campaign.Commands.ICommandData commandData = CanUpgrade();
             if( commandData.IsOk() )
             {
                 GameEventSystem.Instance.AddEvent( new VehicleComponentsButtonClickEvent() );
