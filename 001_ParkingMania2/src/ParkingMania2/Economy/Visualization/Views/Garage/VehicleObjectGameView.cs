@@ -60,11 +60,11 @@ namespace ParkingMania2.Economy.Visualization.Views.Garage
 		{
 			var currentPosition = Vehicle.transform.position;
             var newPosition = position.ToVector3();
-			var currentAngle = Vehicle.transform.rotation.eulerAngles.z;
+			var currentAngle = Vehicle.transform.rotation.eulerAngles.y;
 			var newAngle = angle;
 
             var isAngleEqual = Math.Abs(newAngle - currentAngle) <= float.Epsilon;
-			if (newPosition != currentPosition && !isAngleEqual) 
+			if (newPosition != currentPosition || !isAngleEqual) 
 			{
                 Vehicle.MoveTO(newPosition, Quaternion.AngleAxis (newAngle, Vector3.up));
 			}
