@@ -523,7 +523,18 @@ namespace ParkingMania2.Economy.Visualization.Views.Windows
                 .ObserveOnMainThread()
                 .Subscribe(json =>
                 {
-                    var config = ConfigManager.LoadConfigFromJson(json);
+                    Config.Config config;
+                    try
+                    {
+                        config = ConfigManager.LoadConfigFromJson(json);
+                    }
+                    catch (Exception ex)
+                    {
+                        TorralioLogger.Exception(ex);
+                        UpdateConfigLabel("Error: config not parsed", Color.red);
+                        _fadeRoot.gameObject.SetActive(false);
+                        return;
+                    }
 
                     if (config != null)
                     {
