@@ -15,6 +15,7 @@ namespace ParkingMania2.Engine
     {
         public Int32 MaxNumberOfObjectToCreate = 50;
         private readonly List<PoolItem> _poolObject = new List<PoolItem>();
+        private readonly HashSet<Transform> _activeVehicles = new HashSet<Transform>();
         
         private void Update()
         {
@@ -26,10 +27,11 @@ namespace ParkingMania2.Engine
             int i;
             for (i = 0; i < _poolObject.Count; i++)
             {
-                // Takes the first item with the same link. Items stay in the list while
+                // Takes the first free item with the same link. Items stay in the list while
                 // deactivated.
-                if (_poolObject[i].Parent == parent)
+                if (_poolObject[i].Parent == parent && !_activeVehicles.Contains(_poolObject[i].Vehicle.transform))
                 {
+                    _activeVehicles.Add(_poolObject[i].Vehicle.transform);
                     _poolObject[i].Vehicle.transform.parent = parentTransform;
                     _poolObject[i].Vehicle.MoveTO(position, rotation);
                     _poolObject[i].Vehicle.VehiclePhysics.Activate();
@@ -39,13 +41,14 @@ namespace ParkingMania2.Engine
 
             if (_poolObject.Count == MaxNumberOfObjectToCreate)
             {
-                // At the cap, a link with no existing item gets null and isInstantiated stays
+                // At the cap, a link with no free item gets null and isInstantiated stays
                 // false.
                 return null;
             }
 
             var item = new PoolItem(parent, position, rotation, parentTransform);
             _poolObject.Add(item);
+            _activeVehicles.Add(item.Vehicle.transform);
             isInstantiated = true;
             item.Vehicle.gameObject.SetActive(true);
             item.Vehicle.MoveTO(position, rotation);
@@ -65,6 +68,7 @@ namespace ParkingMania2.Engine
                 vehicle.EffectsVehicleWheelsSpawner.DisableEffects();
             }
             vehicle.VehiclePhysics.Deactivate();
+            _activeVehicles.Remove(vehicle.Transform);
             // Deactivation parks the vehicle far below the map, keeping x and z, instead of
             // disabling its GameObject.
             vehicle.Transform.position = new Vector3(vehicle.Transform.position.x, -10000f, vehicle.Transform.position.z);
@@ -74,6 +78,7 @@ namespace ParkingMania2.Engine
         {
             // Drops only the pool's references. Vehicles already created stay in the scene.
             _poolObject.Clear();
+            _activeVehicles.Clear();
         }
     }
 }
