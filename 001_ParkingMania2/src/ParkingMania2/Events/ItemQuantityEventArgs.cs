@@ -37,7 +37,14 @@ namespace ParkingMania2.Events
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                // ItemQuantity's hash stays by reference, so its compared values are hashed.
+                hash = hash * 31 + (Before != null ? (int)Before.ItemType * 31 + Before.Quantity.GetHashCode() : 0);
+                hash = hash * 31 + (After != null ? (int)After.ItemType * 31 + After.Quantity.GetHashCode() : 0);
+                return hash;
+            }
         }
 
         public override string ToString()
