@@ -96,6 +96,11 @@ namespace ParkingMania2
                 _cameraTargetRot.x -= Input.GetAxis("Mouse Y") * YSensitivity;
                 _cameraTargetRot.x = Mathf.Clamp(_cameraTargetRot.x, MinimumX, MaximumX);
             }
+            else if (_followRotation)
+            {
+                Vector3 worldRot = WorldContainer.Instance.CurrentPlayerVehicle.transform.TransformDirection(_followRot);
+                _cameraTargetRot = Quaternion.FromToRotation(Vector3.forward, worldRot).eulerAngles;
+            }
 
             if (_followPosition)
             {
@@ -129,7 +134,7 @@ namespace ParkingMania2
                 _camera.transform.position = _position;
             }
 
-            // Re-captures the follow offsets from the target position and current rotation, so
+            // Re-captures the follow offsets from the target position and target rotation, so
             // this frame's moves become the new offset.
             UpdateFollowPositionAndRotation();
         }
@@ -148,7 +153,7 @@ namespace ParkingMania2
             }
             if (_followRotation)
             {
-                _followRot = _camera.transform.rotation * Vector3.forward;
+                _followRot = Quaternion.Euler(_cameraTargetRot) * Vector3.forward;
                 _followRot = WorldContainer.Instance.CurrentPlayerVehicle.transform.InverseTransformDirection(_followRot);
             }
         }
