@@ -71,7 +71,7 @@ namespace ParkingMania2.Geometry
                 {
                     Quaternion quaternion = Quaternion.LookRotation(vertices[j] - vertices[i]);
 
-                    RotatePoints(vertices, copyVertices, quaternion);
+                    RotatePoints(vertices, copyVertices, Quaternion.Inverse(quaternion));
 
                     float angleDeg = GetZAngleDeg(copyVertices);
                     var newQuaternion = Quaternion.Euler(Vector3.forward * angleDeg);
