@@ -33,7 +33,7 @@ namespace ParkingMania2.LocalizationSystem
             {
                 if (source[i] == SKIP_SYMBOL)
                 {
-                    result.Append(source[i + 1]);
+                    if (i + 1 < source.Length) result.Append(source[i + 1]);
                     i++;
                 }
                 else if (source[i] == SPECIFIC_SYMBOL)
