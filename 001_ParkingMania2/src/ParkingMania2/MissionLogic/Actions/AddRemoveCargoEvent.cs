@@ -67,7 +67,8 @@ namespace ParkingMania2.MissionLogic.Actions
                     }
                     else
                     {
-                        obj.RemoveEvent(Fsm, BrokenEventName.Value, EventType);
+                        obj.RemoveEvent(PlayMakerFSM.FindFsmOnGameObject(Fsm.GameObject, TargetFsm.Value).Fsm,
+                            BrokenEventName.Value, EventType);
                     }
                 }
             }
