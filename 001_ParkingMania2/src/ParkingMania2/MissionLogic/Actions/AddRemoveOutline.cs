@@ -47,6 +47,8 @@ namespace ParkingMania2.MissionLogic.Actions
                     }
                 }
             }
+
+            Finish();
         }
     }
 }
