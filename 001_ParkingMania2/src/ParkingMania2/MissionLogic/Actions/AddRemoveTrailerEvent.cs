@@ -65,7 +65,8 @@ namespace ParkingMania2.MissionLogic.Actions
                     }
                     else
                     {
-                        obj.RemoveEvent(Fsm, EventName.Value, EventType);
+                        obj.RemoveEvent(PlayMakerFSM.FindFsmOnGameObject(Fsm.GameObject, TargetFsm.Value).Fsm,
+                            EventName.Value, EventType);
                     }
                 }
             }
