@@ -76,8 +76,8 @@ namespace ParkingMania2.MissionLogic.Actions
                 trailerVisualizer.VehicleInstance.VehiclePhysics.DetachFromTractor();
             }
 
-            // Handlers are set up only when a button prefab is given.
-            if (DefaultAttachButton.Value != null)
+            // Handlers are set up only when attaching and a button prefab is given.
+            if (AttachTrailer && DefaultAttachButton.Value != null)
             {
                 // On re-entry, the previous handlers and button are removed first so subscriptions
                 // never stack.
