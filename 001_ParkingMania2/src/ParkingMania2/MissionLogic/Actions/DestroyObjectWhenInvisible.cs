@@ -23,13 +23,13 @@ namespace ParkingMania2.MissionLogic.Actions
 			    FsmGameObject phys = GameObjects[i];
 			    if (phys.Value == null) // null destroyed
 			    {
-				    return;
+				    continue;
 			    }
 			    // An inactive object is destroyed at once instead of receiving the component.
 			    if (!phys.Value.activeInHierarchy)
 			    {
 				    UnityEngine.Object.Destroy(phys.Value);
-				    return;
+				    continue;
 			    }
 			    // Active objects are handed to DestroyWhenInvisible rather than being destroyed
 			    // here.
