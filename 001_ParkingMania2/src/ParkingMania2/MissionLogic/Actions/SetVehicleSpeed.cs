@@ -49,7 +49,7 @@ namespace ParkingMania2.MissionLogic.Actions
 			// Otherwise velocity shrinks by 5% each frame until the check below passes. With Speed
 			// 0, that is once the magnitude drops to 0.1 or below.
 			rb.velocity *= 0.95f;
-			if (rb.velocity.sqrMagnitude <= Speed.Value * 3.6f + 0.01f)
+			if (rb.velocity.sqrMagnitude <= (Speed.Value * 3.6f) * (Speed.Value * 3.6f) + 0.01f)
 			{
 				Finish();
 			}
