@@ -135,11 +135,11 @@ namespace ParkingMania2.MissionLogic.Campaign.Presenter
 
         protected virtual IVehicleUpgradeButtonView GetSelectedVehicleUpgradeView()
         {
-            // The first upgrade in category order that has not been shown is selected. When every
-            // upgrade has been shown, the selection is null.
+            // The first unlocked upgrade in category order that has not been shown is selected. When
+            // every unlocked upgrade has been shown, the selection is null.
             VehicleUpgrade selectedVehicleUpgrade = _model.Upgrades.FirstOrDefault(m =>
             {
-                return !m.IsShowed;
+                return !m.IsShowed && !m.IsLocked;
             });
 
             if (selectedVehicleUpgrade == null)
