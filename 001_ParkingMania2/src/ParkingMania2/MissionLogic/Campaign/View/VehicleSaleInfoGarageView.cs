@@ -198,7 +198,7 @@ namespace ParkingMania2.MissionLogic.Campaign.View
         for (int i = 0; i < (dataCount - widgetCount); i++)
         {
           BarVehicleParameterWidget magnet = GameObject.Instantiate<BarVehicleParameterWidget>(_barVehicleParameterWidgetPrefab);
-          magnet.transform.SetParent(_parametersPanelCanvasGroup.transform);
+          magnet.transform.SetParent(_parametersPanelCanvasGroup.transform, false);
         }
         widgetCount = dataCount;
       }
