@@ -174,11 +174,10 @@ namespace ParkingMania2.MissionLogic.Conditions
         {
             foreach(ParkingVisualizer pv in _parkingVisualizers)
             {
-                // An inactive spot ends the whole check for this frame, including any spots listed
-                // after it.
+                // An inactive spot is skipped; spots listed after it are still checked.
                 if (!pv.gameObject.activeInHierarchy)
                 {
-                    return;
+                    continue;
                 }
 
                 Vector3 delta = _vehicleVisualizer.VehicleInstance.transform.position - pv.transform.position;
