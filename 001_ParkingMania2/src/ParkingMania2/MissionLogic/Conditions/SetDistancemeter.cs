@@ -63,12 +63,12 @@ namespace ParkingMania2.MissionLogic.Conditions
 
             if (FsmOwnersToTransforms(AddTargets, out _addTargets))
             {
-                Distancemeter.Instance.SetTargets(_addTargets);
+                Distancemeter.Instance.AddTargets(_addTargets);
             }
 
             if (FsmOwnersToTransforms(DeleteTargets, out _deleteTargets))
             {
-                Distancemeter.Instance.SetTargets(_deleteTargets);
+                Distancemeter.Instance.RemoveTargets(_deleteTargets);
             }
 
             Finish();
