@@ -95,7 +95,6 @@ namespace ParkingMania2.MissionLogic.CutScenes {
 			}
 
 			if (_cameraTransform != null) {
-				_cameraTransform.parent = CameraMovement.Instance.transform.parent;
 				// The camera ends at the scene root, whatever its parent was before Init.
 				CameraMovement.Instance.transform.parent = null;
 				CameraMovement.Instance.transform.position = _cameraPos;
