@@ -568,15 +568,15 @@ namespace ParkingMania2.Navigation
 
             INavigationSystem navigationSystem = GameEngine.Instance.NavigationSystem;
             NavigationSystem.SetNearestTarget(PlayerManager.Instance.Player.City.PossibleNavigationTargets);
-            // The route is found on a worker thread. The result is applied on the main thread,
-            // where _lastPath and _drawList are read.
-            _calculatePath = Observable.Start(() => { return CalculatePath(navigationSystem); })
+            // The route is found and applied on the main thread, where the cached meshes,
+            // _lastPath and _drawList are read.
+            _calculatePath = Observable.Start(() => { return CalculatePath(navigationSystem); }, Scheduler.MainThread)
                 .ObserveOnMainThread()
                 .Subscribe(pathInfo =>
                 {
                     _lastPath = pathInfo;
                     UpdateDrawListPath();
-                }, ex => { TorralioLogger.Exception("UpdatePathAsync: ", ex); }, () => { _updating = false; });
+                }, ex => { TorralioLogger.Exception("UpdatePathAsync: ", ex); _updating = false; }, () => { _updating = false; });
         }
 
         private IWaypointLinkMesh[,,] _meshes;
