@@ -79,6 +79,15 @@ namespace ParkingMania2.Navigation
 
         public void BuildGraph(List<WaypointLink> links)
         {
+            for (var i = 0; i < _count; i++)
+            {
+                for (var j = 0; j < _count; j++)
+                {
+                    _distances[i, j] = i == j ? 0f : float.PositiveInfinity;
+                    _parent[i, j] = i == j ? i : -1;
+                }
+            }
+            ClearCalculated();
             foreach (var link in links)
             {
                 var from = link.First.Num;
