@@ -214,15 +214,18 @@ namespace ParkingMania2
             var navigationCount = _navPoints.Count;
             for (int i = 0, n = navigationTargets.Count - navigationCount; i <= n; ++i)
             {
-                for (int j = 0; j < navigationCount; ++j)
+                int j = 0;
+                for (; j < navigationCount; ++j)
                 {
                     if (navigationTargets[i + j] != _navPoints[j])
-                        continue;
-
-                    navigationTargets.RemoveRange(i, navigationCount);
-                    PlayerManager.Instance.Player.City.PossibleNavigationTargets = navigationTargets;
-                    return;
+                        break;
                 }
+                if (j < navigationCount)
+                    continue;
+
+                navigationTargets.RemoveRange(i, navigationCount);
+                PlayerManager.Instance.Player.City.PossibleNavigationTargets = navigationTargets;
+                return;
             }
         }
 
