@@ -147,9 +147,9 @@ namespace ParkingMania2 {
 			    }
 			    var meshFilterCount = Reference.GetComponentsInChildren<MeshFilter>(true).Length > 0;
 				var isResourceLink = Reference.GetComponent<PrefabManagement.ResourceLink>() != null;
-                if (Reference.GetComponent<PrefabManagement.ResourceLink>() == null) { return false; }
+                if (Reference.GetComponent<PrefabManagement.ResourceLink>() == null) { return meshFilterCount; }
 			    var resouceExists = Resources.Load<GameObject>(Reference.GetComponent<PrefabManagement.ResourceLink>().Path) != null;
-			    if (Resources.Load<GameObject>(Reference.GetComponent<PrefabManagement.ResourceLink>().Path) == null) { return false; }
+			    if (Resources.Load<GameObject>(Reference.GetComponent<PrefabManagement.ResourceLink>().Path) == null) { return meshFilterCount; }
                 // All() over no MeshFilters yields true, so a linked prefab without any counts as
                 // having mesh.
                 var IsResourceLinkHasMesh = Resources.Load<GameObject>(Reference.GetComponent<PrefabManagement.ResourceLink>().Path).GetComponentsInChildren<MeshFilter>(true).All(filter => filter.sharedMesh != null);
