@@ -50,11 +50,11 @@ namespace ParkingMania2.Scripts.UGUI.Managers
         public void StartLoading(IEnumerator<float> loadEnumerator)
         {
             _loadingEnumerator = IEContinueLoading(loadEnumerator, _loadingEnumerator);
-            // The stopped coroutine's enumerator is dropped mid-way, so its remaining steps never
-            // run and no UILoadEndEvent is sent for it.
+            // The stopped coroutine's enumerator continues inside the combined one, so its
+            // remaining steps still run before the new ones, and one UILoadEndEvent covers both.
             if(_currentLoadingCoroutine != null)
                 StopCoroutine(_currentLoadingCoroutine);
-            _currentLoadingCoroutine = StartCoroutine(IEStartLoading(loadEnumerator));
+            _currentLoadingCoroutine = StartCoroutine(IEStartLoading(_loadingEnumerator));
         }
 
         private IEnumerator<float> IEContinueLoading(IEnumerator<float> newLoadEnumerator, IEnumerator<float> oldLoadingEnumerator)
