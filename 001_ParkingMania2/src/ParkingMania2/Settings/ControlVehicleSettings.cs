@@ -77,7 +77,7 @@ namespace ParkingMania2.Settings
                     switch (this._typeVehicle)
                     {
                         case EnumControlTypeVehicle.Car:
-                            this.Feature ^= EnumControlFeature.PitchUpDown;
+                            this.Feature &= ~EnumControlFeature.PitchUpDown;
                             break;
                         case EnumControlTypeVehicle.Forklift:
                             // If PitchUpDown is already set, |= leaves Feature unchanged and the
