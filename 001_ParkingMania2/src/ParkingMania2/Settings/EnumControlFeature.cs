@@ -12,6 +12,6 @@ namespace ParkingMania2.Settings
         None = 0,
         AttachTrailer = 1,
         DetachTrailer = 2,
-        PitchUpDown = 3
+        PitchUpDown = 4
     }
 }
