@@ -68,8 +68,8 @@ namespace ParkingMania2.SpecialObjects
                 return;
 
             // The threshold scales with mass. With mass 1000, multiplier 1 and a 0.02 s step, the
-            // collision impulse must reach 50000 to break.
-            float impulse = collision.impulse.magnitude * Time.fixedDeltaTime;
+            // collision impulse must reach 20 to break.
+            float impulse = collision.impulse.magnitude / Time.fixedDeltaTime;
             if (impulse >= mass * _breakForceMultiplier)
             {
                 _rigidbody.isKinematic = false;
