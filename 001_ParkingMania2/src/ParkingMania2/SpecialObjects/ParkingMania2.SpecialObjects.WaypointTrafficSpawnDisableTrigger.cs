@@ -49,7 +49,10 @@ namespace ParkingMania2.SpecialObjects
 			// This is a snapshot taken once per enable. Waypoints are tested by position against
 			// the collider's world bounds, so a later move of the box or of a waypoint is not
 			// picked up until it is re-enabled.
-			_containsWaypoint = waypoints.Where(waypoint => _trigger.bounds.Contains(waypoint.Position)).ToList();
+			_trigger.enabled = true;
+			var bounds = _trigger.bounds;
+			_trigger.enabled = false;
+			_containsWaypoint = waypoints.Where(waypoint => bounds.Contains(waypoint.Position)).ToList();
 		}
 		void OnDisable()
 		{
