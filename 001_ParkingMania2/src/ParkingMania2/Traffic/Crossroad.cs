@@ -60,6 +60,17 @@ namespace ParkingMania2.Traffic
 
         private void UpdatePath()
         {
+            // A path with no lights has no state to cycle through, so it passes its turn on.
+            if (Pathes[_currentPathNum].TrafficLights.Length == 0)
+            {
+                _currentPathNum++;
+                if (_currentPathNum >= Pathes.Length)
+                {
+                    _currentPathNum = 0;
+                }
+                return;
+            }
+
             // A path that has just become current is still red from its previous turn. Switching
             // it to green before the switch statement starts its green phase on this same frame.
             if (GetPathTrafficLightsState(_currentPathNum) == TrafficLight.TrafficLightState.Red)
