@@ -283,7 +283,7 @@ namespace ParkingMania2.Traffic
 
 			if (distance < stopDistance)
 			{
-				var value = (distance - deccelDistance) / (stopDistance - deccelDistance);
+				var value = (stopDistance - distance) / (stopDistance - deccelDistance);
 				value = value * value;
 				return -value;
 			}
