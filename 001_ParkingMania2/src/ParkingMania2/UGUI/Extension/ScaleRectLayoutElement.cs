@@ -26,11 +26,24 @@ namespace ParkingMania2.UGUI.Extension
             {
                 if (_layoutElement == null)
                 {
-                    _layoutElement = GetComponent<ILayoutElement>();
+                    _layoutElement = FindLayoutElement();
                 }
 
                 return _layoutElement;
             }
+        }
+
+        private ILayoutElement FindLayoutElement()
+        {
+            foreach (ILayoutElement element in GetComponents<ILayoutElement>())
+            {
+                if (!ReferenceEquals(element, this))
+                {
+                    return element;
+                }
+            }
+
+            return null;
         }
 
         private RectTransform _rectTransform;
@@ -86,7 +99,7 @@ namespace ParkingMania2.UGUI.Extension
             base.Awake();
 
             _rectTransform = GetComponent<RectTransform>();
-            _layoutElement = GetComponent<ILayoutElement>();
+            _layoutElement = FindLayoutElement();
         }
 
         protected override void OnEnable()
