@@ -148,6 +148,7 @@ namespace ParkingMania2.UGUI.Widgets.Control.Throttle
 					// of 200 and a point 150 from the left, delta is 0.75.
 					localPoint -= rectTransform.rect.position;
 					var delta = localPoint[axis]/rectTransform.rect.size[axis];
+					if(this._currentButtonsWidget.ReverseValue) { delta = 1f - delta; }
 					// Flip control mirrors the strip, so 0.75 becomes 0.25.
 					var localValue = flipControlEnabled ? 1f - delta : delta;
 					// Outside the strip the value saturates at -1 or 1, whatever the slider's
