@@ -30,13 +30,13 @@ namespace UniRx
 
     /// <summary>
     /// Holds a value and tells subscribers the current value at once, then each change made through
-    /// Value. The game also writes the serialized field value directly, which tells no one.
+    /// Value.
     /// </summary>
     [Serializable]
     public class ReactiveProperty<T> : IObservable<T>
     {
         [SerializeField]
-        public T value;
+        T value;
 
         [NonSerialized]
         readonly Subject<T> _changed = new Subject<T>();

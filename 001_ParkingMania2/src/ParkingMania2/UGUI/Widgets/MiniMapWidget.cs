@@ -163,7 +163,7 @@ namespace ParkingMania2.UGUI.Widgets
                 curWidget.AngleOffset = Mathf.Lerp(curWidget.AngleOffset, deltaAngleOffset, Time.unscaledDeltaTime);
             }
 
-            _canPushPauseEvent.value = CanPushPauseEvent();
+            _canPushPauseEvent.Value = CanPushPauseEvent();
         }
 
         protected override void OnRectTransformDimensionsChange()
