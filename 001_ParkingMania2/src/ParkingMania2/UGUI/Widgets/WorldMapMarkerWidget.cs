@@ -71,7 +71,7 @@ namespace ParkingMania2.UGUI.Widgets
             // ConstrainRect's result is subtracted to pull the visible rects back inside the
             // bounds.
             src.position -= new Vector3(sub.x, sub.y, 0);
-            Clamped = sub.sqrMagnitude < 0.0001f;
+            Clamped = sub.sqrMagnitude >= 0.0001f;
         }
     }
 }
