@@ -278,8 +278,10 @@ namespace ParkingMania2.UGUI.World
 
             if (RenderTexture != null)
             {
+                RenderTexture.Release();
                 RenderTexture.width = _textureWidth;
                 RenderTexture.height = _textureHeight;
+                RenderTexture.Create();
             }
         }
 
