@@ -169,7 +169,7 @@ namespace ParkingMania2.Vehicles
                 }
             }
 
-            var dir = _attachedPosition - localPos;
+            var dir = _attachedPosition - _platform.CachedTransform.InverseTransformPoint(CachedTransform.position);
 
             var distToDir = dir.normalized;
 
