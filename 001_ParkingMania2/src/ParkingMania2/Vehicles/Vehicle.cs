@@ -456,7 +456,7 @@ namespace ParkingMania2.Vehicles
             {
                 return;
             }
-            PutItems(cargoPlatform.CargoList,platform);
+            PutItems(new List<Cargo>(cargoPlatform.CargoList),platform);
         }
 
         public void PutItems(List<Cargo> cargoes, CargoPlatform platform)
@@ -474,10 +474,6 @@ namespace ParkingMania2.Vehicles
             for (int counter = 0; counter < cargoes.Count; counter++)
             {
                 platform.AddPhysicsCargo(cargoes[counter], true, 1f);
-            }
-            for (int counter = 0; counter < cargoes.Count; counter++)
-            {
-                cargoes[counter].Remove(false);
             }
         }
 
