@@ -206,6 +206,7 @@ namespace RootMotion.Demos
 
         public void SetAccelerationAndStartPosition(float acceleration, Vector3 start)
         {
+            _acceleration = acceleration;
             // Resets only if the start moved over 1 cm or no widening is pending.
             if ((_startPosition - start).sqrMagnitude > 0.0001  || Math.Abs(randomMax) < 0.00001f)
             {
