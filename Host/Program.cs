@@ -67,12 +67,13 @@ namespace Host
 					typeof(WorldMapRender).GetField(material, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mapRender, new Material(Shader.Find("Road")));
 				// The garage prefab (art, blank on the stand-in) holds the garage camera; it stands here instead.
 				new GameObject("CameraGarage").AddComponent<CameraGarage>();
-				// The scene's lighting and music data: a day of four sun slots and one silent track.
+				// The scene's lighting and sound data: a day of four sun slots, one silent track and one silent cry of pain.
 				var environment = new GameObject("EnvironmentManager").AddComponent<EnvironmentManager>();
 				environment.SunTimes = Enumerable.Range(0, 4).Select(i => new SunParameters { Name = "Sun" + i, Intensity = 1f }).ToArray();
 				environment.GarageSunParameters = new SunParameters { Name = "Garage", Intensity = 1f };
 				var sound = new GameObject("SoundManager").AddComponent<SoundManager>();
 				sound.MusicTracks = new[] { AudioClip.Create("Music", 44100 * 60, 1, 44100, false) };
+				sound.ManOuchSounds = new[] { AudioClip.Create("Ouch", 44100, 1, 44100, false) };
 				// The cars of the shipped config, one blank car each, to go into the world container's vehicles prefab.
 				foreach (var id in new[] { "sedan", "pickup" })
 				{

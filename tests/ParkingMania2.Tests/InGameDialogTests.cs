@@ -122,4 +122,30 @@ namespace ParkingMania2.Tests
             Assert.NotNull(RunningCampaignMission());
         }
     }
+
+    // A car broken in a mission shows the broken-car dialog until it is whole again; once its health has partly come
+    // back, the dialog's gem repair still repairs it.
+    public class BrokenCarDialogTests
+    {
+        static BrokenCarDialogTests()
+        {
+            GameStart.NewDataFolder("brokencar");
+            GameStart.IntoMission();
+        }
+
+        [Fact]
+        public void GemRepairOfAPartlyRestoredCarRepairsItAndClosesTheDialog()
+        {
+            var vehicle = PlayerManager.Instance.Player.Garage.SelectedVehicleInfo;
+            vehicle.SetHealth(0f);
+            PlayerLoop.RunFrames(30);
+            Assert.Contains("VehicleBrokenDialogView", InGameDialogs.OpenDialogViews());
+
+            vehicle.SetHealth(0.25f);
+            Assert.True(Host.Program.Click("_repairButton"));
+            PlayerLoop.RunFrames(30);
+            Assert.Equal(1f, vehicle.Health, 3);
+            Assert.DoesNotContain("VehicleBrokenDialogView", InGameDialogs.OpenDialogViews());
+        }
+    }
 }

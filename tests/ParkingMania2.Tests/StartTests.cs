@@ -129,6 +129,23 @@ namespace ParkingMania2.Tests
         }
     }
 
+    // A config file in the save folder that is JSON but no config: the shipped config is taken as well.
+    public class ConfigShapeStartTests
+    {
+        static ConfigShapeStartTests()
+        {
+            GameStart.NewDataFolder("configshape");
+        }
+
+        [Fact]
+        public void ConfigOfAnotherShapeFallsBackToTheShippedOne()
+        {
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.json"), "[]");
+            GameStart.IntoMission();
+            Assert.NotNull(GameStart.RunningCampaignMission());
+        }
+    }
+
     // A config whose expression cannot be parsed fails to apply at the start: the game's sheet is shown once per retry.
     public class BrokenConfigStartTests
     {
