@@ -6,6 +6,7 @@ using ParkingMania2.Economy.Missions.Daily;
 using ParkingMania2.Economy.Visualization;
 using ParkingMania2.Economy.Visualization.Views;
 using ParkingMania2.MissionLogic.Campaign.View;
+using ParkingMania2.Settings;
 using ParkingMania2.UGUI.Widgets.Control.Throttle;
 using ParkingMania2.UGUI.Widgets.Control.Wheel;
 using TMPro;
@@ -16,7 +17,7 @@ using Xunit;
 namespace ParkingMania2.Tests
 {
     // A new player is sent into the first campaign mission: the car stands at the mission's start with the camera on
-    // it, the HUD's controls drive it, the HUD's city game view holds a view per mission of the city, and the in-game pause dialog stops the
+    // it, the HUD's controls drive it and switch its camera, the HUD's city game view holds a view per mission of the city, and the in-game pause dialog stops the
     // mission's clock while it is shown and shows the progress of the player's job.
     public class MissionViewTests
     {
@@ -36,6 +37,19 @@ namespace ParkingMania2.Tests
             Assert.Equal(mission.StartRotation, car.transform.eulerAngles.y, 2);
             PlayerLoop.RunFrames(30);
             Assert.InRange(Vector3.Distance(CameraMovement.Instance.transform.position, car.transform.position), 1f, 30f);
+        }
+
+        // The HUD's camera type button switches to the free-move camera, which stands back from the car.
+        [Fact]
+        public void CameraTypeButtonSwitchesToAFreeMoveCameraStandingBackFromTheCar()
+        {
+            var car = WorldContainer.Instance.CurrentPlayerVehicle;
+            Assert.True(Host.Program.Click("_cameraTypeButton"));
+            PlayerLoop.RunFrames(30);
+            Assert.Equal(EnumCameraType.FreeMove, PlayerManager.Settings.CameraSettings.CameraType);
+            var offset = CameraMovement.Instance.transform.position - car.transform.position;
+            offset.y = 0;
+            Assert.InRange(offset.magnitude, 5f, 30f);
         }
 
         // The HUD's controls as the default settings choose them (wheel slider, automatic throttle) drive the car.
