@@ -513,7 +513,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             // FsmInfo.InGameState is evaluated here, when the transition object is built, not when
             // it fires. It holds the state set while gameState was created above, so this line has
             // to stay after that AddState.
-            fsm.AddTransition(inGameFadeTransition = new ControlTransition(new SetStateTransition<FadeInControlEvent>(postLoadingFadeState, (IState)gameState, FsmInfo.InGameState)));
+            fsm.AddTransition(inGameFadeTransition = new ControlTransition(new SetStateTransition<FadeInControlEvent>(postLoadingFadeState, gameState, FsmInfo.InGameState)));
             IControlTransition inGameLoadEndTransition;
             fsm.AddTransition(inGameLoadEndTransition = new ControlTransition(new CompositeTransition(new EmptyTransition<UILoadEndEvent>(emptyState, postLoadingFadeState), inGameFadeTransition)));
             IControlTransition inGameUnloadTransition;
@@ -572,7 +572,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             FsmInfo.SplashScreenState = splashScreeState;
             fsm.SetCurrentState(splashScreeState);
         
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -591,7 +591,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new EmptyTransition<SettingsButtonClickEvent>(gameState, gameSettingsState));
             fsm.AddTransition(new EmptyTransition<BackButtonClickEvent>(gameSettingsState, gameState));
             fsm.SetCurrentState(gameState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         public static IFiniteStateMachine CreateEmptyWindowsFsm()
@@ -603,7 +603,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddState(emptyMenuState = new WindowState(UGUIRoot.WindowType.EmptyGameMenu, false, null));
          
             fsm.SetCurrentState(emptyMenuState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -628,7 +628,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             // not name a target state.
             fsm.AddTransition(new EnableRestartMissionTransision<EnableRestartMissionControlEvent>(missionState));
             fsm.AddTransition(new CancelMissionTransition<CancelMissionControlEvent>(missionState));
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -645,7 +645,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             FsmInfo.SelectedMissionState = selectedMissionState;
             fsm.SetCurrentState(selectedMissionState);
             fsm.AddTransition(new SelectedMissionToSelectedMissionTransition(selectedMissionState, selectedMissionState));
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         public static IFiniteStateMachine CreateLoadingWindowsFsm()
@@ -658,7 +658,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             // window.
             fsm.AddTransition(new ProcessEventTransition<AbstractLoadProgressEvent>(loadingWindowState, loadingWindowState));
             fsm.SetCurrentState(loadingWindowState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -749,7 +749,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new EmptyTransition<BackButtonClickEvent>(storeState, settingsState));
             fsm.AddTransition(new EmptyTransition<BackButtonClickEvent>(storeState, visualCardsMenuState));
             fsm.AddTransition(new EmptyTransition<BackButtonClickEvent>(storeState, gamePauseState));
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -768,7 +768,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.SetCurrentState(settingsState);
             fsm.AddTransition(new EmptyTransition<ControlSettingsButtonClickEvent>(settingsState, controlSettingsState));
             fsm.AddTransition(new EmptyTransition<BackButtonClickEvent>(controlSettingsState, settingsState));
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         public static IFiniteStateMachine CreateGameSettingsViewFsm()
@@ -781,7 +781,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddState(settingsState = new FsmSettingsViewState(SettingsWindowViewState.Control, false, dialogFsm));
          
             fsm.SetCurrentState(settingsState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -820,7 +820,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new EnableVehicleUpgradeTransition(garageCategoriesState, garageCategoriesState));
             fsm.AddTransition(new EmptyTransition<BackButtonClickEvent>(garageCategoriesState, garageSkinsState));
             fsm.SetCurrentState(garageState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         public static IFiniteStateMachine CreateGarageUpgradesViewFsm()
@@ -833,7 +833,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             FsmInfo.GarageFastUpgradesViewState = garageUpgradesState;
             fsm.AddTransition(new SelectVehicleComponentTransition(garageUpgradesState, garageUpgradesState));
             fsm.SetCurrentState(garageUpgradesState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         public static IFiniteStateMachine CreateSplashScreenDialogFsm()
@@ -853,7 +853,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             // without first passing through emptyState.
             fsm.AddTransition(new ShowHideDialogTransition(compareSaveMenuStateLogo, compareSaveMenuStateLogo));
             fsm.SetCurrentState(emptyState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -950,7 +950,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(offerConvertCrystalsDialogState, confirmCategoryUpgradeDialogState));
             fsm.AddTransition(new ShowHideDialogTransition(confirmStartMissionDialogState, confirmCategoryUpgradeDialogState));
             fsm.SetCurrentState(emptyState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -989,7 +989,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(offerBuyCrystalsDialogState, confirmVehiclePurchaseDialogState));
             fsm.AddTransition(new ShowHideDialogTransition(offerConvertCrystalsDialogState, confirmVehiclePurchaseDialogState));
             fsm.SetCurrentState(emptyState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -1034,7 +1034,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(offerBuyCardsDialogState, emptyStoreStateState));
             fsm.AddTransition(new ShowHideDialogTransition(offerConvertStarsDialogState, emptyStoreStateState));
             fsm.SetCurrentState(emptyStoreStateState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -1074,7 +1074,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             // the menu settings window and then for the in-game settings window. After a full
             // build, the field therefore refers to the in-game compare-save dialog.
             FsmInfo.CompareSaveDialogState = compareSaveMenuState;
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -1153,7 +1153,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(offerBuyCrystalsDialogState, confirmVehiclePurchaseDialogState));
             fsm.AddTransition(new ShowHideDialogTransition(offerConvertStarsDialogState, confirmVehiclePurchaseDialogState));
             fsm.SetCurrentState(emptyState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -1234,7 +1234,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(confirmRestartDialogState, messagePauseState));
             fsm.AddTransition(new ShowHideDialogTransition(confirmRestartDialogState, vehicleBrokenState));
             fsm.SetCurrentState(emptyState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -1274,7 +1274,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(fadeTutorialDialogState, emptyState));
             fsm.AddTransition(new ShowHideDialogTransition(suitcaseMenuState, emptyState));
             fsm.SetCurrentState(emptyState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -1291,7 +1291,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(emptyState, skipTutorialDialogState));
             fsm.AddTransition(new ShowHideDialogTransition(skipTutorialDialogState, emptyState));
             fsm.SetCurrentState(emptyState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -1309,7 +1309,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(emptyState, confirmApplySaveMenuState));
             fsm.AddTransition(new ShowHideDialogTransition(confirmApplySaveMenuState, emptyState));
             fsm.SetCurrentState(emptyState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         public static IFiniteStateMachine CreateConfirmPurchaseDialogFsm(IFiniteStateMachine nestedFsm = null)
@@ -1322,7 +1322,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(emptyState, suitcaseMenuState));
             fsm.AddTransition(new ShowHideDialogTransition(suitcaseMenuState, emptyState));
             fsm.SetCurrentState(emptyState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -1347,7 +1347,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(confirmWatchAdAwardDialogState, emptyState));
             fsm.AddTransition(new ShowHideDialogTransition(offerBuyCardsDialogState, emptyState));
             fsm.SetCurrentState(emptyState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -1363,7 +1363,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(emptyState, confirmPurchaseDialogState));
             fsm.AddTransition(new ShowHideDialogTransition(confirmPurchaseDialogState, emptyState));
             fsm.SetCurrentState(emptyState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -1380,7 +1380,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(emptyState, suitcaseMenuState));
             fsm.AddTransition(new ShowHideDialogTransition(suitcaseMenuState, emptyState));
             fsm.SetCurrentState(emptyState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
 
         /// <summary>
@@ -1416,7 +1416,7 @@ namespace ParkingMania2.Economy.Core.Fsm
             fsm.AddTransition(new ShowHideDialogTransition(offerBuyCrystalsDialogState, confirmPurchaseDialogState));
             fsm.AddTransition(new ShowHideDialogTransition(offerConvertCrystalsDialogState, confirmPurchaseDialogState));
             fsm.SetCurrentState(emptyState);
-            return (IFiniteStateMachine)fsm;
+            return fsm;
         }
     }
 }
