@@ -65,8 +65,8 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Missions
         #region initializer
 
         /// <summary>
-        /// Every node lookup below casts the model to IMission, so the model must also implement
-        /// IMission besides IFreerideMission, or the cast throws.
+        /// The node lookups below are IMission members, which every IFreerideMission model has
+        /// because IFreerideMission extends IMission.
         /// </summary>
         protected override void Initialize(T model, U view)
         {
@@ -78,21 +78,21 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Missions
             // The factory looks up the required vehicle each time the cache updates, so the level
             // bar follows the mission's current required vehicle id.
             _vehicleSaleInfoLevelBarView = new ViewCache<VehicleSaleInfo, IVehicleSaleInfoLevelBarView>(
-                () => PlayerManager.Instance.Player.Garage.GetVehicleById(((IMission)_model).GetRequiredVehicleId()), null);
+                () => PlayerManager.Instance.Player.Garage.GetVehicleById(_model.GetRequiredVehicleId()), null);
 
-            _luxuryNodeExpression = ((IMission)_model).GetLuxuryNodeExpression();
-            _requiredLevelNoneExpression = ((IMission)_model).GetRequiredLevelNodeExpression();
-            _timeSinceParentMissionFinishedNodeExpression = ((IMission)_model).GetTimeSinceParentMissionFinishedNodeExpression();
-            _completeMissionCountNodeExpression = ((IMission)_model).GetCompleteMissionCountNodeExpression();
-            _itemTotalCountNodeExpression = ((IMission)_model).GetMoneyTotalCountNodeExpression();
-            _itemTotalSpentCountNodeExpression = ((IMission)_model).GetMoneyTotalSpentCountNodeExpression();
-            _selectedVehicleNodeExpression = ((IMission)_model).GetSelectedVehicleNodeExpression();
-            _vehicleLevelNodeExpression = ((IMission)_model).GetVehicleLevelNodeExpression();
-            _vehicleComponentLevelNodeExpression = ((IMission)_model).GetVehicleComponentLevelNodeExpression();
-            _vehicleComponentUpgradedNodeExpression = ((IMission)_model).GetVehicleComponentUpgradedNodeExpression();
-            _totalAnyComponentUpgradedNodeExpression = ((IMission)_model).GetTotalAnyComponentUpgradedNodeExpression();
-            _totalLightweightComponentUpgradedNodeExpression = ((IMission)_model).GetTotalLightweightComponentUpgradedNodeExpression();
-            _totalPickupComponentUpgradedNodeExpression = ((IMission)_model).GetTotalPickupComponentUpgradedNodeExpression();
+            _luxuryNodeExpression = _model.GetLuxuryNodeExpression();
+            _requiredLevelNoneExpression = _model.GetRequiredLevelNodeExpression();
+            _timeSinceParentMissionFinishedNodeExpression = _model.GetTimeSinceParentMissionFinishedNodeExpression();
+            _completeMissionCountNodeExpression = _model.GetCompleteMissionCountNodeExpression();
+            _itemTotalCountNodeExpression = _model.GetMoneyTotalCountNodeExpression();
+            _itemTotalSpentCountNodeExpression = _model.GetMoneyTotalSpentCountNodeExpression();
+            _selectedVehicleNodeExpression = _model.GetSelectedVehicleNodeExpression();
+            _vehicleLevelNodeExpression = _model.GetVehicleLevelNodeExpression();
+            _vehicleComponentLevelNodeExpression = _model.GetVehicleComponentLevelNodeExpression();
+            _vehicleComponentUpgradedNodeExpression = _model.GetVehicleComponentUpgradedNodeExpression();
+            _totalAnyComponentUpgradedNodeExpression = _model.GetTotalAnyComponentUpgradedNodeExpression();
+            _totalLightweightComponentUpgradedNodeExpression = _model.GetTotalLightweightComponentUpgradedNodeExpression();
+            _totalPickupComponentUpgradedNodeExpression = _model.GetTotalPickupComponentUpgradedNodeExpression();
         }
 
         protected override void Uninitialize(T model, U view)
@@ -178,7 +178,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Missions
                 GetVehicleKindMaxLevel(GetVehicleKind())
             );
             _view.SetRequiredVehicleComponentLevelCondition(_vehicleComponentLevelNodeExpression == null ? CommandData.Ok : _vehicleComponentLevelNodeExpression.Evaluate(), GetRequiredVehicleComponentType(), GetSelectedVehicleSaleMaxComponentLevel());
-            _view.SetRequiredVehicleComponentUpgradedCondition(_vehicleComponentUpgradedNodeExpression == null ? CommandData.Ok : _vehicleComponentUpgradedNodeExpression.Evaluate(), ((IMission)model).GetRequiredVehicleId(), _vehicleSaleInfoLevelBarView.View);
+            _view.SetRequiredVehicleComponentUpgradedCondition(_vehicleComponentUpgradedNodeExpression == null ? CommandData.Ok : _vehicleComponentUpgradedNodeExpression.Evaluate(), model.GetRequiredVehicleId(), _vehicleSaleInfoLevelBarView.View);
             _view.SetRequiredTotalAnyComponentUpgradedCondition(_totalAnyComponentUpgradedNodeExpression == null ? CommandData.Ok : _totalAnyComponentUpgradedNodeExpression.Evaluate());
             _view.SetRequiredTotalLightweightComponentUpgradedCondition(_totalLightweightComponentUpgradedNodeExpression == null ? CommandData.Ok : _totalLightweightComponentUpgradedNodeExpression.Evaluate());
             _view.SetRequiredTotalPickupComponentUpgradedCondition(_totalPickupComponentUpgradedNodeExpression == null ? CommandData.Ok : _totalPickupComponentUpgradedNodeExpression.Evaluate());
@@ -232,7 +232,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Missions
 
         protected virtual string GetRequiredVehicleSaleInfoId()
         {
-            return ((IMission)_model).GetRequiredVehicleId();
+            return _model.GetRequiredVehicleId();
         }
 
         protected virtual int GetRequiredVehicleSaleInfoMaxLevel()
@@ -272,7 +272,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Missions
 
         protected virtual VehicleComponentType GetRequiredVehicleComponentType()
         {
-            return ((IMission)_model).GetRequiredVehicleComponentType();
+            return _model.GetRequiredVehicleComponentType();
         }
 
         protected virtual VehicleKind GetCurrentVehicleType()
