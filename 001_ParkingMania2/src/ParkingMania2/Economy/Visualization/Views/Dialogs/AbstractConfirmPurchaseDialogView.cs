@@ -56,7 +56,7 @@ namespace ParkingMania2.Economy.Visualization.Views.Dialogs {
 
 		public virtual void SetIncomingItemCount(long count) {
 			// Fills #NUM1# and then localizes again, so the description shows the new count.
-			_descriptionText.AddParameter("#NUM1#", (long)count);
+			_descriptionText.AddParameter("#NUM1#", count);
 			_descriptionText.Localize();
 		}
 
