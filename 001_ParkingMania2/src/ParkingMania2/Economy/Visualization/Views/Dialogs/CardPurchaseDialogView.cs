@@ -21,8 +21,7 @@ namespace ParkingMania2.Economy.Visualization.Views.Dialogs {
 		#region AbstractDialogView overrides
 
 		protected override IEntityPresenter CreatePresenter() {
-			var presenter = new CardPurchaseDialogPresenter(this);
-			return presenter;
+			return new CardPurchaseDialogPresenter(this);
 		}
 
 		#endregion

@@ -43,8 +43,7 @@ namespace ParkingMania2.Economy.Visualization.Views.Dialogs {
 		#region AbstractDialogView overrides
 
 		protected override IEntityPresenter CreatePresenter() {
-			var presenter = new ConfirmVehiclePurchaseDialogPresenter(this);
-			return presenter;
+			return new ConfirmVehiclePurchaseDialogPresenter(this);
 		}
 
 		#endregion

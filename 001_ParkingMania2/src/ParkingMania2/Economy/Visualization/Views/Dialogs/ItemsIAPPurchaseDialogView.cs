@@ -33,8 +33,7 @@ namespace ParkingMania2.Economy.Visualization.Views.Dialogs {
 		#region AbstractConfirmPurchaseDialogView overrides
 
 		protected override IEntityPresenter CreatePresenter() {
-			var presenter = new ItemsIapPurchaseDialogPresenter(this);
-			return presenter;
+			return new ItemsIapPurchaseDialogPresenter(this);
 		}
 
 		public override void SetGamePurchaseId(string gamePurchaseId) {

@@ -22,8 +22,7 @@ namespace ParkingMania2.Economy.Visualization.Views.Dialogs {
 		#region AbstractDialogView overrides
 
 		protected override IEntityPresenter CreatePresenter() {
-			var presenter = new MoneyPurchaseDialogPresenter(this);
-			return presenter;
+			return new MoneyPurchaseDialogPresenter(this);
 		}
 
 		#endregion

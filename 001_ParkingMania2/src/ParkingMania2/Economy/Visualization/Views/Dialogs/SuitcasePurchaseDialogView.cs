@@ -23,8 +23,7 @@ namespace ParkingMania2.Economy.Visualization.Views.Dialogs {
 		#region AbstractDialogView overrides
 
 		protected override IEntityPresenter CreatePresenter() {
-			var presenter = new SuitcasePurchaseDialogPresenter(this);
-			return presenter;
+			return new SuitcasePurchaseDialogPresenter(this);
 		}
 
 		#endregion

@@ -32,8 +32,7 @@ namespace ParkingMania2.Economy.Visualization.Views.Suitcases {
 		#region AbstractSuitcaseDialogView overrides
 
 		protected override IEntityPresenter CreatePresenter() {
-			var presenter = new RouletteSuitcaseDialogPresenter(this);
-			return presenter;
+			return new RouletteSuitcaseDialogPresenter(this);
 		}
 
 		#endregion
