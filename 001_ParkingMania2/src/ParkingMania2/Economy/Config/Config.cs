@@ -894,8 +894,7 @@ namespace ParkingMania2.Economy.Config
             _parserContext.AddConstant(VehicleIndexKey,  index);
 
             string cardsExpression = !string.IsNullOrEmpty(upgradeInfo.CardsExpression) ? upgradeInfo.CardsExpression : GlobalVariables.UpgradeCardsExpression;
-		    var count = (int)ExpressionParser.ParseArithmetic(cardsExpression,_parserContext).Evaluate();
-		    return count;
+		    return (int)ExpressionParser.ParseArithmetic(cardsExpression,_parserContext).Evaluate();
 		}
 
 	    private const string MissionCompleteCountKey = "mission_complete_count";

@@ -240,8 +240,7 @@ namespace ParkingMania2.Economy.Missions
             {
                 var firstAvailableMission = FirstAvailableMission();
                 // A pack with no unfinished mission counts as shown.
-                var b = firstAvailableMission == null || !firstAvailableMission.IsInitialized || firstAvailableMission.IsShowed;
-                return b;
+                return firstAvailableMission == null || !firstAvailableMission.IsInitialized || firstAvailableMission.IsShowed;
 
             }
             // The value is ignored; the shown state is always derived from the missions.

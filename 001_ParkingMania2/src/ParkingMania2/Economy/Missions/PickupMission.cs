@@ -414,9 +414,7 @@ namespace ParkingMania2.Economy.Missions
             protected override ICommandData InternalCanExecute()
             {
                 // Adds no condition beyond the base.
-                ICommandData result = base.InternalCanExecute();
-
-                return result;
+                return base.InternalCanExecute();
             }
         }
     }

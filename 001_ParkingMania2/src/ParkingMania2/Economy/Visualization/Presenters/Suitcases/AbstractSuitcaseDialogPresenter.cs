@@ -267,8 +267,7 @@ namespace ParkingMania2.Economy.Visualization.Presenters.Suitcases
                 return CommandData.GetData(CommandStatus.CardAlreadyApplied);
             }
 
-            var commandData = _model.CanApplyCard().CommandData;
-            return commandData;
+            return _model.CanApplyCard().CommandData;
         }
 
         /// <summary>
