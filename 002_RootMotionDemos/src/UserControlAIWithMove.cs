@@ -22,7 +22,7 @@ namespace RootMotion.Demos
         private readonly HashSet<Collider> _colliders = new HashSet<Collider>();
         private Vector3 _movementTargetPosition = Vector3.zero;
         private Vector3 _startPosition = Vector3.zero;
-        private readonly System.Random _random = new System.Random((int)(DateTime.UtcNow.Ticks%2147483647));
+        private readonly System.Random _random = new System.Random((int)(DateTime.UtcNow.Ticks%int.MaxValue));
         private readonly RaycastHit[] _result = new RaycastHit[20];
 
         protected virtual void Awake()

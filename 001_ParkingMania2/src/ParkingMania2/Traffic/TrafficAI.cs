@@ -267,7 +267,7 @@ namespace ParkingMania2.Traffic
                 // Lerp clamps t to 0..1, so the limit reaches 40 once projection × distance ≥ 1.
                 // Projection 0.25 at distance 2 gives 25. The blend below moves from this value at
                 // the target to the normal limit 20 units out.
-                nextSpeedLimit = Mathf.Lerp(10f, 40f, _nextDirProjection * distToSpeedLimitPoint);
+                nextSpeedLimit = Mathf.Lerp(MinSpeedLimit, MaxSpeedLimit, _nextDirProjection * distToSpeedLimitPoint);
                 if (nextSpeedLimit < speedLimit)
                 {
                     speedLimit = Mathf.Lerp(nextSpeedLimit, // from minimal to near

@@ -107,7 +107,7 @@ namespace ParkingMania2.UGUI.Widgets
 		{
 			// With long.MaxValue as the max and zero offset, any normal value divides to a bar
 			// fill of about zero. The icon and label are always those of Accelerate.
-			this.SetContent(VehicleParameterType.Accelerate, oldValue, newValue, 9223372036854775807L, 9223372036854775807L, 0L);
+			this.SetContent(VehicleParameterType.Accelerate, oldValue, newValue, long.MaxValue, long.MaxValue, 0L);
 		}
 		public void SetContent(VehicleParameterType parameterType, long oldValue, long newValue, long maxValue, long currentMaxValue, long valueOffset)
 		{
