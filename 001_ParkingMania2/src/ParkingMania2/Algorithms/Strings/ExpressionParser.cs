@@ -42,16 +42,16 @@ namespace ParkingMania2.Algorithms.Strings
 			{
 				return Parse<T>(source, _defaultTrie, true);
 			}
-			foreach (KeyValuePair<string, ITokenInfo> item in context.Context)
+			foreach (KeyValuePair<string, ITokenInfo> entry in context.Context)
 			{
-				_defaultTrie.SetValue(item.Key, item.Value);
+				_defaultTrie.SetValue(entry.Key, entry.Value);
 			}
 			IExpression<T> result = Parse<T>(source, _defaultTrie, true);
 			if (cleanTrie)
 			{
-				foreach (KeyValuePair<string, ITokenInfo> item2 in context.Context)
+				foreach (KeyValuePair<string, ITokenInfo> entry in context.Context)
 				{
-					_defaultTrie.RemoveByKey(item2.Key);
+					_defaultTrie.RemoveByKey(entry.Key);
 				}
 			}
 			return result;
@@ -67,14 +67,14 @@ namespace ParkingMania2.Algorithms.Strings
 			{
 				return Parse<T>(source, ArithmeticTrie, false);
 			}
-			foreach (KeyValuePair<string, ITokenInfo> item in context.Context)
+			foreach (KeyValuePair<string, ITokenInfo> entry in context.Context)
 			{
-				ArithmeticTrie.SetValue(item.Key, item.Value);
+				ArithmeticTrie.SetValue(entry.Key, entry.Value);
 			}
 			IExpression<T> result = Parse<T>(source, ArithmeticTrie, false);
-			foreach (KeyValuePair<string, ITokenInfo> item2 in context.Context)
+			foreach (KeyValuePair<string, ITokenInfo> entry in context.Context)
 			{
-				ArithmeticTrie.RemoveByKey(item2.Key);
+				ArithmeticTrie.RemoveByKey(entry.Key);
 			}
 			return result;
 		}
@@ -99,41 +99,41 @@ namespace ParkingMania2.Algorithms.Strings
 			// Trie keys are stored lower-cased, so the source must be lowered too. With spaces
 			// gone, adjacent names run together and are split only by the greedy match.
 			source = RemoveSpaces(source).ToLower();
-			int num = 0;
+			int position = 0;
 			TrieIterator<ITokenInfo> trieIterator = trie.RootIterator;
-			Stack<IExpression> stack = new Stack<IExpression>();
-			Stack<IOperator> stack2 = new Stack<IOperator>();
-			while (num < source.Length)
+			Stack<IExpression> operands = new Stack<IExpression>();
+			Stack<IOperator> operators = new Stack<IOperator>();
+			while (position < source.Length)
 			{
-				if (trieIterator.CanAcceptCharacter(source[num]))
+				if (trieIterator.CanAcceptCharacter(source[position]))
 				{
-					trieIterator = trieIterator.AcceptCharacter(source[num++]);
+					trieIterator = trieIterator.AcceptCharacter(source[position++]);
 					continue;
 				}
 				// The current character is not consumed here. After the finished token is emitted,
 				// the same character is tried again from the root.
 				if (trieIterator.HasValue)
 				{
-					ProcessToken(stack, stack2, trieIterator.Value);
+					ProcessToken(operands, operators, trieIterator.Value);
 					trieIterator = trie.RootIterator;
 					continue;
 				}
-				if (char.IsDigit(source[num]))
+				if (char.IsDigit(source[position]))
 				{
-					int num2 = num;
+					int literalStart = position;
 					// A literal spans digits, '.' and ',', so "1,5" is one literal. A literal must
 					// start with a digit, so ".5" is rejected.
-					while (num < source.Length && (char.IsDigit(source[num]) || source[num] == '.' || source[num] == ','))
+					while (position < source.Length && (char.IsDigit(source[position]) || source[position] == '.' || source[position] == ','))
 					{
-						num++;
+						position++;
 					}
 					if (useSelfExpression)
 					{
-						stack.Push(new ConstantSelfExpression<long>(ParseHelper.ParseLong(source.Substring(num2, num - num2))));
+						operands.Push(new ConstantSelfExpression<long>(ParseHelper.ParseLong(source.Substring(literalStart, position - literalStart))));
 					}
 					else
 					{
-						stack.Push(new ConstantExpression<float>(ParseHelper.ParseFloat(source.Substring(num2, num - num2))));
+						operands.Push(new ConstantExpression<float>(ParseHelper.ParseFloat(source.Substring(literalStart, position - literalStart))));
 					}
 					continue;
 				}
@@ -143,16 +143,16 @@ namespace ParkingMania2.Algorithms.Strings
 			// the text must be emitted here.
 			if (trieIterator.HasValue)
 			{
-				ProcessToken(stack, stack2, trieIterator.Value);
+				ProcessToken(operands, operators, trieIterator.Value);
 			}
 			// Leftover operators are applied top-first. An unmatched '(' reaches ProcessOperator
 			// here and throws "Unknown operator type".
-			while (stack2.Count > 0)
+			while (operators.Count > 0)
 			{
-				ProcessOperator(stack, stack2.Pop());
+				ProcessOperator(operands, operators.Pop());
 			}
 			// Throws InvalidCastException if the top expression is not IExpression<T>.
-			return (IExpression<T>)stack.Pop();
+			return (IExpression<T>)operands.Pop();
 		}
 
 		public static ITrie<ITokenInfo> ArithmeticTrie = BuildArithmeticalTrie();
@@ -265,42 +265,42 @@ namespace ParkingMania2.Algorithms.Strings
 		{
 			// The first pop is the operand that came later in the source, so Apply receives both
 			// operands in source order.
-			IExpression leftOperand = expressions.Pop();
 			IExpression rightOperand = expressions.Pop();
-			expressions.Push(Operator.Apply(rightOperand, leftOperand));
+			IExpression leftOperand = expressions.Pop();
+			expressions.Push(Operator.Apply(leftOperand, rightOperand));
 		}
 
 		private static void ProcessBinaryOperator<TResult, TArgument>(Stack<IExpression> expressions, IBinaryOperator<TResult, TArgument> Operator)
 		{
 			// The first pop is the right operand.
-			IExpression expression = expressions.Pop();
-			IExpression expression2 = expressions.Pop();
+			IExpression right = expressions.Pop();
+			IExpression left = expressions.Pop();
 			// A type mismatch is only logged, and the cast below then throws InvalidCastException.
 			// The log still names the offending type.
-			if (!(expression is IExpression<TArgument>))
+			if (!(right is IExpression<TArgument>))
 			{
-				TorralioLogger.Error("Expression parsing error: Check the Token Trie right argument has type " + expression.GetType().Name, null);
+				TorralioLogger.Error("Expression parsing error: Check the Token Trie right argument has type " + right.GetType().Name, null);
 			}
-			if (!(expression2 is IExpression<TArgument>))
+			if (!(left is IExpression<TArgument>))
 			{
-				TorralioLogger.Error("Expression parsing error: Check the Token Trie left argument has type " + expression2.GetType().Name, null);
+				TorralioLogger.Error("Expression parsing error: Check the Token Trie left argument has type " + left.GetType().Name, null);
 			}
-			expressions.Push(new BinaryOperatorExpression<TResult, TArgument>(Operator, (IExpression<TArgument>)expression2, (IExpression<TArgument>)expression));
+			expressions.Push(new BinaryOperatorExpression<TResult, TArgument>(Operator, (IExpression<TArgument>)left, (IExpression<TArgument>)right));
 		}
 
 		private static void ProcessBinaryOperatorSelf<TResult>(Stack<IExpression> expressions, IBinaryOperator<TResult, IExpression> Operator)
 		{
-			IExpression expression = expressions.Pop();
-			IExpression expression2 = expressions.Pop();
-			if (!(expression is IExpression<IExpression>))
+			IExpression right = expressions.Pop();
+			IExpression left = expressions.Pop();
+			if (!(right is IExpression<IExpression>))
 			{
-				TorralioLogger.Error("Expression parsing error: Check the Token Trie right argument has type " + expression.GetType().Name, null);
+				TorralioLogger.Error("Expression parsing error: Check the Token Trie right argument has type " + right.GetType().Name, null);
 			}
-			if (!(expression2 is IExpression<IExpression>))
+			if (!(left is IExpression<IExpression>))
 			{
-				TorralioLogger.Error("Expression parsing error: Check the Token Trie left argument has type " + expression2.GetType().Name, null);
+				TorralioLogger.Error("Expression parsing error: Check the Token Trie left argument has type " + left.GetType().Name, null);
 			}
-			expressions.Push(new BinaryOperatorExpression<TResult, IExpression>(Operator, (IExpression<IExpression>)expression2, (IExpression<IExpression>)expression));
+			expressions.Push(new BinaryOperatorExpression<TResult, IExpression>(Operator, (IExpression<IExpression>)left, (IExpression<IExpression>)right));
 		}
 
 		private static ITrie<ITokenInfo> BuildTrieForCommandDataSelf()
@@ -319,21 +319,21 @@ namespace ParkingMania2.Algorithms.Strings
             // In this trie, true and false are command results (Ok and Error), not bool values.
             trie.SetValue("true", new ExpressionTokenInfo(new ConstantExpression<ICommandData>(ParkingMania2.MissionLogic.Campaign.Commands.CommandData.Ok)));
             trie.SetValue("false", new ExpressionTokenInfo(new ConstantExpression<ICommandData>(ParkingMania2.MissionLogic.Campaign.Commands.CommandData.GetData(CommandStatus.Error))));
-            foreach (object value in Enum.GetValues(typeof(VehicleParameterType)))
+            foreach (VehicleParameterType parameterType in Enum.GetValues(typeof(VehicleParameterType)))
             {
-                VehicleParamSelfExpression expression = new VehicleParamSelfExpression((VehicleParameterType)value);
-                trie.SetValue(value.ToString().ToLower(), new ExpressionTokenInfo(expression));
+                VehicleParamSelfExpression expression = new VehicleParamSelfExpression(parameterType);
+                trie.SetValue(parameterType.ToString().ToLower(), new ExpressionTokenInfo(expression));
             }
-            ItemType[] array = new ItemType[3]
+            ItemType[] playerItemTypes = new ItemType[3]
             {
                 ItemType.Money,
                 ItemType.Crystal,
                 ItemType.Experience
             };
-            foreach (ItemType itemType in array)
+            foreach (ItemType itemType in playerItemTypes)
             {
-                PlayerInventorySelfExpression expression2 = new PlayerInventorySelfExpression(itemType);
-                trie.SetValue(itemType.ToString().ToLower(), new ExpressionTokenInfo(expression2));
+                PlayerInventorySelfExpression inventoryExpression = new PlayerInventorySelfExpression(itemType);
+                trie.SetValue(itemType.ToString().ToLower(), new ExpressionTokenInfo(inventoryExpression));
             }
             trie.SetValue("level", new ExpressionTokenInfo(new PlayerLevelSelfExpression()));
             trie.SetValue("bonus_for_luxury", new ExpressionTokenInfo(new PlayerBonusForLuxurySelfExpression()));
@@ -351,13 +351,13 @@ namespace ParkingMania2.Algorithms.Strings
             trie.SetValue("day", new ExpressionTokenInfo(new FuncExpression<long>(() => { return DateTime.Now.Day; })));
             trie.SetValue("month", new ExpressionTokenInfo(new FuncExpression<long>(() => { return DateTime.Now.Month; })));
             trie.SetValue("year", new ExpressionTokenInfo(new FuncExpression<long>(() => { return DateTime.Now.Year; })));
-            foreach (VehicleComponentType item in Enum.GetValues(typeof(VehicleComponentType)).Cast<VehicleComponentType>())
+            foreach (VehicleComponentType componentType in Enum.GetValues(typeof(VehicleComponentType)).Cast<VehicleComponentType>())
             {
                 // None (value 0) gets no component_level_ key.
-                if (item != VehicleComponentType.None)
+                if (componentType != VehicleComponentType.None)
                 {
-                    VehicleComponentLevelSelfExpression expression5 = new VehicleComponentLevelSelfExpression(item);
-                    trie.SetValue("component_level_" + item.ToString().ToLower(), new ExpressionTokenInfo(expression5));
+                    VehicleComponentLevelSelfExpression componentLevelExpression = new VehicleComponentLevelSelfExpression(componentType);
+                    trie.SetValue("component_level_" + componentType.ToString().ToLower(), new ExpressionTokenInfo(componentLevelExpression));
                 }
             }
             // Car keys are lowered to match the lowered source.
@@ -365,9 +365,9 @@ namespace ParkingMania2.Algorithms.Strings
             {
                 trie.SetValue("is_selected_" + car.CarId.ToLower(), new ExpressionTokenInfo(new VehicleIsSelected(car.CarId)));
             }
-            foreach (CarInfo car2 in ConfigManager.ConfigDefaultContainer.GetData().cars)
+            foreach (CarInfo car in ConfigManager.ConfigDefaultContainer.GetData().cars)
             {
-                trie.SetValue(car2.CarId.ToLower() + "_component_upgraded", new ExpressionTokenInfo(new VehicleComponentUpgradedSelfExpression(car2.CarId)));
+                trie.SetValue(car.CarId.ToLower() + "_component_upgraded", new ExpressionTokenInfo(new VehicleComponentUpgradedSelfExpression(car.CarId)));
             }
             trie.SetValue("component_max_level", new ExpressionTokenInfo(new VehicleComponentMaxLevelSelfExpression()));
             trie.SetValue("total_money", new ExpressionTokenInfo(new PlayerTotalMoneySelfExpression()));
@@ -441,24 +441,24 @@ namespace ParkingMania2.Algorithms.Strings
             })));
             // Returns a value in [0, 1).
             trie.SetValue("random", new OperatorTokenInfo(new CustomFunction<float>(() => { return (float)_random.NextDouble(); })));
-            foreach (object value3 in Enum.GetValues(typeof(VehicleParameterType)))
+            foreach (VehicleParameterType parameterType in Enum.GetValues(typeof(VehicleParameterType)))
             {
-                VehicleParamExpression exp = new VehicleParamExpression((VehicleParameterType)value3);
+                VehicleParamExpression exp = new VehicleParamExpression(parameterType);
                 // The integer value is cast so that it mixes with float arithmetic.
-                trie.SetValue(value3.ToString().ToLower(), new ExpressionTokenInfo(new CastExpression<long, float>(exp)));
+                trie.SetValue(parameterType.ToString().ToLower(), new ExpressionTokenInfo(new CastExpression<long, float>(exp)));
             }
             trie.SetValue("true", new ExpressionTokenInfo(new ConstantExpression<bool>(true)));
             trie.SetValue("false", new ExpressionTokenInfo(new ConstantExpression<bool>(false)));
-            ItemType[] array5 = new ItemType[3]
+            ItemType[] playerItemTypes = new ItemType[3]
             {
                 ItemType.Money,
                 ItemType.Crystal,
                 ItemType.Experience
             };
-            foreach (ItemType obj in array5)
+            foreach (ItemType itemType in playerItemTypes)
             {
-                PlayerInventoryExpression baseExpressionInt = new PlayerInventoryExpression(obj);
-                trie.SetValue(obj.ToString().ToLower(), new ExpressionTokenInfo(new CastExpression<long, float>(baseExpressionInt)));
+                PlayerInventoryExpression baseExpressionInt = new PlayerInventoryExpression(itemType);
+                trie.SetValue(itemType.ToString().ToLower(), new ExpressionTokenInfo(new CastExpression<long, float>(baseExpressionInt)));
             }
             trie.SetValue("total_any_component_upgraded", new ExpressionTokenInfo(new CastExpression<long, float>(new TotalAnyComponentUpgradedExpression())));
             trie.SetValue("total_lightweight_component_upgraded", new ExpressionTokenInfo(new CastExpression<long, float>(new TotalLightweightComponentUpgradedExpression())));
