@@ -325,11 +325,11 @@ namespace ParkingMania2.Economy.Existing
 		protected virtual void RepairTotal()
 		{
 			// The event carries the amount restored. Example: health 0.25 yields 0.75.
-			float obj = 1f - this._freerideHealth;
+			float restoredAmount = 1f - this._freerideHealth;
 			this.SetHealth(1f);
 			if (this.VehicleRestoreCardApplied != null)
 			{
-				this.VehicleRestoreCardApplied(this, new SingleEventArgs<float>(obj));
+				this.VehicleRestoreCardApplied(this, new SingleEventArgs<float>(restoredAmount));
 			}
 		}
 
@@ -510,45 +510,45 @@ namespace ParkingMania2.Economy.Existing
 		{
 			// The aggregate has no seed, so it throws if Components is empty. The maximum takes
 			// every component at its last level.
-			VehicleParameters vehicleParameters = this.StoreVehicleParams + (from c in this.Components
+			VehicleParameters maxParameters = this.StoreVehicleParams + (from c in this.Components
 			select c.Upgradable.LastLevel.LevelParams).Aggregate((VehicleParameters f, VehicleParameters s) => f + s);
 			List<IGrouping<UpgradeType, VehicleUpgrade>> upgrades = (from v in this.UpgrageCategories.SelectMany((VehicleUpgradeCategory c) => c.Upgrades)
 			group v by v.UpgradeType).ToList<IGrouping<UpgradeType, VehicleUpgrade>>();
-			vehicleParameters.BreakingForce += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.BreakingForce);
-			vehicleParameters.EnginePower += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.EnginePower);
-			vehicleParameters.GasolinePerKilometer += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.GasolinePerKilometer);
-			vehicleParameters.Mass += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Mass);
-			vehicleParameters.MaxSpeed += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.MaxSpeed);
-			vehicleParameters.MaxSteerAngle += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.MaxSteerAngle);
-			vehicleParameters.WheelSpringDamper += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.WheelSpringDamper);
-			vehicleParameters.WheelSpringDistance += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.WheelSpringDistance);
-			vehicleParameters.WheelSpringForce += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.WheelSpringForce);
-			vehicleParameters.HumanCapacity += (ulong)this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => (float)x.UpgradeParams.HumanCapacity);
-			vehicleParameters.Capacity += (ulong)this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => (float)x.UpgradeParams.Capacity);
-			vehicleParameters.Efficiency += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Efficiency);
-			vehicleParameters.Accelerate += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Accelerate);
-			vehicleParameters.Durability += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Durability);
-			vehicleParameters.Luxury = this.Upgradable.LastLevel.Luxury + this.Components.Sum((VehicleComponent u) => u.Upgradable.LastLevel.Luxury) + this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Luxury);
-			this.MaxVehicleParams = vehicleParameters;
+			maxParameters.BreakingForce += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.BreakingForce);
+			maxParameters.EnginePower += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.EnginePower);
+			maxParameters.GasolinePerKilometer += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.GasolinePerKilometer);
+			maxParameters.Mass += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Mass);
+			maxParameters.MaxSpeed += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.MaxSpeed);
+			maxParameters.MaxSteerAngle += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.MaxSteerAngle);
+			maxParameters.WheelSpringDamper += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.WheelSpringDamper);
+			maxParameters.WheelSpringDistance += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.WheelSpringDistance);
+			maxParameters.WheelSpringForce += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.WheelSpringForce);
+			maxParameters.HumanCapacity += (ulong)this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.HumanCapacity);
+			maxParameters.Capacity += (ulong)this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Capacity);
+			maxParameters.Efficiency += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Efficiency);
+			maxParameters.Accelerate += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Accelerate);
+			maxParameters.Durability += this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Durability);
+			maxParameters.Luxury = this.Upgradable.LastLevel.Luxury + this.Components.Sum((VehicleComponent u) => u.Upgradable.LastLevel.Luxury) + this.CalculateUpgradeMaxSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Luxury);
+			this.MaxVehicleParams = maxParameters;
 			// The minimum starts from the store values and adds no component parameters. Its
 			// Luxury comes from vehicle level 0 and not from the current level.
-			VehicleParameters vehicleParameters2 = this.StoreVehicleParams;
-			vehicleParameters2.BreakingForce += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.BreakingForce);
-			vehicleParameters2.EnginePower += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.EnginePower);
-			vehicleParameters2.GasolinePerKilometer += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.GasolinePerKilometer);
-			vehicleParameters2.Mass += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Mass);
-			vehicleParameters2.MaxSpeed += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.MaxSpeed);
-			vehicleParameters2.MaxSteerAngle += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.MaxSteerAngle);
-			vehicleParameters2.WheelSpringDamper += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.WheelSpringDamper);
-			vehicleParameters2.WheelSpringDistance += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.WheelSpringDistance);
-			vehicleParameters2.WheelSpringForce += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.WheelSpringForce);
-			vehicleParameters2.HumanCapacity += (ulong)this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => (float)x.UpgradeParams.HumanCapacity);
-			vehicleParameters2.Capacity += (ulong)this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => (float)x.UpgradeParams.Capacity);
-			vehicleParameters2.Efficiency += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Efficiency);
-			vehicleParameters2.Accelerate += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Accelerate);
-			vehicleParameters2.Durability += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Durability);
-			vehicleParameters2.Luxury = this.Upgradable.Levels[0].Luxury + this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Luxury);
-			this.MinVehicleParams = vehicleParameters2;
+			VehicleParameters minParameters = this.StoreVehicleParams;
+			minParameters.BreakingForce += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.BreakingForce);
+			minParameters.EnginePower += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.EnginePower);
+			minParameters.GasolinePerKilometer += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.GasolinePerKilometer);
+			minParameters.Mass += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Mass);
+			minParameters.MaxSpeed += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.MaxSpeed);
+			minParameters.MaxSteerAngle += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.MaxSteerAngle);
+			minParameters.WheelSpringDamper += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.WheelSpringDamper);
+			minParameters.WheelSpringDistance += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.WheelSpringDistance);
+			minParameters.WheelSpringForce += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.WheelSpringForce);
+			minParameters.HumanCapacity += (ulong)this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.HumanCapacity);
+			minParameters.Capacity += (ulong)this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Capacity);
+			minParameters.Efficiency += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Efficiency);
+			minParameters.Accelerate += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Accelerate);
+			minParameters.Durability += this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Durability);
+			minParameters.Luxury = this.Upgradable.Levels[0].Luxury + this.CalculateUpgradeMinSum(upgrades, (VehicleUpgrade x) => x.UpgradeParams.Luxury);
+			this.MinVehicleParams = minParameters;
 		}
 
 		protected float CalculateUpgradeMaxSum(IEnumerable<IGrouping<UpgradeType, VehicleUpgrade>> upgrades, Func<VehicleUpgrade, float> selector)
@@ -813,18 +813,18 @@ namespace ParkingMania2.Economy.Existing
 				humansMaxCapacity = this.HumansMaxCapacity;
 				if (!object.Equals(this._vehicleParams, value))
 				{
-					VehicleParameters vehicleParameters = this._vehicleParams;
+					VehicleParameters previousParams = this._vehicleParams;
 					this._vehicleParams = value;
 					// Health points are Durability scaled by health. A Durability change therefore
 					// alters the displayed points, and HealthChanged fires with the same value as
 					// both new and old health.
-					if (Math.Abs(this._vehicleParams.Durability - vehicleParameters.Durability) > 1E-45f && this.HealthChanged != null)
+					if (Math.Abs(this._vehicleParams.Durability - previousParams.Durability) > float.Epsilon && this.HealthChanged != null)
 					{
 						this.HealthChanged(this, this.Health, this.Health);
 					}
 					if (this.ParamsChanged != null)
 					{
-						this.ParamsChanged(this, new SingleEventArgs<VehicleParameters>(vehicleParameters));
+						this.ParamsChanged(this, new SingleEventArgs<VehicleParameters>(previousParams));
 					}
 				}
 				if (goodsMaxCapacity != this.GoodsMaxCapacity || humansMaxCapacity != this.HumansMaxCapacity)
@@ -861,13 +861,12 @@ namespace ParkingMania2.Economy.Existing
 			{
 				// Health is clamped to the range 0 to 1. A value equal to the current one raises
 				// no events.
-				float value2 = MathHelper.Clamp01(value);
-				if (!MathHelper.Equal(this._freerideHealth, value2))
+				float clampedHealth = MathHelper.Clamp01(value);
+				if (!MathHelper.Equal(this._freerideHealth, clampedHealth))
 				{
 					bool isBrokenForGui = this.IsBrokenForGui;
-					float freerideHealth = this._freerideHealth;
-					float freerideHealth2 = value2;
-					this._freerideHealth = freerideHealth2;
+					float previousHealth = this._freerideHealth;
+					this._freerideHealth = clampedHealth;
 					// Two thresholds apply. IsBroken turns on only when health reaches 0 and turns
 					// off as soon as health is positive again. IsBrokenForGui is true for any
 					// health below 1. A damaged vehicle can therefore look broken while still
@@ -876,7 +875,7 @@ namespace ParkingMania2.Economy.Existing
 					{
 						this.IsBroken = true;
 					}
-					else if (this.IsBroken && this._freerideHealth > 1E-45f)
+					else if (this.IsBroken && this._freerideHealth > float.Epsilon)
 					{
 						this.IsBroken = false;
 					}
@@ -886,7 +885,7 @@ namespace ParkingMania2.Economy.Existing
 					}
 					if (this.HealthChanged != null)
 					{
-						this.HealthChanged(this, freerideHealth2, freerideHealth);
+						this.HealthChanged(this, clampedHealth, previousHealth);
 					}
 				}
 			}
@@ -1037,23 +1036,23 @@ namespace ParkingMania2.Economy.Existing
 		{
 			// Adding is allowed only while both the goods total and the passenger total stay
 			// within the VehicleParams limits.
-			ulong num = this.GoodsCapacity + item.Capacity;
-			ulong num2 = this.HumansCapacity + item.HumanCapacity;
-			return num <= this.GoodsMaxCapacity && num2 <= this.HumansMaxCapacity;
+			ulong newGoodsCapacity = this.GoodsCapacity + item.Capacity;
+			ulong newHumansCapacity = this.HumansCapacity + item.HumanCapacity;
+			return newGoodsCapacity <= this.GoodsMaxCapacity && newHumansCapacity <= this.HumansMaxCapacity;
 		}
 
 		public bool CanRemove(ItemQuantity item)
 		{
-			ulong num = this.GoodsCapacity - item.Capacity;
-			ulong num2 = this.HumansCapacity - item.HumanCapacity;
-			return num <= this.GoodsMaxCapacity && num2 <= this.HumansMaxCapacity;
+			ulong newGoodsCapacity = this.GoodsCapacity - item.Capacity;
+			ulong newHumansCapacity = this.HumansCapacity - item.HumanCapacity;
+			return newGoodsCapacity <= this.GoodsMaxCapacity && newHumansCapacity <= this.HumansMaxCapacity;
 		}
 
 		public bool CanRemove(ulong itemsCapacity, ulong itemsHumanCapacity)
 		{
-			ulong num = this.GoodsCapacity - itemsCapacity;
-			ulong num2 = this.HumansCapacity - itemsHumanCapacity;
-			return num <= this.GoodsMaxCapacity && num2 <= this.HumansMaxCapacity;
+			ulong newGoodsCapacity = this.GoodsCapacity - itemsCapacity;
+			ulong newHumansCapacity = this.HumansCapacity - itemsHumanCapacity;
+			return newGoodsCapacity <= this.GoodsMaxCapacity && newHumansCapacity <= this.HumansMaxCapacity;
 		}
 
 		public bool CanRemove(IEnumerable<ItemQuantity> items, out ulong itemsCapacity, out ulong itemsHumanCapacity)
@@ -1065,9 +1064,9 @@ namespace ParkingMania2.Economy.Existing
 
 		public bool CanRemove(IEnumerable<ItemQuantity> items)
 		{
-			ulong num;
-			ulong num2;
-			return this.CanRemove(items, out num, out num2);
+			ulong itemsCapacity;
+			ulong itemsHumanCapacity;
+			return this.CanRemove(items, out itemsCapacity, out itemsHumanCapacity);
 		}
 
 		public event Action<IItemStorage, ItemQuantity> ItemAdded;
@@ -1168,15 +1167,15 @@ namespace ParkingMania2.Economy.Existing
 
 		public bool RemoveAll(IEnumerable<ItemQuantity> items)
 		{
-			ulong num;
-			ulong num2;
-			if (!this.CanRemove(items, out num, out num2))
+			ulong itemsCapacity;
+			ulong itemsHumanCapacity;
+			if (!this.CanRemove(items, out itemsCapacity, out itemsHumanCapacity))
 			{
 				return false;
 			}
 			bool result = this.Inventory.RemoveAll(items);
 			// Changed fires only if the removed items took up some capacity.
-			if (result && (num != 0UL || num2 != 0UL))
+			if (result && (itemsCapacity != 0UL || itemsHumanCapacity != 0UL))
 			{
 				this.Change();
 			}
@@ -1240,8 +1239,8 @@ namespace ParkingMania2.Economy.Existing
 		public int GetHealthPoints(float? health = null)
 		{
 			VehicleParameters vehicleParams = this.VehicleParams;
-			float num = health ?? this.Health;
-			return (int)vehicleParams.GetCeilScaledParameter(VehicleParameterType.Durability, num);
+			float healthValue = health ?? this.Health;
+			return (int)vehicleParams.GetCeilScaledParameter(VehicleParameterType.Durability, healthValue);
 		}
 
 		public void DistanceTravelled(Vector3g position, float angle, float distance)
@@ -1263,11 +1262,11 @@ namespace ParkingMania2.Economy.Existing
 			{
 				return;
 			}
-			int num = 0;
+			int slotIndex = 0;
 			foreach (ItemQuantityWorldObject itemQuantityWorldObject in items)
 			{
 				// Slots are numbered from 0 in enumeration order.
-				itemQuantityWorldObject.VehicleSlot = num++;
+				itemQuantityWorldObject.VehicleSlot = slotIndex++;
 				itemQuantityWorldObject.Change();
 			}
 			if (this.ItemsArranged != null)
@@ -1347,14 +1346,14 @@ namespace ParkingMania2.Economy.Existing
 			// Example: HealthRestorePerSecond of 1/300 and a deltaTime of 0.5 add about 0.00167.
 			if (!this.IsSelected || !this.IsAnyActiveMission)
 			{
-				float num = deltaTime * this.HealthRestorePerSecond;
+				float restoredHealth = deltaTime * this.HealthRestorePerSecond;
 				// A minimum step keeps regeneration from stalling when the rate or deltaTime
 				// rounds to 0.
-				if (num < 1E-45f)
+				if (restoredHealth < float.Epsilon)
 				{
-					num = 1E-45f;
+					restoredHealth = float.Epsilon;
 				}
-				this.Health += num;
+				this.Health += restoredHealth;
 			}
 		}
 
@@ -1399,23 +1398,22 @@ namespace ParkingMania2.Economy.Existing
 			{
 				if (this._selectedComponent != value)
 				{
-					VehicleComponent selectedComponent = this._selectedComponent;
-					VehicleComponent selectedComponent2 = value;
+					VehicleComponent previousComponent = this._selectedComponent;
 					// The previous component is deselected and marked shown when the selection
 					// moves. The event passes the new component first and the old one second.
-					if (selectedComponent != null)
+					if (previousComponent != null)
 					{
-						selectedComponent.IsSelected = false;
-						selectedComponent.IsShowed = true;
+						previousComponent.IsSelected = false;
+						previousComponent.IsShowed = true;
 					}
-					this._selectedComponent = selectedComponent2;
-					if (selectedComponent2 != null)
+					this._selectedComponent = value;
+					if (value != null)
 					{
-						selectedComponent2.IsSelected = true;
+						value.IsSelected = true;
 					}
 					if (this.SelectedComponentChanged != null)
 					{
-						this.SelectedComponentChanged(selectedComponent2, selectedComponent);
+						this.SelectedComponentChanged(value, previousComponent);
 					}
 				}
 			}
@@ -1519,15 +1517,15 @@ namespace ParkingMania2.Economy.Existing
 		{
 			get
 			{
-				int num = 1;
+				int levelIndex = 1;
 				// This returns the first index from 1 whose level needs cards. Example:
 				// RequiredCards of 0, 0, 0, 5 gives 3. If no level from index 1 needs cards, it
 				// returns Levels.Count.
-				while (num < this.Upgradable.Levels.Count && this.Upgradable.Levels[num].RequiredCards == 0)
+				while (levelIndex < this.Upgradable.Levels.Count && this.Upgradable.Levels[levelIndex].RequiredCards == 0)
 				{
-					num++;
+					levelIndex++;
 				}
-				return num;
+				return levelIndex;
 			}
 		}
 
@@ -1742,13 +1740,13 @@ namespace ParkingMania2.Economy.Existing
 				}
 				if (!this._vehicleSaleInfo.Upgradable.CanUpgrade)
 				{
-					return new ItemQuantityCommandData(CommandStatus.NotEnoughItems, ItemType.Cards, (long)this._vehicleSaleInfo.Upgradable.RemainToNextLevel, (long)this._vehicleSaleInfo.Upgradable.RequiredToNextLevel);
+					return new ItemQuantityCommandData(CommandStatus.NotEnoughItems, ItemType.Cards, this._vehicleSaleInfo.Upgradable.RemainToNextLevel, this._vehicleSaleInfo.Upgradable.RequiredToNextLevel);
 				}
 				// The next level must list a Money requirement, or First throws. The command data
 				// reports the missing money, never negative, and the full price.
 				ItemQuantity itemQuantity = upgradable.NextLevel.Requirements.ItemsForConversion.First((ItemQuantity i) => i.ItemType == ItemType.Money);
-				long num = itemQuantity.Quantity - PlayerManager.Instance.Player.Inventory.CountOf(itemQuantity.ItemType);
-				return new ItemQuantityCommandData(itemQuantity.ItemType, Math.Max(0L, num), itemQuantity.Quantity);
+				long missingMoney = itemQuantity.Quantity - PlayerManager.Instance.Player.Inventory.CountOf(itemQuantity.ItemType);
+				return new ItemQuantityCommandData(itemQuantity.ItemType, Math.Max(0L, missingMoney), itemQuantity.Quantity);
 			}
 
 			private void OnVehicleBrokenChange(object sender, EventArgs eventArgs)
