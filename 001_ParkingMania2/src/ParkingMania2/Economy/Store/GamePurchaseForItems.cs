@@ -107,12 +107,12 @@ namespace ParkingMania2.Economy.Store
 				if (commandData.IsOk())
 				{
 					ItemType spendingItemType = this._gamePurchase.SpendingItemType;
-					long num = this._gamePurchase.SpeindingItemCount();
+					long price = this._gamePurchase.SpeindingItemCount();
 					// Shortfall: with a price of 300 and 120 held, 180 is missing. With 500 held
 					// the result is clamped to 0. The data is returned either way, and it carries
 					// the shortfall.
-					long num2 = num - PlayerManager.Instance.Player.Inventory.CountOf(spendingItemType);
-					return new ItemQuantityCommandData(spendingItemType, Math.Max(0L, num2), num);
+					long shortfall = price - PlayerManager.Instance.Player.Inventory.CountOf(spendingItemType);
+					return new ItemQuantityCommandData(spendingItemType, Math.Max(0L, shortfall), price);
 				}
 				return commandData;
 			}
