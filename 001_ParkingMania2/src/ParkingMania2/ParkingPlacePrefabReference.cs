@@ -125,10 +125,10 @@ namespace ParkingMania2
 		{
 			// Coordinates are scaled to tenths and truncated toward zero, e.g. x = 1.23 gives 12.
 			// The products wrap on int overflow.
-			int hash3 = ((int) (position.x * 10)) * 73856093;
-			int hash1 = ((int) (position.y * 10)) * 19349663;
-			int hash2 = ((int) (position.z * 10)) * 83492791;
-			return hash3 ^ hash1 ^ hash2;
+			int hashX = ((int) (position.x * 10)) * 73856093;
+			int hashY = ((int) (position.y * 10)) * 19349663;
+			int hashZ = ((int) (position.z * 10)) * 83492791;
+			return hashX ^ hashY ^ hashZ;
 		}
 
 		private int GetHash(int x, int y)
