@@ -41,13 +41,13 @@ namespace ParkingMania2.Economy
         {
             // Each dot-separated part is folded as hash*31+part, and a part that does not parse
             // counts as 0. For example, "1.0.0" gives ((1*31)+0)*31+0 = 961.
-            var d = CurrentVersion.Split('.');
-            var a = d.Select((input, output) => int.TryParse(input, out output) ? output : 0).ToArray();
+            var versionParts = CurrentVersion.Split('.');
+            var versionNumbers = versionParts.Select(part => int.TryParse(part, out var number) ? number : 0).ToArray();
             var hash = 0;
             // Hashes keep version order only while later parts stay below 31: "1.0.31" and "1.1.0"
             // both give 992.
-            for (var i = 0; i < a.Length; i++)
-                hash = hash * 31 + a[i];
+            for (var i = 0; i < versionNumbers.Length; i++)
+                hash = hash * 31 + versionNumbers[i];
             return hash;
         }
 
