@@ -83,20 +83,20 @@ public partial class SROptions {
     [DisplayName ("Test http HEAD responce")]
     [Category ("Utilities")]
     public void TestHttpResponce() {
-        Action<Dictionary<string, string>> del1 = (Dictionary<string, string> headers) =>
+        Action<Dictionary<string, string>> onHeaders = (Dictionary<string, string> headers) =>
         {
             TorralioLogger.Log(string.Join("\n", headers.Select(h => string.Format("{0}\t{1}", h.Key, h.Value)).ToArray()));
         };
-        Action<Exception> del2 = (Exception e) =>
+        Action<Exception> onError = (Exception e) =>
         {
             TorralioLogger.Exception(e);
         };
-        Action del3 = () =>
+        Action onCompleted = () =>
         {
             TorralioLogger.Log("TestHttpResponce completed");
         };
         // Logs each header as key, tab, value, one header per line.
-        ObservableWWWHead.Head(ProjectSettings.Instance.DISTRIBUTION_PRIMARY_CONFIG_LINK).ObserveOnMainThread().Subscribe(del1, del2, del3);
+        ObservableWWWHead.Head(ProjectSettings.Instance.DISTRIBUTION_PRIMARY_CONFIG_LINK).ObserveOnMainThread().Subscribe(onHeaders, onError, onCompleted);
     }
     public string SavePath {
         get { return "saves/" + Social.localUser.id + ".save"; }
