@@ -36,16 +36,16 @@ namespace ParkingMania2.MissionLogic.Actions
 		private int ParseWaypointNum(string waypointName)
 		{
 			// Only the digits are kept and joined, so "Waypoint_12" gives 12 and "A1B2" gives 12.
-			string str = waypointName.Where(char.IsDigit).Aggregate(string.Empty, (res, ch) => res + ch);
-			int res2 = 0;
+			string digits = waypointName.Where(char.IsDigit).Aggregate(string.Empty, (res, ch) => res + ch);
+			int waypointNum = 0;
 
 			// A name with no digits logs an error and returns waypoint 0.
-			if (!int.TryParse(str, out res2))
+			if (!int.TryParse(digits, out waypointNum))
 			{
 				TorralioLogger.Error("Incorrect waypoint name");
 			}
 
-			return res2;
+			return waypointNum;
 		}
 	}
 }
