@@ -534,7 +534,7 @@ namespace ParkingMania2.Economy.Missions.Generation
             // 100000 extra weight, so it is almost always drawn first.
             _componentGenerator.Generate(info, vehicleKind).
                 Where(u => u.Upgradable.CardsRemain > 0 && u.CardSelectProbability > 0f).ToList().ForEach(
-                u => all[new VehicleUpgradeCard(u, (int)u.Upgradable.CardsRemain)] =
+                u => all[new VehicleUpgradeCard(u, u.Upgradable.CardsRemain)] =
                 u.CardSelectProbability + (info.SpecificCardToGenerate is VehicleUpgradeCard &&
                     u == ((VehicleUpgradeCard)info.SpecificCardToGenerate).UpgradeCategory ? 100000 : 0)
             );
@@ -621,26 +621,26 @@ namespace ParkingMania2.Economy.Missions.Generation
         /// <summary>
         /// Shared table kept between calls. It only ever grows.
         /// </summary>
-        private long[,,] _d = new long[0, 0, 0];
+        private long[,,] _waysTable = new long[0, 0, 0];
 
-        private long[,,] allocateDynamicArray(int len0, int len1, int len2)
+        private long[,,] AllocateWaysTable(int len0, int len1, int len2)
         {
             // The buffer is reused when every dimension is already large enough. Only the
             // requested sub-block is zeroed, which is all the counting loop reads and writes. A
             // new array starts zeroed by the runtime.
-            if (_d.GetLength(0) >= len0 && _d.GetLength(1) >= len1 && _d.GetLength(2) >= len2)
+            if (_waysTable.GetLength(0) >= len0 && _waysTable.GetLength(1) >= len1 && _waysTable.GetLength(2) >= len2)
             {
                 for (int i = 0; i < len0; ++i)
                     for (int j = 0; j < len1; ++j)
                         for (int k = 0; k < len2; ++k)
-                            _d[i, j, k] = 0;
+                            _waysTable[i, j, k] = 0;
             }
             else
             {
-                _d = new long[Math.Max(_d.GetLength(0), len0), Math.Max(_d.GetLength(1), len1), Math.Max(_d.GetLength(2), len2)];
+                _waysTable = new long[Math.Max(_waysTable.GetLength(0), len0), Math.Max(_waysTable.GetLength(1), len1), Math.Max(_waysTable.GetLength(2), len2)];
                 TorralioLogger.InfoFormat("Allocated {0} Mb", 8f * len0 * len1 * len2 / 1024f / 1024f);
             }
-            return _d;
+            return _waysTable;
         }
 
         private List<ICard> GenerateSuicaseCardList(SuitcaseInfo info, int cardCount, int minDistinct, int maxDistinct)
@@ -661,7 +661,7 @@ namespace ParkingMania2.Economy.Missions.Generation
             // copies, which CreateResult cuts down.
             var probabilities = _vehicleGenerator.Generate(info, VehicleKind.Universal).Where(
                     v => v.Upgradable.CardsRemain > 0 && v.CardSelectProbability > 0f).Select(v => new KeyValuePair<VehicleCard, float>(
-                        new VehicleCard(v, (int)v.Upgradable.CardsRemain), v.CardSelectProbability + (info.SpecificCardToGenerate is VehicleCard &&
+                        new VehicleCard(v, v.Upgradable.CardsRemain), v.CardSelectProbability + (info.SpecificCardToGenerate is VehicleCard &&
                             v == ((VehicleCard)info.SpecificCardToGenerate).Vehicle ? 10000 : 0)
                      ))
                 .OrderBy(c => Random.Next())
@@ -672,21 +672,21 @@ namespace ParkingMania2.Economy.Missions.Generation
 
             // The dimensions are copies × distinct × cards seen, each one larger so that both 0
             // and the full size can be indexed.
-            var d = allocateDynamicArray(cardCount + 1, maxDistinct + 1, possible.Count + 1);
+            var ways = AllocateWaysTable(cardCount + 1, maxDistinct + 1, possible.Count + 1);
             /* Используем какую-то из карт уже. Такое ограничение на distinct, который не включает в себя эту карту. */
-            d[0, 0, 0] = 1;
-            // Counting table: d[k, j, i] is the number of ways to take j distinct cards from the
+            ways[0, 0, 0] = 1;
+            // Counting table: ways[k, j, i] is the number of ways to take j distinct cards from the
             // first i possible cards so that their copies add up to k, each taken card giving from
-            // 1 up to its Count copies. Example: cards with Count 2 and 1 give d[3, 2, 2] = 1 and
-            // d[2, 1, 2] = 1.
+            // 1 up to its Count copies. Example: cards with Count 2 and 1 give ways[3, 2, 2] = 1 and
+            // ways[2, 1, 2] = 1.
             for (int i = 0; i < possible.Count; ++i)
             {
                 for (int j = 0; j <= maxDistinct; ++j)
                     for (int k = 0; k <= cardCount; ++k)
                     {
-                        if (d[k, j, i] == 0)
+                        if (ways[k, j, i] == 0)
                             continue;
-                        d[k, j, i + 1] += d[k, j, i];
+                        ways[k, j, i + 1] += ways[k, j, i];
                         // Once the distinct budget is full, a cell only passes on the skip
                         // transition, so no cell ever exceeds maxDistinct.
                         if (j == maxDistinct)
@@ -697,33 +697,33 @@ namespace ParkingMania2.Economy.Missions.Generation
                             // takes of this card stop here.
                             if (k + kk > cardCount)
                                 break;
-                            d[k + kk, j + 1, i + 1] += d[k, j, i];
+                            ways[k + kk, j + 1, i + 1] += ways[k, j, i];
                         }
                     }
             }
 
             CardGenerator.ConfigurationInfo configuration;
-            if (!FindConfiguration(cardCount, maxDistinct, possible.Count, info, probabilities, d, out configuration))
+            if (!FindConfiguration(cardCount, maxDistinct, possible.Count, info, probabilities, ways, out configuration))
             {
                 // Vehicle cards join the pool only for the fallback list.
                 probabilities.ForEach(v => { possible.Add(v.Key); });
                 return CreateDefaultResult(info, cardCount, maxDistinct, possible, uniqueUpgrades);
             }
-            return CreateResult(info, cardCount, configuration, possible, d, result, uniqueUpgrades);
+            return CreateResult(info, cardCount, configuration, possible, ways, result, uniqueUpgrades);
         }
 
-        private static List<ICard> CreateResult(SuitcaseInfo info, int cardCount, CardGenerator.ConfigurationInfo configuration, List<ICard> possible, long[,,] d, List<ICard> result, Dictionary<ICard, float> uniqueUpgrades)
+        private static List<ICard> CreateResult(SuitcaseInfo info, int cardCount, CardGenerator.ConfigurationInfo configuration, List<ICard> possible, long[,,] ways, List<ICard> result, Dictionary<ICard, float> uniqueUpgrades)
         {
             int leftDistinctUpgrades = configuration.DistinctUpgrades;
             // From here cardCount is only the copies left for part cards. This is the same index
-            // FindConfiguration used when it read d.
+            // FindConfiguration used when it read ways.
             cardCount = cardCount - configuration.VehicleCount - configuration.Visual;
 
             /* Шаг построения копий. Одинаковые карты тоже могут быть! */
             Dictionary<int, float> variants = new Dictionary<int, float>();
             int curPossible = possible.Count;
             // Walks possible from the last card back, choosing how many copies of each to take.
-            // The weights are the completions still counted in d, so every combination counted
+            // The weights are the completions still counted in ways, so every combination counted
             // there is equally likely. FindConfiguration only accepts a configuration whose cell
             // is non-zero, so a completion exists before curPossible passes zero.
             while (leftDistinctUpgrades > 0)
@@ -732,10 +732,10 @@ namespace ParkingMania2.Economy.Missions.Generation
                 --curPossible;
                 // Weight of skipping this card: the ways to reach the same copies and distinct
                 // count with the earlier cards only.
-                variants[0] = d[cardCount, leftDistinctUpgrades, curPossible];
+                variants[0] = ways[cardCount, leftDistinctUpgrades, curPossible];
 
                 for (int n = 1; n <= cardCount && n <= possible[curPossible].Count; ++n)
-                    variants[n] = d[cardCount - n, leftDistinctUpgrades - 1, curPossible];
+                    variants[n] = ways[cardCount - n, leftDistinctUpgrades - 1, curPossible];
 
                 int getCount = variants.GetRandomItem();
                 if (getCount > 0)
@@ -837,7 +837,7 @@ namespace ParkingMania2.Economy.Missions.Generation
             return possible.Take(maxDistinct).Where((ICard card, int i) => card.Count > 0).ToList();
         }
 
-        private static bool FindConfiguration(int cardCount, int maxDistinct, int possibleCount, SuitcaseInfo info, List<KeyValuePair<VehicleCard, float>> vehicleProbabilities, long[,,] d, out ConfigurationInfo configuration)
+        private static bool FindConfiguration(int cardCount, int maxDistinct, int possibleCount, SuitcaseInfo info, List<KeyValuePair<VehicleCard, float>> vehicleProbabilities, long[,,] ways, out ConfigurationInfo configuration)
         {
             // Vehicle bounds are in copies out of cardCount, rounded down by integer division: 7
             // cards at 20%..40% give 1..2.
@@ -871,11 +871,11 @@ namespace ParkingMania2.Economy.Missions.Generation
                                 for (int diff = 0; diff <= maxDistinct - visual - kind; ++diff)
                                 {
                                     // Only cells with at least one way to fill the part slots are
-                                    // scored. CreateResult relies on this when it walks d back.
-                                    if (d[cardCount - vehicles - visual, diff, possibleCount] == 0)
+                                    // scored. CreateResult relies on this when it walks ways back.
+                                    if (ways[cardCount - vehicles - visual, diff, possibleCount] == 0)
                                         continue;
                                     // The score starts as the number of part-card combinations.
-                                    float val = d[cardCount - vehicles - visual, diff, possibleCount];
+                                    float val = ways[cardCount - vehicles - visual, diff, possibleCount];
                                     // No vehicles scales the score by VehicleZeroCardCountFactor.
                                     // Above the maximum, the factor is 1/(VehicleCardCountFactor ×
                                     // (excess + 1)), so with the defaults 2 copies too many give
@@ -920,9 +920,9 @@ namespace ParkingMania2.Economy.Missions.Generation
                     for (int vehicles = 0; vehicles <= maxVehicles - visual; ++vehicles)
                         for (int diff = 0; diff <= maxDistinct - visual - kind; ++diff)
                         {
-                            if (d[cardCount - vehicles - visual, diff, possibleCount] == 0)
+                            if (ways[cardCount - vehicles - visual, diff, possibleCount] == 0)
                                 continue;
-                            float val = d[cardCount - vehicles - visual, diff, possibleCount];
+                            float val = ways[cardCount - vehicles - visual, diff, possibleCount];
                             if (vehicles == 0)
                                 val *= VehicleZeroCardCountFactor;
                             else if (vehicles > maxVehiclesCount)
