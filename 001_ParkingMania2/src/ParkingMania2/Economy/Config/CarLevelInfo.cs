@@ -1,17 +1,7 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using FullSerializer;
-using ParkingMania2.Algorithms.Strings;
-using ParkingMania2.Economy.Config;
 using ParkingMania2.Economy.Existing;
 using ParkingMania2.Economy.Items;
-using ParkingMania2.Economy.Missions;
-using ParkingMania2.Economy.Missions.Generation;
-using ParkingMania2.Economy.Persistance;
-using ParkingMania2.Economy.Store;
-using UnityEngine;
 
 namespace ParkingMania2.Economy.Config
 {

@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
 using FullSerializer;
 using ParkingMania2.Economy.Core.Abstract;
 using ParkingMania2.MissionLogic.Campaign;
-using UnityEngine;
 
 namespace ParkingMania2.Economy.Existing
 {
