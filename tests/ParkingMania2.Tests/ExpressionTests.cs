@@ -52,6 +52,18 @@ namespace ParkingMania2.Tests
             Assert.Equal(3L, ((ConstantSelfExpression<long>)node.RightExpression).Value);
         }
 
+        // A requirement written constant first, "3 < level", is kept as "level > 3": the key names the same test.
+        [Fact]
+        public void ConstantFirstComparisonIsMirrored()
+        {
+            var lower = new CompareCommandData<IExpression>(CommandStatus.RequiredOk, CompareOperation.LOWER,
+                new ConstantSelfExpression<long>(3), new PlayerLevelSelfExpression());
+            Assert.Equal("PlayerLevel>", lower.Key);
+            var lowerOrEqual = new CompareCommandData<IExpression>(CommandStatus.RequiredOk, CompareOperation.LOWER_OR_EQUAL,
+                new ConstantSelfExpression<long>(3), new PlayerLevelSelfExpression());
+            Assert.Equal("PlayerLevel>=", lowerOrEqual.Key);
+        }
+
         [Fact]
         public void BrokenTextFailsAsTheParserReports()
         {

@@ -159,9 +159,6 @@ namespace ParkingMania2.MissionLogic
 		
 		private void StartMission(GameObject mission, IMission blMission)
 		{
-			// Throws if blMission does not implement ICampaignMission.
-			CurrentCampaignMission = (ICampaignMission)blMission;
-			
 			CurrentMissionState = MissionState.Stop;
 
 			CurrentMissionPrefab = mission;
@@ -169,6 +166,10 @@ namespace ParkingMania2.MissionLogic
 			// Returns at once when no mission is open; otherwise the previous instance is torn
 			// down before InitMission creates the new one.
 			CloseMission();
+			
+			// Set after CloseMission, which reads the previous mission's vehicle and then clears it.
+			// Throws if blMission does not implement ICampaignMission.
+			CurrentCampaignMission = (ICampaignMission)blMission;
 			
 			InitMission();
 

@@ -75,6 +75,10 @@ namespace ParkingMania2.Algorithms.Strings
                     return CompareOperation.LOWER;
                 case CompareOperation.GREATER_OR_EQUAL:
                     return CompareOperation.LOWER_OR_EQUAL;
+                case CompareOperation.LOWER:
+                    return CompareOperation.GREATER;
+                case CompareOperation.LOWER_OR_EQUAL:
+                    return CompareOperation.GREATER_OR_EQUAL;
                 default:
                     return operation;
             }

@@ -462,7 +462,7 @@ namespace ParkingMania2.Economy.Existing
         {
             foreach (var vehicleSaleInfo in PlayerManager.Instance.Player.Garage.VehiclesSaleInfos)
             {
-                foreach (var upgradeCategory in vehicleSaleInfo.UpgrageCategories)
+                foreach (var upgradeCategory in vehicleSaleInfo.UpgrageCategories.Where(c => c.UpgradeType == upgradeType))
                 {
                     foreach (var upgrade in upgradeCategory.Upgrades)
                     {

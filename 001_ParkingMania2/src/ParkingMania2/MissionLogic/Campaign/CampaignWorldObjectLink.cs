@@ -64,9 +64,9 @@ namespace ParkingMania2.MissionLogic.Campaign
 		{
 			unchecked
 			{
+				// Position and Angles stay out: Equals accepts links up to 1 unit apart, which any
+				// hash of the coordinates would tell apart.
 				var hashCode = (ResourceLink == null ? 0 : ResourceLink.GetHashCode());
-				hashCode = (hashCode * 397) ^ ((int) (Position.X * 12345f)) ^ ((int) (Position.Y * 111f)) ^ ((int) Position.Z);
-				hashCode = (hashCode * 397) ^ ((int) (Angles.X * 12345f)) ^ ((int) (Angles.Y * 111f)) ^ ((int) Angles.Z);
 
 				return hashCode;
 			}

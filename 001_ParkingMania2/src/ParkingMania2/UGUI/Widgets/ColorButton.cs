@@ -14,6 +14,7 @@ namespace ParkingMania2.UGUI.Widgets
             // Alpha is forced to 1, so the face is always fully opaque whatever colour is passed.
             color.a = 1;
             _faceImage.color = color;
+            AnimatorStateSaver.SetBool("IsSelected", isSelected);
         }
     }
 }
